@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+
+namespace VelmeRex.Core.Infrastructure
+{
+	using System.Collections.Generic;
+
+	/// <summary>
+	/// Stack comes first and is 0, so it is what a PresentationType left unset holds.
+	/// </summary>
+	public enum PresentationType
+	{		
+		Stack, // default
+		Modal,
+		TabSubView
+	}
+
+}

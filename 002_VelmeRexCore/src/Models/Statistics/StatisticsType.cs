@@ -1,0 +1,14 @@
+namespace VelmeRex.Core.Models.Statistics
+{
+	/// <summary>
+	/// Implicit values; add new kinds at the end.
+	/// </summary>
+	public enum StatisticsType
+	{
+		MatchResults,
+		Cards,
+		Attendance,
+		TopScorers,
+		Assists,
+	}
+}

@@ -1,0 +1,235 @@
+using System.Collections.Generic;
+using System.Linq;
+
+using VelmeRex.Core.Models;
+using VelmeRex.Core.Infrastructure;
+
+namespace VelmeRex.Core.Services.MatchService
+{
+    public class MatchService : IMatchService
+    {
+        public MatchService()
+        {
+        }
+
+		public List<Match> GetNewFriendlyMatches() 
+		{
+			// Upcoming lists sort oldest schedule first; played lists below sort newest first.
+			var matches = DatabaseHelper.Instance.Connection.Table<Match> ()
+				.Where (x => x.IsDeleted == false && (int)x.MatchType == 1 && (int)x.MatchStatus == (int)MatchStatus.New)
+				.OrderBy (x => x.Scheduled).ToList();
+			matches = LoadOpponents (matches);
+			return matches;
+		}
+        
+        public List<Match> GetPlayedFriendlyMatches()
+        {
+			var matches = DatabaseHelper.Instance.Connection.Table<Match> ()
+				.Where (x => x.IsDeleted == false && (int)x.MatchType == 1 && (int)x.MatchStatus == (int)MatchStatus.Played)
+				.OrderByDescending (x => x.Scheduled).ToList();
+			matches = LoadOpponents (matches);
+			return matches;
+        }
+        
+        public List<Match> GetNewCompetitionMatches()
+        {
+			var matches =  DatabaseHelper.Instance.Connection.Table<Match> ()
+				.Where (x => x.IsDeleted == false && (int)x.MatchType == 0 && (int)x.MatchStatus == (int)MatchStatus.New)
+				.OrderBy (x => x.Scheduled).ToList();
+			matches = LoadOpponents (matches);
+			return matches;
+        }
+
+		public List<Match> GetPlayedCompetitionMatches() 
+		{
+			var matches =  DatabaseHelper.Instance.Connection.Table<Match> ()
+				.Where (x => x.IsDeleted == false && (int)x.MatchType == 0 && (int)x.MatchStatus == (int)MatchStatus.Played)
+				.OrderByDescending (x => x.Scheduled).ToList();
+			matches = LoadOpponents (matches);
+			return matches;
+		}
+
+		public List<Match> GetNewCupMatches()
+		{
+			var matches =  DatabaseHelper.Instance.Connection.Table<Match> ()
+				.Where (x => x.IsDeleted == false && (int)x.MatchType == (int)Models.MatchType.Cup && (int)x.MatchStatus == (int)MatchStatus.New)
+				.OrderBy (x => x.Scheduled).ToList();
+			matches = LoadOpponents (matches);
+			return matches;
+		}
+
+		public List<Match> GetPlayedCupMatches() {
+			var matches =  DatabaseHelper.Instance.Connection.Table<Match> ()
+				.Where (x => x.IsDeleted == false && (int)x.MatchType == (int)Models.MatchType.Cup && (int)x.MatchStatus == (int)MatchStatus.Played)
+				.OrderByDescending (x => x.Scheduled).ToList();
+			matches = LoadOpponents (matches);
+			return matches;
+		}
+            
+        public Match CreateMatch(Match match)
+        {
+            DatabaseHelper.Instance.Connection.Insert(match);
+            // Returns the last row of the Match table rather than the inserted object, so it
+            // matches the new match only if nothing else inserts in between.
+            var createdMatch = DatabaseHelper.Instance.Connection.Table<Match>().Last();
+            
+            return createdMatch;
+        }
+
+		public void DeleteMatch(Match match) 
+		{
+			// Soft delete: the row stays in the table and is hidden by the IsDeleted filters.
+			match.IsDeleted = true;
+			DatabaseHelper.Instance.Connection.Update (match);
+		}
+            
+		public Match GetMatch(int id)
+		{
+			// Get throws when no row has this id; only the opponent lookup below is caught.
+			var match = DatabaseHelper.Instance.Connection.Get<Match>(id);
+            
+            try
+            {
+                // First throws when no opponent has this id, and that case returns null instead of
+                // a match without an opponent.
+                match.Opponent = DatabaseHelper.Instance.Connection.Table<Opponent>().First(x => x.Id == match.OpponentId);
+            } 
+            catch (System.Exception ex)
+            {
+                //The Opponent has been deleted
+                return null;
+            }
+			return match;
+		}
+            
+        public void SaveMatch(Match match)
+        {
+
+			// Writes the whole row by primary key; an unsaved match with no row is not inserted.
+			DatabaseHelper.Instance.Connection.Update (match);
+        }
+
+		public Match GetNextMatch() 
+		{
+			Match retMatch = null;
+			// Considers every match type; with no new undeleted match the result is null.
+			var matches = DatabaseHelper.Instance.Connection.Table<Match> ()
+				.Where(x => (int)x.MatchStatus == (int)MatchStatus.New && x.IsDeleted == false)
+				.OrderBy (x => x.Scheduled);
+			if (matches.Any()) 
+			{
+				retMatch = matches.First ();
+			}
+			// A next match whose opponent no longer exists yields null rather than the match.
+			if (retMatch != null) 
+			{
+				try {
+					retMatch.Opponent = DatabaseHelper.Instance.Connection.Table<Opponent>()
+						.First(x => x.Id == retMatch.OpponentId);
+				} 
+				catch (System.Exception ex) 
+				{
+					//The Opponent has been deleted
+					return null;
+				}
+			}
+			return retMatch;
+		}
+
+		public Match GetPreviousMatch() 
+		{
+			Match retMatch = null;
+			// Event type 15 is compared as a bare number; the previous match is the one owning the
+			// last such event in table order, not by schedule.
+			var matchEvents = DatabaseHelper.Instance.Connection.Table<MatchEvent> ()
+				.Where(x => (int)x.Type == 15);
+			if (matchEvents.Any()) 
+			{
+				// GetMatch returns null when the opponent is missing; the assignment below then
+				// throws, is caught, and also yields null.
+				retMatch = GetMatch (matchEvents.Last ().MatchId);
+				try {
+					retMatch.Opponent = DatabaseHelper.Instance.Connection.Table<Opponent>()
+						.First(x => x.Id == retMatch.OpponentId);
+				} 
+				catch (System.Exception ex) 
+				{
+					//The Opponent has been deleted
+					return null;
+				}
+			}
+			return retMatch;
+		}
+
+		public int GetGoalsAheadCountForMatch(Match match) 
+		{
+			// Counts only OwnGoal events of this match; EnemyGoal events are counted separately
+			// below.
+			return DatabaseHelper.Instance.Connection.Table<MatchEvent> ()
+					.Count (x => x.MatchId == match.Id && (int) x.Type == (int) MatchEventType.OwnGoal);
+		}
+
+		public int GetGoalsAgainstCountForMatch(Match match) 
+		{
+			return DatabaseHelper.Instance.Connection.Table<MatchEvent> ()
+					.Count (x => x.MatchId == match.Id && (int) x.Type == (int) MatchEventType.EnemyGoal);
+		}
+
+		public List<MatchEvent> GetGoalsForMatch(Match match) 
+		{
+			return DatabaseHelper.Instance.Connection.Table<MatchEvent> ()
+				.Where (x => x.MatchId == match.Id && ((int) x.Type == (int) MatchEventType.OwnGoal || (int) x.Type == (int) MatchEventType.EnemyGoal)).ToList ();
+		}
+
+		public List<MatchEvent> GetCardsForMatch(Match match) 
+		{
+			return DatabaseHelper.Instance.Connection.Table<MatchEvent> ()
+				.Where (x => 
+					x.MatchId == match.Id && 
+					((int) x.Type == (int) MatchEventType.YellowCard || 
+					 (int) x.Type == (int) MatchEventType.YellowCardAndThenRedCard ||
+					 (int) x.Type == (int) MatchEventType.RedCard ||
+					 (int) x.Type == (int) MatchEventType.SthWentVeryWrong_YellowCard ||
+					 (int) x.Type == (int) MatchEventType.IdiotCardAndIdiotOfTheGame)).ToList ();
+		}
+
+		#region Private Methods
+
+		/// <summary>
+		/// Keeps only matches whose opponent row exists; a match with no opponent is soft-deleted
+		/// as a side effect of reading, so any list getter can write to the database.
+		/// </summary>
+		private List<Match> LoadOpponents(List<Match> matches) 
+		{
+			var tmpMatches = new List<Match> ();
+			foreach (var match in matches) {
+				try 
+				{
+					// If this query throws, the match is skipped without being deleted and will be
+					// tried again on the next read.
+					var opponents = DatabaseHelper.Instance.Connection.Table<Opponent>()
+						.Where(x => x.Id == match.OpponentId);
+					if (opponents != null && opponents.Any ()) 
+					{
+						match.Opponent = opponents.First ();
+						tmpMatches.Add (match);
+					} 
+					else 
+					{
+						// Marks the match IsDeleted and updates it, so it drops out of every later
+						// query.
+						DeleteMatch (match);
+					}
+				}
+
+				catch (System.Exception ex)
+				{
+						// Maybe the opponent is deleted => opponent relation fails => match has no opponent
+				}
+			}
+			return tmpMatches;
+		}
+
+		#endregion
+	}
+}
