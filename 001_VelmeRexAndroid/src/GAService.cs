@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.Remoting.Contexts;
 using Android.Gms.Analytics;
 using Android.App;
 using VelmeRex.Core.Infrastructure;
@@ -34,15 +33,14 @@ namespace VelmeRex.Android
 		}
 
 		//this initialises Google Analytics app-wide
-	    public void Initialize(Context AppContext)
+	    public void Initialize()
 		{
-			// Uses Application.Context, not the argument passed in.
 			GAInstance = GoogleAnalytics.GetInstance(Application.Context);
 			// Queued hits are sent every 10 seconds.
 			GAInstance.SetLocalDispatchPeriod(10);
 
             // Each sport build reports to its own tracking property.
-            if (Configuration.SportType == SportType.Hockey) {
+            if (Configuration.SportType == SportType.FieldHockey) {
                 GATracker = GAInstance.NewTracker("UA-00000000-1");
             } else {
                 GATracker = GAInstance.NewTracker("UA-00000000-2");

@@ -8,11 +8,17 @@ namespace VelmeRex.Android {
 		/// <summary>Auto-generated class that represents a set of resource IDs.</summary>
 		public partial class Id {
 			
+			// aapt resource value: 0x7f0b0104
+			public const int LinearContent = 2131427588;
+
 			// aapt resource value: 0x7f0b000b
 			public const int MvxBindingTagUnique = 2131427339;
 
 			// aapt resource value: 0x7f0b00ec
 			public const int MvxContainer = 2131427564;
+
+			// aapt resource value: 0x7f0b0103
+			public const int SportImageView = 2131427587;
 
 			// aapt resource value: 0x7f0b00c3
 			public const int action0 = 2131427523;
@@ -1015,6 +1021,9 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f020048
 			public const int firstrunlogo_hockey = 2130837576;
 
+			// aapt resource value: 0x7f0200d5
+			public const int hockey_player_icon = 2130837717;
+
 			// aapt resource value: 0x7f020049
 			public const int ic_add_white_24dp = 2130837577;
 
@@ -1321,6 +1330,9 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f0200ae
 			public const int opponent_selected = 2130837678;
 
+			// aapt resource value: 0x7f0200d3
+			public const int outside_sport_event_logo = 2130837715;
+
 			// aapt resource value: 0x7f0200af
 			public const int pitch_football = 2130837679;
 
@@ -1371,6 +1383,9 @@ namespace VelmeRex.Android {
 
 			// aapt resource value: 0x7f0200bf
 			public const int settings_test = 2130837695;
+
+			// aapt resource value: 0x7f0200d4
+			public const int soccer_player_icon = 2130837716;
 
 			// aapt resource value: 0x7f0200c0
 			public const int splash = 2130837696;
@@ -1469,6 +1484,12 @@ namespace VelmeRex.Android {
 		/// <summary>Auto-generated class that represents a set of resource layouts.</summary>
 		public partial class Layout {
 			
+			// aapt resource value: 0x7f030082
+			public const int FirstRunStep1View = 2130903170;
+
+			// aapt resource value: 0x7f030081
+			public const int SplashScreen = 2130903169;
+
 			// aapt resource value: 0x7f030000
 			public const int abc_action_bar_title_item = 2130903040;
 
@@ -1861,6 +1882,20 @@ namespace VelmeRex.Android {
 			}
 			
 			private Layout() {
+			}
+		}
+		
+		/// <summary>Auto-generated class that represents a set of resource menus.</summary>
+		public partial class Menu {
+			
+			// aapt resource value: 0x7f0d0000
+			public const int toolbar_menu = 2131558400;
+
+			static Menu() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Menu() {
 			}
 		}
 		

@@ -43,7 +43,7 @@ namespace VelmeRex.Android {
 			else
 			{
 
-				if (Configuration.SportType == SportType.Hockey)
+				if (Configuration.SportType == SportType.FieldHockey)
 					Xamarin.Insights.Initialize("YOUR_INSIGHTS_API_KEY_HOCKEY", ApplicationContext);
 				else
 					Xamarin.Insights.Initialize("YOUR_INSIGHTS_API_KEY_FOOTBALL", ApplicationContext);

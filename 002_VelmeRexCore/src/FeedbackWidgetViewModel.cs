@@ -6,10 +6,7 @@ namespace VelmeRex.Core
 {
 	using System.Threading.Tasks;
 
-	using VelmeRex.Core.Collections;
 	using VelmeRex.Core.Models;
-	using VelmeRex.Core.Services.MatchService.Data;
-	using VelmeRex.Core.Services.SettingsService;
 
 	using Cirrious.MvvmCross.ViewModels;
 

@@ -8,9 +8,7 @@ namespace VelmeRex.Core
 {
 	using System.Threading.Tasks;
 
-	using VelmeRex.Core.Collections;
 	using VelmeRex.Core.Models;
-	using VelmeRex.Core.Services.MatchService.Data;
 	using VelmeRex.Core.Services.TeamService;
 	using VelmeRex.Core.Services.TextService;
 

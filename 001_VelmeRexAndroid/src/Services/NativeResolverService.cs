@@ -71,7 +71,7 @@ namespace VelmeRex.Android.Services
             // the English "Soccer" or "Field Hockey" name.
             if (Locale.Default.Country.Equals("US"))
             {
-                if (Configuration.SportType == SportType.Hockey)
+                if (Configuration.SportType == SportType.FieldHockey)
                     return "Field Hockey Insights";
                 else
                     return "Soccer Insights";
@@ -83,12 +83,12 @@ namespace VelmeRex.Android.Services
                 {
                     case "nld":
 
-                        if (Configuration.SportType == SportType.Hockey)
+                        if (Configuration.SportType == SportType.FieldHockey)
                             return "Hockey Insights";
                         else
                             return "Voetbal Insights";
                     default:
-                        if (Configuration.SportType == SportType.Hockey)
+                        if (Configuration.SportType == SportType.FieldHockey)
                             return "Hockey Insights";
                         else
                             return "Football Insights";

@@ -6,7 +6,6 @@ using Android.Views;
 using Android.Widget;
 using Cirrious.MvvmCross.Droid.Views;
 using Cirrious.MvvmCross.ViewModels;
-using Java.IO;
 using VelmeRex.Core.Infrastructure;
 using System;
 using Cirrious.MvvmCross.Binding.Droid.Views;
@@ -50,7 +49,7 @@ namespace VelmeRex.Android.Views
 
             appBar.Title = MainViewModel.TitleText;
 
-            if (Configuration.SportType == SportType.Soccer)
+            if (Configuration.SportType == SportType.Football)
             {
                 appBar.NavigationIcon = Resources.GetDrawable(Resource.Drawable.soccer_player_icon);
             }

@@ -1,5 +1,3 @@
-using VelmeRex.Core.Model.Repositories;
-
 namespace VelmeRex.Core.Infrastructure
 {
 	public enum SportType

@@ -1,4 +1,5 @@
 using Cirrious.MvvmCross.ViewModels;
+using VelmeRex.Core.Infrastructure;
 using VelmeRex.Core.ViewModels.Base;
 using VelmeRex.Core.ViewModels.Dashboard.Widgets;
 using System.Collections.Generic;

@@ -7,7 +7,6 @@ using VelmeRex.Core.Messages;
 using VelmeRex.Core.Services;
 using VelmeRex.Core.Services.NativeResolver;
 using VelmeRex.Core.Services.TextService;
-using VelmeRex.Core.Services.Settings;
 using VelmeRex.Core.ViewModels.Base;
 using VelmeRex.Core.ViewModels.Settings;
 using VelmeRex.Core.ViewModels.Team;

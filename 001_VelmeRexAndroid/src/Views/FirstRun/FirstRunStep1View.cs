@@ -40,14 +40,7 @@ namespace VelmeRex.Android.Views.FirstRun
 
             SetContentView(Resource.Layout.FirstRunStep1View);
 
-            if (Configuration.SportType == SportType.OutsideSport)
-            {
-                FindViewById<ImageView>(Resource.Id.SportImageView).SetImageResource(Resource.Drawable.inside_sport_event_logo);
-            }
-            else
-            {
-                FindViewById<ImageView>(Resource.Id.SportImageView).SetImageResource(Resource.Drawable.outside_sport_event_logo);
-            }
+            FindViewById<ImageView>(Resource.Id.SportImageView).SetImageResource(Resource.Drawable.outside_sport_event_logo);
 
             if (Session.Instance.IsTablet)
             {

@@ -4,17 +4,14 @@ using System.Linq;
 using Cirrious.CrossCore;
 
 using Insights = Xamarin.Insights;
-using VelmeRex.Core.ViewModels.Home;
 
 using VelmeRex.Core.Models;
 
-using VelmeRex.Core.Services.ImageChooserService;
 
 using VelmeRex.Core.Services.MatchService;
 using VelmeRex.Core.Services.TeamService;
 using VelmeRex.Core.Services.PlayerService;
 using VelmeRex.Core.Services.FormationService;
-using VelmeRex.Core.Services.UserDialogsService;
 
 
 namespace VelmeRex.Core.Services.FormationService

@@ -16,7 +16,7 @@ namespace VelmeRex.Core.Services.MatchService
 		{
 			// Upcoming lists sort oldest schedule first; played lists below sort newest first.
 			var matches = DatabaseHelper.Instance.Connection.Table<Match> ()
-				.Where (x => x.IsDeleted == false && (int)x.MatchType == 1 && (int)x.MatchStatus == (int)MatchStatus.New)
+				.Where (x => x.IsDeleted == false && (int)x.MatchType == 1 && (int)x.MatchStatus == (int)MatchStatus.Planned)
 				.OrderBy (x => x.Scheduled).ToList();
 			matches = LoadOpponents (matches);
 			return matches;
@@ -25,7 +25,7 @@ namespace VelmeRex.Core.Services.MatchService
         public List<Match> GetPlayedFriendlyMatches()
         {
 			var matches = DatabaseHelper.Instance.Connection.Table<Match> ()
-				.Where (x => x.IsDeleted == false && (int)x.MatchType == 1 && (int)x.MatchStatus == (int)MatchStatus.Played)
+				.Where (x => x.IsDeleted == false && (int)x.MatchType == 1 && (int)x.MatchStatus == (int)MatchStatus.Finished)
 				.OrderByDescending (x => x.Scheduled).ToList();
 			matches = LoadOpponents (matches);
 			return matches;
@@ -34,7 +34,7 @@ namespace VelmeRex.Core.Services.MatchService
         public List<Match> GetNewCompetitionMatches()
         {
 			var matches =  DatabaseHelper.Instance.Connection.Table<Match> ()
-				.Where (x => x.IsDeleted == false && (int)x.MatchType == 0 && (int)x.MatchStatus == (int)MatchStatus.New)
+				.Where (x => x.IsDeleted == false && (int)x.MatchType == 0 && (int)x.MatchStatus == (int)MatchStatus.Planned)
 				.OrderBy (x => x.Scheduled).ToList();
 			matches = LoadOpponents (matches);
 			return matches;
@@ -43,7 +43,7 @@ namespace VelmeRex.Core.Services.MatchService
 		public List<Match> GetPlayedCompetitionMatches() 
 		{
 			var matches =  DatabaseHelper.Instance.Connection.Table<Match> ()
-				.Where (x => x.IsDeleted == false && (int)x.MatchType == 0 && (int)x.MatchStatus == (int)MatchStatus.Played)
+				.Where (x => x.IsDeleted == false && (int)x.MatchType == 0 && (int)x.MatchStatus == (int)MatchStatus.Finished)
 				.OrderByDescending (x => x.Scheduled).ToList();
 			matches = LoadOpponents (matches);
 			return matches;
@@ -52,7 +52,7 @@ namespace VelmeRex.Core.Services.MatchService
 		public List<Match> GetNewCupMatches()
 		{
 			var matches =  DatabaseHelper.Instance.Connection.Table<Match> ()
-				.Where (x => x.IsDeleted == false && (int)x.MatchType == (int)Models.MatchType.Cup && (int)x.MatchStatus == (int)MatchStatus.New)
+				.Where (x => x.IsDeleted == false && (int)x.MatchType == (int)Models.MatchType.Cup && (int)x.MatchStatus == (int)MatchStatus.Planned)
 				.OrderBy (x => x.Scheduled).ToList();
 			matches = LoadOpponents (matches);
 			return matches;
@@ -60,7 +60,7 @@ namespace VelmeRex.Core.Services.MatchService
 
 		public List<Match> GetPlayedCupMatches() {
 			var matches =  DatabaseHelper.Instance.Connection.Table<Match> ()
-				.Where (x => x.IsDeleted == false && (int)x.MatchType == (int)Models.MatchType.Cup && (int)x.MatchStatus == (int)MatchStatus.Played)
+				.Where (x => x.IsDeleted == false && (int)x.MatchType == (int)Models.MatchType.Cup && (int)x.MatchStatus == (int)MatchStatus.Finished)
 				.OrderByDescending (x => x.Scheduled).ToList();
 			matches = LoadOpponents (matches);
 			return matches;
@@ -114,7 +114,7 @@ namespace VelmeRex.Core.Services.MatchService
 			Match retMatch = null;
 			// Considers every match type; with no new undeleted match the result is null.
 			var matches = DatabaseHelper.Instance.Connection.Table<Match> ()
-				.Where(x => (int)x.MatchStatus == (int)MatchStatus.New && x.IsDeleted == false)
+				.Where(x => (int)x.MatchStatus == (int)MatchStatus.Planned && x.IsDeleted == false)
 				.OrderBy (x => x.Scheduled);
 			if (matches.Any()) 
 			{
@@ -163,22 +163,22 @@ namespace VelmeRex.Core.Services.MatchService
 
 		public int GetGoalsAheadCountForMatch(Match match) 
 		{
-			// Counts only OwnGoal events of this match; EnemyGoal events are counted separately
+			// Counts only GoalAhead events of this match; GoalAgainst events are counted separately
 			// below.
 			return DatabaseHelper.Instance.Connection.Table<MatchEvent> ()
-					.Count (x => x.MatchId == match.Id && (int) x.Type == (int) MatchEventType.OwnGoal);
+					.Count (x => x.MatchId == match.Id && (int) x.Type == (int) MatchEventType.GoalAhead);
 		}
 
 		public int GetGoalsAgainstCountForMatch(Match match) 
 		{
 			return DatabaseHelper.Instance.Connection.Table<MatchEvent> ()
-					.Count (x => x.MatchId == match.Id && (int) x.Type == (int) MatchEventType.EnemyGoal);
+					.Count (x => x.MatchId == match.Id && (int) x.Type == (int) MatchEventType.GoalAgainst);
 		}
 
 		public List<MatchEvent> GetGoalsForMatch(Match match) 
 		{
 			return DatabaseHelper.Instance.Connection.Table<MatchEvent> ()
-				.Where (x => x.MatchId == match.Id && ((int) x.Type == (int) MatchEventType.OwnGoal || (int) x.Type == (int) MatchEventType.EnemyGoal)).ToList ();
+				.Where (x => x.MatchId == match.Id && ((int) x.Type == (int) MatchEventType.GoalAhead || (int) x.Type == (int) MatchEventType.GoalAgainst)).ToList ();
 		}
 
 		public List<MatchEvent> GetCardsForMatch(Match match) 
@@ -186,11 +186,12 @@ namespace VelmeRex.Core.Services.MatchService
 			return DatabaseHelper.Instance.Connection.Table<MatchEvent> ()
 				.Where (x => 
 					x.MatchId == match.Id && 
-					((int) x.Type == (int) MatchEventType.YellowCard || 
-					 (int) x.Type == (int) MatchEventType.YellowCardAndThenRedCard ||
-					 (int) x.Type == (int) MatchEventType.RedCard ||
-					 (int) x.Type == (int) MatchEventType.SthWentVeryWrong_YellowCard ||
-					 (int) x.Type == (int) MatchEventType.IdiotCardAndIdiotOfTheGame)).ToList ();
+					((int) x.Type == (int) MatchEventType.GreenCardAhead || 
+					 (int) x.Type == (int) MatchEventType.GreenCardAgainst ||
+					 (int) x.Type == (int) MatchEventType.YellowCardAhead ||
+					 (int) x.Type == (int) MatchEventType.YellowCardAgainst ||
+					 (int) x.Type == (int) MatchEventType.RedCardAhead ||
+					 (int) x.Type == (int) MatchEventType.RedCardAgainst)).ToList ();
 		}
 
 		#region Private Methods

@@ -81,7 +81,7 @@ namespace VelmeRex.Core.Services.TestDataService
         {
             // The opponent set depends on the configured sport; both branches insert exactly four
             // opponents, which the match list below requires.
-            if (Configuration.SportType == SportType.Hockey)
+            if (Configuration.SportType == SportType.FieldHockey)
             {
                 DatabaseHelper.Instance.Connection.Insert(new Opponent
                 {

@@ -3,7 +3,6 @@ using Acr.UserDialogs;
 using Cirrious.CrossCore;
 using Cirrious.MvvmCross.ViewModels;
 using VelmeRex.Core.Infrastructure;
-using VelmeRex.Core.Infrastructure.PCL;
 using VelmeRex.Core.Services.NativeResolver;
 using VelmeRex.Core.Services.TextService;
 using VelmeRex.Core.ViewModels.Base;

@@ -2,7 +2,6 @@ using Acr.UserDialogs;
 using Cirrious.CrossCore;
 using Cirrious.MvvmCross.ViewModels;
 using VelmeRex.Core.Infrastructure;
-using VelmeRex.Core.Infrastructure.PCL;
 using VelmeRex.Core.Services.NativeResolver;
 using VelmeRex.Core.Services.TextService;
 using VelmeRex.Core.ViewModels.Base;
@@ -251,7 +250,7 @@ namespace VelmeRex.Core.ViewModels.FirstRun
                 // NrOfPlayersOptions and NrOfPlayerValues are parallel lists, so index i in both
                 // describes the same choice. Add and remove entries in pairs and in the same
                 // order. Soccer offers 11, 8 or 6 players; any other sport offers 11, 9 or 7.
-                if (Configuration.SportType == SportType.Soccer)
+                if (Configuration.SportType == SportType.Football)
                 {
                     NrOfPlayersOptions.Add("11 " + _playersText);
                     NrOfPlayerValues.Add(11);

@@ -187,7 +187,7 @@ namespace VelmeRex.Core.ViewModels.FirstRun
 			// starts at 35 and gives 35, 30, 25, 20, 15; every other sport starts at 45.
 			var minutesPerHalf = 45;
 
-			if (Configuration.SportType == SportType.Soccer)
+			if (Configuration.SportType == SportType.Football)
 				minutesPerHalf = 35;
 
 			for (var i = minutesPerHalf; i >= 15; i-= 5)
@@ -248,7 +248,7 @@ namespace VelmeRex.Core.ViewModels.FirstRun
 		{
 			// Half duration is stored in minutes during setup and in seconds on the team, so 35
 			// becomes 2100.
-			var team = new Team
+			var team = new Models.Team
 			{
 				Name = Session.Instance.InitialSetupContainer.TeamName,
 				DefaultHalfDurationInSeconds = Session.Instance.InitialSetupContainer.HalfDuration * 60,

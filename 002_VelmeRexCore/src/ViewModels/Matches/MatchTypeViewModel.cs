@@ -3,7 +3,6 @@ using VelmeRex.Core.Infrastructure;
 using VelmeRex.Core.Models;
 using VelmeRex.Core.Models.ViewModels;
 using VelmeRex.Core.Services;
-using VelmeRex.Core.Services.DataService;
 using VelmeRex.Core.Services.TextService;
 using VelmeRex.Core.ViewModels.Base;
 using VelmeRex.Core.ViewModels.Matches;

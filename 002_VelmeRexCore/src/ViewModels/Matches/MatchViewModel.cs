@@ -612,12 +612,12 @@ namespace VelmeRex.Core.ViewModels.Matches
 			int minutesMax = 45;
 			int minutesMin = 15;
 
-			if (Configuration.SportType == SportType.Soccer5x5)
+			if (Configuration.SportType == SportType.Football)
 				minutesMax = 35;
 
 			string durationText = _textService.GetLocalizedText("FirstRunStep4Duration");
 			// The options run from longest to shortest in 5 minute steps: 45, 40, ... 15 gives
-			// seven entries, and the small-sided variant gives 35 down to 15, five entries.
+			// seven entries, and football gives 35 down to 15, five entries.
 			// HalfDurationOptions and HalfDurationValues are filled together, so the same index
 			// means the same duration in both lists.
 			for (int i = minutesMax; i >= minutesMin; i -= 5)

@@ -59,7 +59,7 @@ namespace VelmeRex.Core.ViewModels.Settings
             {
                 // Squad sizes depend on the configured sport. Soccer offers 11, 8 and 6, and other
                 // sports offer 11, 9 and 7.
-                if(Configuration.SportType == SportType.Soccer)
+                if(Configuration.SportType == SportType.Football)
                 {
                     NrOfPlayersOptions.Add("11 " + _playersText);
                     // NrOfPlayersOptions and NrOfPlayerValues are parallel lists.
@@ -87,7 +87,7 @@ namespace VelmeRex.Core.ViewModels.Settings
 
                 var halfTime = 45;
                 // The longest half offered is 35 minutes for soccer and 45 minutes otherwise.
-                if(Configuration.SportType == SportType.Soccer)
+                if(Configuration.SportType == SportType.Football)
                 {
                     halfTime = 35;
                 }
@@ -107,9 +107,9 @@ namespace VelmeRex.Core.ViewModels.Settings
             }
         }
 
-        private Team _team;
+        private Models.Team _team;
 
-        public Team Team
+        public Models.Team Team
         {
             get { return _team; }
             set

@@ -4,7 +4,6 @@ using VelmeRex.Core.Infrastructure;
 using VelmeRex.Core.Models;
 using VelmeRex.Core.Models.Statistics;
 using VelmeRex.Core.Models.ViewModels;
-using VelmeRex.Core.Services.DataService;
 using VelmeRex.Core.Services.TextService;
 using VelmeRex.Core.ViewModels.Base;
 using VelmeRex.Core.ViewModels.Matches;

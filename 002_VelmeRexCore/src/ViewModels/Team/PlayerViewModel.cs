@@ -420,7 +420,7 @@ namespace VelmeRex.Core.ViewModels.Team
             _mvxPictureChooserTask = Mvx.Resolve<IMvxPictureChooserTask>();
             // The null check sits inside the using block. A using statement accepts a null
             // resource and simply skips disposal.
-            using (var bitmapStream = await _mvxPictureChooserTask.ChoosePictureFromLibraryAsync(1000, 70))
+            using (var bitmapStream = await _mvxPictureChooserTask.ChoosePictureFromLibrary(1000, 70))
             {
                 if (bitmapStream != null)
                 {

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using VelmeRex.Core.Infrastructure;
 using VelmeRex.Core.Models;
 using VelmeRex.Core.Services;
-using VelmeRex.Core.Services.Settings;
-using VelmeRex.Core.Services.DataService;
 using VelmeRex.Core.Services.TextService;
 using VelmeRex.Core.ViewModels.Base;
 using VelmeRex.Core.ViewModels.Team;

@@ -40,13 +40,13 @@ namespace VelmeRex.Core.Services.Statistics.Data
             //Haal data op
             if (matchType.HasValue)
             {
-                // MatchStatus is stored as an int column, so the enum is cast for the comparison.
+                // MatchStatus is compared enum to enum, which sqlite-net translates to its int column.
                 // Deleted and unplayed matches never count.
-                matches = DatabaseHelper.Instance.Connection.Table<Match>().Where(x => !x.IsDeleted && x.MatchStatus == (int)MatchStatus.Played && x.MatchType == matchType.Value).ToList();
+                matches = DatabaseHelper.Instance.Connection.Table<Match>().Where(x => !x.IsDeleted && x.MatchStatus == MatchStatus.Finished && x.MatchType == matchType.Value).ToList();
             }
             else
             {
-                matches = DatabaseHelper.Instance.Connection.Table<Match>().Where(x => !x.IsDeleted && x.MatchStatus == (int)MatchStatus.Played).ToList();
+                matches = DatabaseHelper.Instance.Connection.Table<Match>().Where(x => !x.IsDeleted && x.MatchStatus == MatchStatus.Finished).ToList();
             }
 
             int wins = 0;
@@ -251,11 +251,11 @@ namespace VelmeRex.Core.Services.Statistics.Data
             {
                 // The denominator is every played, non-deleted match, whether or not the player
                 // was listed for it.
-                maximumAmount = DatabaseHelper.Instance.Connection.Table<Match>().Where(x => !x.IsDeleted && x.MatchStatus == (int)MatchStatus.Played).Count();
+                maximumAmount = DatabaseHelper.Instance.Connection.Table<Match>().Where(x => !x.IsDeleted && x.MatchStatus == MatchStatus.Finished).Count();
             }
             else
             {
-                maximumAmount = DatabaseHelper.Instance.Connection.Table<Match>().Where(x => !x.IsDeleted && x.MatchStatus == (int)MatchStatus.Played && x.MatchType == matchType.Value).Count();
+                maximumAmount = DatabaseHelper.Instance.Connection.Table<Match>().Where(x => !x.IsDeleted && x.MatchStatus == MatchStatus.Finished && x.MatchType == matchType.Value).Count();
             }
 
             // maximumAmount is a double, so this compares with 0.0. Returning here prevents a NaN

@@ -85,10 +85,8 @@ namespace VelmeRex.Core.Services.Statistics.PlotModels
                         color = SiOxyColors.SiColors[2];
                     }
 
-                    pieSeries.Slices.Add(new PieSlice()
+                    pieSeries.Slices.Add(new PieSlice(stat.Count.ToString(), stat.Count)
                     {
-                        Label = stat.Count.ToString(),
-                        Value = stat.Count,
                         Fill = color
                     });
 

@@ -6,16 +6,13 @@ using Cirrious.CrossCore.Platform;
 using Cirrious.MvvmCross.Plugins.Messenger;
 using Cirrious.MvvmCross.ViewModels;
 using VelmeRex.Core.Models;
-using VelmeRex.Core.Services.AnalysisService;
 using VelmeRex.Core.Services.MatchService;
 using VelmeRex.Core.Services.TeamService;
 using VelmeRex.Core.Services.TextService;
-using VelmeRex.Core.ViewModels.Analysis;
 using VelmeRex.Core.ViewModels.Base;
 using VelmeRex.Core.ViewModels.Dashboard.Widgets;
 using VelmeRex.Core.ViewModels.Matches;
 using VelmeRex.Core.ViewModels.Matches.PlayMatch;
-using VelmeRex.Core.ViewModels.TimeLine;
 
 namespace VelmeRex.Core.ViewModels.Dashboard.Widgets
 {
@@ -347,9 +344,9 @@ namespace VelmeRex.Core.ViewModels.Dashboard.Widgets
         public void GoToAddMatch()
         {
             var mvxBundle = new MvxBundle();
-            // An id of -1 together with the Add type opens the match screen for a new match.
+            // An id of -1 opens the match screen for a new match, of the default Competition type.
             mvxBundle.Data.Add("id", "-1");
-            mvxBundle.Data.Add("type", string.Empty + (int)MatchViewModel.Type.Add);
+            mvxBundle.Data.Add("type", string.Empty + (int)MatchType.Competition);
 
             ShowViewModel<MatchViewModel>(mvxBundle);
         }

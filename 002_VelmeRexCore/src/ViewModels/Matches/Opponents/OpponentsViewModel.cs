@@ -426,7 +426,7 @@ namespace VelmeRex.Core.ViewModels.Matches.Opponents
         private async void OnOpponentAddedMessage()
         {
             // Hack: wait until opponent list has been shown.
-            if (Session.Instance.Platform == Core.Enumerations.Platform.Android)
+            if (Session.Instance.Platform == Core.Infrastructure.Platform.Android)
             {
                 // Android only: waits 500 ms so the toast appears over the list after the modal
                 // detail screen closes.
@@ -439,7 +439,7 @@ namespace VelmeRex.Core.ViewModels.Matches.Opponents
         private async void OnOpponentSavedMessage()
         {
             // Hack: wait until opponent list has been shown.
-            if (Session.Instance.Platform == Core.Enumerations.Platform.Android)
+            if (Session.Instance.Platform == Core.Infrastructure.Platform.Android)
             {
                 await Task.Delay(500);
             }

@@ -518,7 +518,7 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch
             if (Match.HomeMatch)
             {
                 ITeamService teamService = Mvx.Resolve<ITeamService>();
-                Team self = teamService.GetTeam();
+                Models.Team self = teamService.GetTeam();
                 Weather = await weatherService.GetForeCast(self.City, self.Country, predictDay);
             }
             else

@@ -24,7 +24,7 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch
         private readonly ITextService _textService;
         private MatchLineUpWidgetViewModel _matchLineUpWidgetViewModel;
         private string _buttonText;
-        private Match _match;
+        private Models.Match _match;
         private ICommand _doneCommand;
 
         public MatchPreparationViewModel()
@@ -70,7 +70,7 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch
             }
         }
 
-        public Match Match
+        public Models.Match Match
         {
             get { return this._match; }
             set

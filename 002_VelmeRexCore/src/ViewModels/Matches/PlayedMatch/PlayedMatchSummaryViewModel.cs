@@ -374,7 +374,7 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayedMatch
             MailText = _textService.GetLocalizedText("MailMatch");
             // Both branches use the same corners label. Only the penalties label depends on the
             // sport.
-            if (Configuration.SportType == SportType.Hockey)
+            if (Configuration.SportType == SportType.FieldHockey)
             {
                 CornersText = _textService.GetLocalizedText("PenaltyCorners");
                 PenaltiesText = _textService.GetLocalizedText("HockeyPenalties");

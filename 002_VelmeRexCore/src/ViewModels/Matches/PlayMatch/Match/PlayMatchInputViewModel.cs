@@ -972,13 +972,13 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch.Match
             // The start and weather events are recorded only on the first kick-off. Resuming after
             // half time records only SecondHalfStarted. In any other status, only the timer
             // restarts.
-            if (Status == MatchStatus.NotStarted)
+            if (Status == MatchStatus.Planned)
             {
                 var sendTrackAnalytics = string.Empty;
                 sendTrackAnalytics += "Match: '" + Match.FormattedTitle + "'";
                 Mvx.Resolve<INativeResolverService>().TrackEvent("MatchStarted", sendTrackAnalytics);
 
-                // This is called while Status is still NotStarted, so these events get minute 1
+                // This is called while Status is still Planned, so these events get minute 1
                 // from GetMinute. Both are inserted at the top, so FirstHalfStarted ends up listed
                 // above MatchStarted.
                 AddMatchStartEvent();
@@ -1463,7 +1463,7 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch.Match
         {
             var timeSpan = EndOffHalf - DateTime.Now;
 
-            if (Status == MatchStatus.NotStarted)
+            if (Status == MatchStatus.Planned)
             {
                 // Events logged before kick-off count as minute 1.
                 return 1;

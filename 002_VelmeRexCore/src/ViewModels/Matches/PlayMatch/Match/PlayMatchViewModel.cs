@@ -189,7 +189,7 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch.Match
         {
             if (await UserDialogs.Instance.ConfirmAsync(ExitMessage, ExitTitle))
             {
-				Close();
+				Close(this);
                 return true;
             }
             

@@ -61,8 +61,8 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch.Widgets
             }
         }
 
-        private Match _match;
-        public Match Match
+        private Models.Match _match;
+        public Models.Match Match
         {
             get { return _match; }
             set
@@ -75,8 +75,8 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch.Widgets
             }
         }
 
-        private Team _team;
-        public Team Team
+        private Models.Team _team;
+        public Models.Team Team
         {
             get { return _team; }
             set

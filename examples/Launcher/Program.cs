@@ -1,0 +1,25 @@
+// The start: does what Android does when the app icon is tapped, and no more. It makes the
+// application context, creates the MainLauncher activity and runs its create step (which runs the
+// app's Setup and its app start), then prints the view and view model that came up.
+using System;
+using System.Linq;
+using Android.App;
+using Cirrious.MvvmCross.Views;
+using VelmeRex.Core.ViewModels.Base;
+
+class Program
+{
+    static void Main()
+    {
+        Application.Context = new Application();
+        var mainLauncher = typeof(VelmeRex.Android.Setup).Assembly.GetTypes()
+            .Single(t => (Attribute.GetCustomAttribute(t, typeof(ActivityAttribute)) as ActivityAttribute)?.MainLauncher == true);
+        ((Activity)Activator.CreateInstance(mainLauncher)).PerformCreate(null);
+
+        var view = ActivityHost.Top;
+        var viewModel = (view as IMvxView)?.ViewModel;
+        Console.WriteLine("View: " + view?.GetType().FullName);
+        Console.WriteLine("ViewModel: " + viewModel?.GetType().FullName);
+        Console.WriteLine("Title: " + (viewModel as BaseViewModel)?.Title);
+    }
+}
