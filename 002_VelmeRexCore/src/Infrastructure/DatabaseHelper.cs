@@ -88,6 +88,7 @@ namespace VelmeRex.Core.Infrastructure
         oldConnection.CreateTable<LegacyMatch>();
         oldConnection.CreateTable<LegacyPlayer>();
         oldConnection.CreateTable<LegacyPresence>();
+        oldConnection.CreateTable<MatchEvent>();
 
         Mvx.Resolve<INativeResolverService>().TrackEvent("UpgradeStarted", string.Empty);
 
@@ -100,7 +101,7 @@ namespace VelmeRex.Core.Infrastructure
             Minute = r.Minute,
             Text = r.Remark
           };
-          Connection.Insert(note);
+          Connection.InsertOrReplace(note);
         }
 
         foreach (LegacyOpponent r in oldConnection.Table<LegacyOpponent>())
@@ -110,7 +111,7 @@ namespace VelmeRex.Core.Infrastructure
             Id = r.Id,
             TeamName = r.Name
           };
-          Connection.Insert(opponent);
+          Connection.InsertOrReplace(opponent);
         }
 
         // Presences are loaded once and filtered per match below rather than queried per match.
@@ -132,7 +133,7 @@ namespace VelmeRex.Core.Infrastructure
             IsStriker = r.Striker,
             IsDeleted = r.IsDeleted,
           };
-          Connection.Insert(player);
+          Connection.InsertOrReplace(player);
         }
 
         foreach (LegacyMatch r in oldConnection.Table<LegacyMatch>())
@@ -159,7 +160,7 @@ namespace VelmeRex.Core.Infrastructure
               break;
           }
 
-          Connection.Insert(newMatch);
+          Connection.InsertOrReplace(newMatch);
 
           IMatchPlayService matchPlayService = Mvx.Resolve<IMatchPlayService>();
           // The match player list must be built before presences are applied, since only existing
@@ -187,7 +188,7 @@ namespace VelmeRex.Core.Infrastructure
         // keeping their ids.
         foreach (MatchEvent r in oldConnection.Table<MatchEvent>())
         {
-          Connection.Insert(r);
+          Connection.InsertOrReplace(r);
         }
 
         oldConnection.Close();
