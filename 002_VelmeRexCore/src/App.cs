@@ -40,8 +40,8 @@ namespace VelmeRex.Core
           }
           else
           {
-            // Session temperature unit is only restored when a team exists; on first run it keeps
-            // its default.
+            // Session temperature unit is only restored when a team exists; on first run the
+            // wizard's last step sets it.
             Session.Instance.TemperatureUnit = t.TemperatureUnit;
             RegisterAppStart<MainViewModel>();
           }

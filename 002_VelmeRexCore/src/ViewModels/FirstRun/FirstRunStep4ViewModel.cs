@@ -266,6 +266,7 @@ namespace VelmeRex.Core.ViewModels.FirstRun
 				team.TemperatureUnit = TemperatureUnit.Fahrenheit;
 
 			_teamService.Create(team);
+			Session.Instance.TemperatureUnit = team.TemperatureUnit;
 
 			// These details are collected here, but the tracked event below is sent with an empty
 			// string rather than this dictionary.
