@@ -47,6 +47,15 @@ namespace VelmeRex.Core.Services.TestDataService
 
             DatabaseHelper.Instance.Connection.DropTable<MatchPlayer>();
             DatabaseHelper.Instance.Connection.CreateTable<MatchPlayer>();
+
+            DatabaseHelper.Instance.Connection.DropTable<LinedUpPlayer>();
+            DatabaseHelper.Instance.Connection.CreateTable<LinedUpPlayer>();
+
+            DatabaseHelper.Instance.Connection.DropTable<MatchEvent>();
+            DatabaseHelper.Instance.Connection.CreateTable<MatchEvent>();
+
+            DatabaseHelper.Instance.Connection.DropTable<Note>();
+            DatabaseHelper.Instance.Connection.CreateTable<Note>();
         }
 
         private void FillTeam()
@@ -238,15 +247,15 @@ namespace VelmeRex.Core.Services.TestDataService
                 new MatchEvent { MatchId = 1, Type = MatchEventType.HalfTime, Minute = 35 },
                 new MatchEvent { MatchId = 1, Type = MatchEventType.SecondHalfStarted, Minute = 36 },
                 new MatchEvent { MatchId = 1, Type = MatchEventType.GoalAhead, SecondaryEventId = players[6].Id, PayLoad="0|"+players[6].Id+"|"+players[6].Name, Minute = 45 },
-                new MatchEvent { MatchId = 1, Type = MatchEventType.YellowCardAhead, SecondaryEventId = players[10].Id, PayLoad=players[10].Id+"|"+players[3].Name, Minute = 57},
+                new MatchEvent { MatchId = 1, Type = MatchEventType.YellowCardAhead, SecondaryEventId = players[10].Id, PayLoad=players[10].Id+"|"+players[10].Name, Minute = 57},
                 new MatchEvent { MatchId = 1, Type = MatchEventType.GoalAhead, SecondaryEventId = players[7].Id, PayLoad="0|"+players[7].Id+"|"+players[7].Name, Minute = 69 },
                 new MatchEvent { MatchId = 1, Type = MatchEventType.MatchEnded, Minute = 70 },
                 
                 // Match 2
                 new MatchEvent { MatchId = 2, Type = MatchEventType.FirstHalfStarted, Minute = 1 },                
                 new MatchEvent { MatchId = 2, Type = MatchEventType.HalfTime, Minute = 35 },
-                new MatchEvent { MatchId = 2, Type = MatchEventType.GreenCardAhead, SecondaryEventId = players[2].Id, PayLoad=players[2].Name+"|"+players[3].Name, Minute = 32},
-                new MatchEvent { MatchId = 2, Type = MatchEventType.YellowCardAhead, SecondaryEventId = players[2].Id, PayLoad=players[2].Name+"|"+players[3].Name, Minute = 34},
+                new MatchEvent { MatchId = 2, Type = MatchEventType.GreenCardAhead, SecondaryEventId = players[2].Id, PayLoad=players[2].Id+"|"+players[2].Name, Minute = 32},
+                new MatchEvent { MatchId = 2, Type = MatchEventType.YellowCardAhead, SecondaryEventId = players[2].Id, PayLoad=players[2].Id+"|"+players[2].Name, Minute = 34},
                 new MatchEvent { MatchId = 2, Type = MatchEventType.SecondHalfStarted, Minute = 36 },                
                 new MatchEvent { MatchId = 2, Type = MatchEventType.GoalAgainst, SecondaryEventId = 3, PayLoad="0||NR 3", Minute = 42 },
                 new MatchEvent { MatchId = 2, Type = MatchEventType.MatchEnded, Minute = 70 },                
@@ -265,7 +274,7 @@ namespace VelmeRex.Core.Services.TestDataService
                 new MatchEvent { MatchId = 4, Type = MatchEventType.GoalAhead, SecondaryEventId = players[11].Id, PayLoad="0|"+players[11].Id+"|"+players[11].Name, Minute = 33 },
                 new MatchEvent { MatchId = 4, Type = MatchEventType.HalfTime, Minute = 35 },
                 new MatchEvent { MatchId = 4, Type = MatchEventType.SecondHalfStarted, Minute = 36 },
-                new MatchEvent { MatchId = 4, Type = MatchEventType.RedCardAhead, SecondaryEventId = players[4].Id, PayLoad=players[4].Name+"|"+players[4].Id, Minute = 49},
+                new MatchEvent { MatchId = 4, Type = MatchEventType.RedCardAhead, SecondaryEventId = players[4].Id, PayLoad=players[4].Id+"|"+players[4].Name, Minute = 49},
                 new MatchEvent { MatchId = 4, Type = MatchEventType.MatchEnded, Minute = 70 },                
             };
 
