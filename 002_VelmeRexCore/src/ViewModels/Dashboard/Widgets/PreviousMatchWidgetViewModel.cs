@@ -190,19 +190,19 @@ namespace VelmeRex.Core.ViewModels.Dashboard.Widgets
 				var goalsScored = _matchService.GetGoalsAheadCountForMatch(PreviousMatch);
 				var goalsConceded = _matchService.GetGoalsAgainstCountForMatch(PreviousMatch);
 
-				// Home matches list the opponent first, so the score is written in the same order
-				// as the names.
+				// Home matches list the team first, as Match.FormattedTitle does, so the score is
+				// written in the same order as the names.
 				if (PreviousMatch.HomeMatch)
 				{
-					FormattedMatch = string.Format("{0} - {1}", PreviousMatch.Opponent.FormattedName, Session.Instance.TeamName);
-					// For a home match won 3 to 1 the names read "Opponent - Team" and this gives
+					FormattedMatch = string.Format("{0} - {1}", Session.Instance.TeamName, PreviousMatch.Opponent.FormattedName);
+					// For a home match won 3 to 1 the names read "Team - Opponent" and this gives
 					// "3 - 1".
 					ResultText = string.Format("{0} - {1}", goalsScored, goalsConceded);
 				}
 				else
 				{
-					FormattedMatch = string.Format("{0} - {1}", Session.Instance.TeamName, PreviousMatch.Opponent.FormattedName);
-					// Away matches put the team name first, so the two counts are swapped to keep
+					FormattedMatch = string.Format("{0} - {1}", PreviousMatch.Opponent.FormattedName, Session.Instance.TeamName);
+					// Away matches put the opponent first, so the two counts are swapped to keep
 					// the score aligned with the names.
 					ResultText = string.Format("{0} - {1}", goalsConceded, goalsScored);
 				}
