@@ -597,7 +597,7 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayedMatch
                 {
                     // A minute mark follows each minute. Example: minute 12 and text "Press" give
                     // "12' Press<br/>".
-                    notes = notes + me.FormattedMinute + "' " + me.Text + "<br/>";
+                    notes = notes + me.Minute + "' " + me.Text + "<br/>";
                 }
             }
             else
