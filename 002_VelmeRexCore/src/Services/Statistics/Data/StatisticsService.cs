@@ -305,15 +305,15 @@ namespace VelmeRex.Core.Services.Statistics.Data
             {
                 // Card types are 8, 10 and 12, read as GreenCards, YellowCards and RedCards. Each
                 // subquery counts one player's events of one type.
-                query += "(Select Count(*) from matchEvent where Player.Id = MatchEvent.secondaryEventId and MatchEvent.type = 8 and Match.IsDeleted=0 and Match.MatchType=" + (int)matchType.Value + ") as GreenCards, "
-                + "(Select Count(*) from matchEvent where Player.Id = MatchEvent.secondaryEventId and MatchEvent.type = 10 and Match.IsDeleted=0 and Match.MatchType=" + (int)matchType.Value + ") as YellowCards, "
-                + "(Select Count(*) from matchEvent where Player.Id = MatchEvent.secondaryEventId and MatchEvent.type = 12 and Match.IsDeleted=0 and Match.MatchType=" + (int)matchType.Value + ") as RedCards ";
+                query += "(Select Count(*) from matchEvent left join Match on Match.id = MatchEvent.matchId where Player.Id = MatchEvent.secondaryEventId and MatchEvent.type = 8 and Match.IsDeleted=0 and Match.MatchType=" + (int)matchType.Value + ") as GreenCards, "
+                + "(Select Count(*) from matchEvent left join Match on Match.id = MatchEvent.matchId where Player.Id = MatchEvent.secondaryEventId and MatchEvent.type = 10 and Match.IsDeleted=0 and Match.MatchType=" + (int)matchType.Value + ") as YellowCards, "
+                + "(Select Count(*) from matchEvent left join Match on Match.id = MatchEvent.matchId where Player.Id = MatchEvent.secondaryEventId and MatchEvent.type = 12 and Match.IsDeleted=0 and Match.MatchType=" + (int)matchType.Value + ") as RedCards ";
             }
             else /* zonder match type waarde */
             {
-                query += "(Select Count(*) from matchEvent where Player.Id = MatchEvent.secondaryEventId and MatchEvent.type = 8  and Match.IsDeleted=0) as GreenCards, "
-                + "(Select Count(*) from matchEvent where Player.Id = MatchEvent.secondaryEventId and MatchEvent.type = 10 and Match.IsDeleted=0) as YellowCards, "
-                + "(Select Count(*) from matchEvent where Player.Id = MatchEvent.secondaryEventId and MatchEvent.type = 12 and Match.IsDeleted=0) as RedCards ";
+                query += "(Select Count(*) from matchEvent left join Match on Match.id = MatchEvent.matchId where Player.Id = MatchEvent.secondaryEventId and MatchEvent.type = 8  and Match.IsDeleted=0) as GreenCards, "
+                + "(Select Count(*) from matchEvent left join Match on Match.id = MatchEvent.matchId where Player.Id = MatchEvent.secondaryEventId and MatchEvent.type = 10 and Match.IsDeleted=0) as YellowCards, "
+                + "(Select Count(*) from matchEvent left join Match on Match.id = MatchEvent.matchId where Player.Id = MatchEvent.secondaryEventId and MatchEvent.type = 12 and Match.IsDeleted=0) as RedCards ";
             }
 
             query += "from MatchEvent "
