@@ -1,0 +1,148 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using VelmeRex.Core;
+using VelmeRex.Core.Models;
+using VelmeRex.Core.ViewModels;
+using VelmeRex.Core.ViewModels.Base;
+using VelmeRex.Core.ViewModels.Dashboard.Widgets;
+using VelmeRex.Core.ViewModels.Matches;
+using VelmeRex.Core.ViewModels.Matches.PlayMatch;
+using Xunit;
+using static VelmeRex.Tests.MatchReviewTestData;
+
+namespace VelmeRex.Tests
+{
+    [Collection("App")]
+    public class DashboardTests
+    {
+        private readonly AppFixture _app;
+
+        public DashboardTests(AppFixture app) { _app = app; }
+
+        /// <summary>Starts the app and loads the dashboard's widgets one by one, as its view does on start.</summary>
+        private async Task<DashboardViewModel> LoadDashboard()
+        {
+            var dashboard = Assert.IsType<MainViewModel>(_app.Start()).DashboardViewModel;
+            foreach (IWidgetViewModel widget in dashboard.Widgets)
+                await widget.LoadData();
+            return dashboard;
+        }
+
+        [Fact]
+        public async Task TheDashboardShowsTheNextAndPreviousMatchTheTopScorersAndTheFeedbackCard()
+        {
+            AppFixture.EmptyDatabase();
+            Team("Hurricanes");
+            var scorers = new[] { "Ann", "Bo", "Cas", "Dex" }.Select((name, i) => Player(name, i + 1)).ToArray();
+            var opponent = Opponent("Oranje Zwart", "H4");
+            var playedLast = Match(opponent, true, MatchType.Competition, MatchStatus.Finished, DateTime.Now.AddDays(-14));
+            var playedFirst = Match(opponent, false, MatchType.Friendly, MatchStatus.Finished, DateTime.Now.AddDays(-21));
+            Event(playedFirst, MatchEventType.GoalAhead, 3, scorers[0]);
+            Event(playedFirst, MatchEventType.MatchEnded, 70);
+            for (var i = 1; i < scorers.Length; i++)
+                for (var goal = 0; goal <= i; goal++)
+                    Event(playedLast, MatchEventType.GoalAhead, 10 * i + goal, scorers[i]);
+            Event(playedLast, MatchEventType.GoalAgainst, 50, Unknown);
+            Event(playedLast, MatchEventType.MatchEnded, 70);
+            Match(opponent, true, MatchType.Competition, MatchStatus.Planned, DateTime.Now.AddDays(20));
+            var next = Match(opponent, false, MatchType.Friendly, MatchStatus.Planned, DateTime.Now.AddHours(5).AddSeconds(30));
+
+            var dashboard = await LoadDashboard();
+            var shown = MatchReviewDispatcher.Register();
+            Assert.Equal("Home", dashboard.Title);
+            var nextMatch = Assert.IsType<NextMatchWidgetViewModel>(dashboard.Widgets[0]);
+            var previousMatch = Assert.IsType<PreviousMatchWidgetViewModel>(dashboard.Widgets[1]);
+            var feedback = Assert.IsType<FeedbackWidgetViewModel>(dashboard.Widgets[2]);
+            var topScorers = Assert.IsType<TopScorersWidgetViewModel>(dashboard.Widgets[3]);
+
+            Assert.True(nextMatch.IsLoaded);
+            Assert.Equal(("Next match", "Oranje Zwart H4 - Hurricanes", "Go to match"), (nextMatch.NextMatchText, nextMatch.FormattedMatch, nextMatch.ButtonText));
+            Assert.Matches(@"^Starts in 5:00:[0-3]\d$", nextMatch.NextMatchCountDown);
+            nextMatch.GoToNextMatch();
+            Assert.Equal(next.Id, shown.Last<MatchActionViewModel>().Match.Id);
+            nextMatch.CancelCountDown();
+
+            Assert.True(previousMatch.IsLoaded && !previousMatch.NoMatch);
+            Assert.Equal("Previous match", previousMatch.PreviousMatchText);
+            Assert.Equal(("Hurricanes - Oranje Zwart H4", "9 - 1"), (previousMatch.FormattedMatch, previousMatch.ResultText));
+            previousMatch.GoToMatch();
+            Assert.Equal(playedLast.Id, shown.Last<MatchActionViewModel>().Match.Id);
+
+            Assert.Equal(("Top scorers", "Show all"), (topScorers.TitleText, topScorers.ButtonText));
+            Assert.Equal(new[] { "Dex 4  goals", "Cas 3  goals", "Bo 2  goals" }, topScorers.TopScorers.Select(t => t.Name + " " + t.Count));
+            topScorers.ShowAllCommand.Execute(null);
+            shown.Last<TopScorersViewModel>();
+
+            Assert.Equal(("Feedback", "Give feedback"), (feedback.Title, feedback.ButtonText));
+            Assert.Equal("Do you enjoy using Hockey Insights, or do you have an idea to make it better? Let us know!", feedback.ContentText);
+            feedback.GoToFeedbackView();
+            shown.Last<FeedbackViewModel>();
+        }
+
+        [Fact]
+        public async Task ThePreviousAwayMatchReadsItsScoreInTheOrderOfTheNames()
+        {
+            AppFixture.EmptyDatabase();
+            Team("Hurricanes");
+            var match = Match(Opponent("Basko", "H3"), false, MatchType.Competition, MatchStatus.Finished, DateTime.Now.AddDays(-7));
+            Event(match, MatchEventType.GoalAhead, 10, Player("Jan", 9));
+            Event(match, MatchEventType.GoalAgainst, 20, Unknown);
+            Event(match, MatchEventType.GoalAgainst, 30, Unknown);
+            Event(match, MatchEventType.GoalAgainst, 40, Unknown);
+            Event(match, MatchEventType.MatchEnded, 70);
+
+            var previousMatch = (PreviousMatchWidgetViewModel)(await LoadDashboard()).Widgets[1];
+            Assert.Equal(match.Id, previousMatch.PreviousMatch.Id);
+            Assert.Equal((previousMatch.PreviousMatch.FormattedTitle, "3 - 1"), (previousMatch.FormattedMatch, previousMatch.ResultText));
+            Assert.Equal("Basko H3 - Hurricanes", previousMatch.FormattedMatch);
+        }
+
+        [Fact]
+        public async Task WithoutMatchesTheWidgetsShowTheirEmptyTextsAndTheButtonAddsAMatch()
+        {
+            AppFixture.EmptyDatabase();
+            Team();
+            Player("Jan", 9);
+
+            var dashboard = await LoadDashboard();
+            var shown = MatchReviewDispatcher.Register();
+            var nextMatch = (NextMatchWidgetViewModel)dashboard.Widgets[0];
+            Assert.True(nextMatch.NoMatch && nextMatch.IsLoaded);
+            Assert.Equal(("No upcoming matches planned.", "Add a match"), (nextMatch.NoMatchesText, nextMatch.ButtonText));
+            Assert.Null(nextMatch.Weather);
+            nextMatch.GoToAddMatch();
+            var newMatch = shown.Last<MatchViewModel>();
+            Assert.True(newMatch.IsNewMatch);
+            Assert.Equal(MatchType.Competition, newMatch.Match.MatchType);
+
+            var previousMatch = (PreviousMatchWidgetViewModel)dashboard.Widgets[1];
+            Assert.True(previousMatch.NoMatch);
+            Assert.Equal(("No matches played yet.", string.Empty), (previousMatch.FormattedMatch, previousMatch.ResultText));
+
+            var topScorers = (TopScorersWidgetViewModel)dashboard.Widgets[3];
+            Assert.True(topScorers.NoData);
+            Assert.Equal("No goals scored yet.", topScorers.NoDataText);
+            topScorers.ShowAllCommand.Execute(null);
+            Assert.Single(shown.Shown);
+        }
+
+        [Fact]
+        public async Task TheCountdownNamesTheDaysBeyondADayAndShowsADashForAPlannedMatchThatIsPast()
+        {
+            AppFixture.EmptyDatabase();
+            Team();
+            var opponent = Opponent("Nuenen", "H2");
+            Match(opponent, true, MatchType.Competition, MatchStatus.Planned, DateTime.Now.AddDays(3).AddHours(2).AddSeconds(30));
+
+            var nextMatch = (NextMatchWidgetViewModel)(await LoadDashboard()).Widgets[0];
+            nextMatch.CancelCountDown();
+            Assert.Matches(@"^Starts in 3 day\(s\) and 2:00:[0-3]\d$", nextMatch.NextMatchCountDown);
+
+            Match(opponent, false, MatchType.Friendly, MatchStatus.Planned, DateTime.Now.AddHours(-3));
+            nextMatch = (NextMatchWidgetViewModel)(await LoadDashboard()).Widgets[0];
+            Assert.Equal("-", nextMatch.NextMatchCountDown);
+            Assert.False(nextMatch.NoMatch);
+        }
+    }
+}
