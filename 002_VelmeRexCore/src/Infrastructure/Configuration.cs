@@ -18,5 +18,14 @@ namespace VelmeRex.Core.Infrastructure
       get { return SportType.FieldHockey; }
     }
 
+    /// <summary>
+    /// Base address of the weather web service; the environment variable VELMEREX_WEATHER_URL
+    /// replaces it.
+    /// </summary>
+    public static string WeatherUrl
+    {
+      get { return System.Environment.GetEnvironmentVariable("VELMEREX_WEATHER_URL") ?? "http://api.openweathermap.org/data/2.5"; }
+    }
+
   }
 }

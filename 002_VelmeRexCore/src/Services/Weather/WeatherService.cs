@@ -3,6 +3,7 @@ using System.Net;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using VelmeRex.Core.Models;
+using VelmeRex.Core.Infrastructure;
 using System.IO;
 using System.Globalization;
 
@@ -25,7 +26,7 @@ namespace VelmeRex.Core.Services.Weather
         {
             try
             {
-                var url = string.Format("http://api.openweathermap.org/data/2.5/weather?q={0},{1}&APPID=YOUR_OPENWEATHERMAP_APP_ID",city,country);
+                var url = string.Format("{2}/weather?q={0},{1}&APPID=YOUR_OPENWEATHERMAP_APP_ID",city,country,Configuration.WeatherUrl);
 
                 var request = WebRequest.Create(new Uri(url));
                 request.ContentType = "application/json";
@@ -80,7 +81,7 @@ namespace VelmeRex.Core.Services.Weather
                 if (days > 14)
                     return null;
 
-                var url = string.Format("http://api.openweathermap.org/data/2.5/forecast/daily?q={0},{1}&mode=xml&APPID=YOUR_OPENWEATHERMAP_APP_ID&cnt=14", city,country);
+                var url = string.Format("{2}/forecast/daily?q={0},{1}&mode=xml&APPID=YOUR_OPENWEATHERMAP_APP_ID&cnt=14", city,country,Configuration.WeatherUrl);
 
                 var request = WebRequest.Create(new Uri(url));
                 request.ContentType = "application/json";
