@@ -277,10 +277,10 @@ namespace VelmeRex.Core.ViewModels.Dashboard.Widgets
         {
             if(NextMatch.Scheduled >= DateTime.Now)
             {
-                TimeSpan timeSpan = NextMatch.Scheduled - DateTime.Now;
+                TimeSpan timeSpan = NextMatch.Scheduled.Date - DateTime.Now.Date;
                 int days = 0;
-                // Whole days until kickoff, rounded down; e.g. 2.7 days gives 2, under one day
-                // gives 0.
+                // Calendar days from today to the match day; e.g. a match tomorrow morning gives 1,
+                // even when it is under 24 hours away.
                 if (timeSpan.TotalDays > 0)
                 {
                     days = (int)System.Math.Floor(timeSpan.TotalDays);

@@ -503,9 +503,9 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch
                 return;
             }
 
-            // Whole days until kickoff, rounded down. For example, 2.7 days ahead gives day 2, and
-            // anything under one day gives day 0.
-            TimeSpan difference = Match.Scheduled - DateTime.Now;
+            // Calendar days from today to the match day, the day the forecast is looked up by. For
+            // example, a match tomorrow morning gives day 1, even when it is under 24 hours away.
+            TimeSpan difference = Match.Scheduled.Date - DateTime.Now.Date;
             int predictDay = 0;
             if (difference.TotalDays > 0)
             {
