@@ -1,0 +1,178 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Net.Http;
+using System.Text.Json;
+using System.Threading.Tasks;
+using System.Xml.Linq;
+using Cirrious.CrossCore;
+using Cirrious.MvvmCross.ViewModels;
+using Microsoft.AspNetCore.Builder;
+using VelmeRex.Core.Converters;
+using VelmeRex.Core.Infrastructure;
+using VelmeRex.Core.Models;
+using VelmeRex.Core.Services.MatchPlayService;
+using VelmeRex.Core.ViewModels.Dashboard.Widgets;
+using VelmeRex.Core.ViewModels.Matches.PlayedMatch;
+using VelmeRex.Core.ViewModels.Matches.PlayMatch;
+using VelmeRex.Core.ViewModels.Matches.PlayMatch.Match;
+using Xunit;
+
+namespace VelmeRex.Tests
+{
+    [Collection("App")]
+    public class WeatherTests : IClassFixture<WeatherTests.Server>
+    {
+        /// <summary>Runs stubs/WeatherServer on a free loopback port and points VELMEREX_WEATHER_URL at it.</summary>
+        public class Server : IDisposable
+        {
+            private readonly WebApplication _app = global::WeatherServer.Create(new[] { "--urls", "http://127.0.0.1:0" });
+            private readonly string _before = Environment.GetEnvironmentVariable("VELMEREX_WEATHER_URL");
+
+            public Server()
+            {
+                _app.StartAsync().Wait();
+                Environment.SetEnvironmentVariable("VELMEREX_WEATHER_URL", _app.Urls.First());
+            }
+
+            public void Dispose()
+            {
+                Environment.SetEnvironmentVariable("VELMEREX_WEATHER_URL", _before);
+                _app.StopAsync().Wait();
+                _app.DisposeAsync().AsTask().Wait();
+            }
+        }
+
+        private static readonly Dictionary<string, string> Texts = new Dictionary<string, string>
+        {
+            ["01"] = "clear sky", ["02"] = "a few clouds", ["03"] = "scattered clouds", ["04"] = "broken clouds",
+            ["09"] = "showers", ["10"] = "rain", ["11"] = "thunderstorm", ["50"] = "mist",
+        };
+
+        private readonly AppFixture _app;
+
+        public WeatherTests(AppFixture app) { _app = app; }
+
+        [Fact]
+        public async Task MatchScreenShowsTheMatchDayForecastAndKickOffLogsTheCurrentWeatherForThePlayedMatch()
+        {
+            var match = Plan("Utrecht", "NL", "Antwerpen", "BE", DateTime.Today.AddDays(3).AddHours(14.5), home: true);
+
+            var action = Load<MatchActionViewModel>(match.Id);
+            await action.GetWeather();
+            Assert.Equal(Shown(await Forecast("Utrecht,NL", match.Scheduled)), action.FormattedWeather);
+
+            var play = Load<PlayMatchViewModel>(match.Id);
+            play.PlayMatchInputViewModel.StartHalf();
+            await Wait(() => play.PlayMatchInputViewModel.MatchEvents.FirstOrDefault(e => e.Type == MatchEventType.Weather));
+            play.PlayMatchInputViewModel.CancelTimer();
+            Mvx.Resolve<IMatchPlayService>().SaveMatchEvents(match, play.PlayMatchInputViewModel.MatchEvents);
+
+            var played = Load<PlayedMatchViewModel>(match.Id);
+            played.PlayedMatchEventsViewModel.LoadData();
+            Assert.Equal(Shown(await Current("Utrecht,NL")),
+                played.PlayedMatchEventsViewModel.MatchEvents.Single(e => e.Type == MatchEventType.Weather).Description);
+        }
+
+        [Fact]
+        public void TemperatureIsShownInTheTeamsUnitFromKelvin()
+        {
+            Plan(null, null, null, null, DateTime.Today.AddDays(1), home: true, unit: TemperatureUnit.Celcius);
+            Assert.Equal("Weather: rain 15°", MatchEventConverter.Instance.FormattedWeather("5", "288.45"));
+            Assert.Equal("Weather: rain -5°", MatchEventConverter.Instance.FormattedWeather("5", "268,15"));
+
+            // Fahrenheit from the exact Celsius value: 15.3 °C is 59.54 °F, so 60 (not 59 from 15).
+            Plan(null, null, null, null, DateTime.Today.AddDays(1), home: true, unit: TemperatureUnit.Fahrenheit);
+            Assert.Equal("Weather: rain 60°", MatchEventConverter.Instance.FormattedWeather("5", "288.45"));
+        }
+
+        [Fact]
+        public async Task MatchScreenAndWidgetShowTheForecastOfTheMatchDayAtTheOpponentsPlaceForAnAwayMatch()
+        {
+            // Just past midnight the day after tomorrow: under two whole days away, still day 2.
+            var match = Plan("Utrecht", "NL", "Antwerpen", "Belgium", DateTime.Today.AddDays(2).AddSeconds(1), home: false);
+            var expected = Shown(await Forecast("Antwerpen,BE", match.Scheduled));
+
+            var action = Load<MatchActionViewModel>(match.Id);
+            await action.GetWeather();
+            Assert.Equal(expected, action.FormattedWeather);
+
+            var widget = new NextMatchWidgetViewModel();
+            await widget.LoadData();
+            widget.CancelCountDown();
+            Assert.Equal(expected, MatchEventConverter.Instance.FormattedWeather(((int)widget.Weather.Type).ToString(), widget.Weather.TempKelvin.ToString(CultureInfo.InvariantCulture)));
+        }
+
+        [Fact]
+        public async Task AnUnknownCityShowsNoWeatherAndKickOffGoesOnWithoutIt()
+        {
+            var match = Plan("Utrecht", "NL", "Atlantis", "XX", DateTime.Today.AddDays(1).AddHours(15), home: false);
+
+            var action = Load<MatchActionViewModel>(match.Id);
+            await action.GetWeather();
+            Assert.Null(action.Weather);
+            Assert.Null(action.FormattedWeather);
+
+            var widget = new NextMatchWidgetViewModel();
+            await widget.LoadData();
+            widget.CancelCountDown();
+            Assert.Null(widget.Weather);
+            Assert.True(widget.IsLoaded);
+
+            var play = Load<PlayMatchViewModel>(match.Id);
+            play.PlayMatchInputViewModel.StartHalf();
+            await Task.Delay(1000);
+            play.PlayMatchInputViewModel.CancelTimer();
+            Assert.Equal(MatchStatus.FirstHalf, play.PlayMatchInputViewModel.Status);
+            Assert.DoesNotContain(play.PlayMatchInputViewModel.MatchEvents, e => e.Type == MatchEventType.Weather);
+        }
+
+        /// <summary>A team (its unit restored by starting the app) and one planned match against an opponent.</summary>
+        private Match Plan(string teamCity, string teamCountry, string opponentCity, string opponentCountry, DateTime scheduled, bool home, TemperatureUnit unit = TemperatureUnit.Celcius)
+        {
+            AppFixture.EmptyDatabase();
+            var db = DatabaseHelper.Instance.Connection;
+            db.Insert(new Team { Name = "Hurricanes", NrOfPlayers = 11, DefaultHalfDurationInSeconds = 2100, City = teamCity, Country = teamCountry, TemperatureUnit = unit });
+            _app.Start();
+            var opponent = new Opponent { ClubName = "Rovers", TeamName = "H1", City = opponentCity, Country = opponentCountry };
+            db.Insert(opponent);
+            var match = new Match { Scheduled = scheduled, HomeMatch = home, Duration = 2100, OpponentId = opponent.Id, MatchType = MatchType.Competition, MatchStatus = MatchStatus.Planned };
+            db.Insert(match);
+            return match;
+        }
+
+        private static T Load<T>(int matchId) where T : IMvxViewModel
+        {
+            var bundle = new MvxBundle();
+            bundle.Data.Add("id", string.Empty + matchId);
+            return (T)new MvxViewModelLoader().LoadViewModel(new MvxViewModelRequest(typeof(T), bundle));
+        }
+
+        private static async Task<T> Wait<T>(Func<T> found) where T : class
+        {
+            for (var i = 0; i < 100 && found() == null; i++)
+                await Task.Delay(100);
+            return found() ?? throw new TimeoutException();
+        }
+
+        /// <summary>What the text reads for an icon code and a Kelvin text in Celsius (the app parses it as a float).</summary>
+        private static string Shown((string Icon, string Kelvin) weather) =>
+            "Weather: " + Texts[weather.Icon.Substring(0, 2)] + " " + Math.Round(float.Parse(weather.Kelvin, CultureInfo.InvariantCulture) - 273.15) + "°";
+
+        private static string Url(string path) => Environment.GetEnvironmentVariable("VELMEREX_WEATHER_URL") + path;
+
+        private static async Task<(string Icon, string Kelvin)> Forecast(string q, DateTime day)
+        {
+            var xml = XDocument.Parse(await new HttpClient().GetStringAsync(Url("/forecast/daily?mode=xml&cnt=14&q=" + q)));
+            var time = xml.Descendants("time").Single(t => (string)t.Attribute("day") == day.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
+            return ((string)time.Element("symbol").Attribute("var"), (string)time.Element("temperature").Attribute("day"));
+        }
+
+        private static async Task<(string Icon, string Kelvin)> Current(string q)
+        {
+            var json = JsonDocument.Parse(await new HttpClient().GetStringAsync(Url("/weather?q=" + q))).RootElement;
+            return (json.GetProperty("weather")[0].GetProperty("icon").GetString(), json.GetProperty("main").GetProperty("temp").GetRawText());
+        }
+    }
+}
