@@ -14,7 +14,7 @@ namespace VelmeRex.Core.Messages
         }
 
         /// <summary>
-        /// The player leaving the field; NewPlayer is the one coming on.
+        /// The player coming on from the bench; NewPlayer is the one leaving the field.
         /// </summary>
         public Player OldPlayer
         {

@@ -117,11 +117,15 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch
         }
 
         /// <summary>
-        /// Marks preparation as done and closes the screen, separate from the Done button, which
-        /// only saves the line-up.
+        /// Marks preparation as done, saves the line-up when the widget has enough players, and
+        /// closes the screen.
         /// </summary>
         public void MarkPreparationComplete()
         {
+            if (this.MatchLineUpWidgetViewModel.EnoughPlayers)
+            {
+                this.MatchLineUpWidgetViewModel.Save();
+            }
             this._matchPlayService.MarkMatchPreparationComplete(this.Match);
             Mvx.Resolve<INativeResolverService>().TrackEvent("CompleteMatchActionStep2", string.Empty);
 

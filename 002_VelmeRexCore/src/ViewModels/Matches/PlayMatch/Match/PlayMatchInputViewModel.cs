@@ -1310,7 +1310,7 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch.Match
                 // trailing "|".
                 var payload = PlayMatchViewModel.PlayMatchTacticsViewModel.MatchLineUpWidgetViewModel.SelectedFormation.Name + "|";
                 // LinedUp is read in order. Index 0 comes first, then the defence, midfield and
-                // attack players, each group as large as the sum of its three line counts. LinedUp
+                // attack players, each group as large as the sum of its line counts above zero. LinedUp
                 // must hold at least 1 + all those counts.
                 payload += PlayMatchViewModel.PlayMatchTacticsViewModel.MatchLineUpWidgetViewModel.LinedUp[0].Name + "|";
 
@@ -1335,7 +1335,7 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch.Match
                 payload += line + "|";
 
                 count = PlayMatchViewModel.PlayMatchTacticsViewModel.MatchLineUpWidgetViewModel.SelectedFormation.NrOfPlayersMidfieldLine1 +
-                        PlayMatchViewModel.PlayMatchTacticsViewModel.MatchLineUpWidgetViewModel.SelectedFormation.NrOfPlayersMidfieldLine2 +
+                        Math.Max(0, PlayMatchViewModel.PlayMatchTacticsViewModel.MatchLineUpWidgetViewModel.SelectedFormation.NrOfPlayersMidfieldLine2) +
                         PlayMatchViewModel.PlayMatchTacticsViewModel.MatchLineUpWidgetViewModel.SelectedFormation.NrOfPlayersMidfieldLine3;
 
                 // index carries on from where the previous group stopped, so the groups never
