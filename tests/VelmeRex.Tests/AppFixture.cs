@@ -21,6 +21,9 @@ namespace VelmeRex.Tests
         public AppFixture()
         {
             Environment.SetEnvironmentVariable("HOME", Directory.CreateTempSubdirectory("velmerex").FullName);
+            // No weather server unless a test starts one: a closed port on this machine, so the
+            // weather lookups fail at once and nothing leaves the machine.
+            Environment.SetEnvironmentVariable("VELMEREX_WEATHER_URL", "http://127.0.0.1:9");
             Application.Context = new Application();
             Start();
         }

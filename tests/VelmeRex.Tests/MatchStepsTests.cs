@@ -29,9 +29,6 @@ namespace VelmeRex.Tests
         public MatchStepsTests(AppFixture app)
         {
             _app = app;
-            // The weather calls a web service: send any request for an outside address to a closed
-            // port on this machine, so it fails at once and the match goes on without weather.
-            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:9", true);
         }
 
         /// <summary>Shows nothing: records each request, loads its view model as the presenter would, and records closes.</summary>

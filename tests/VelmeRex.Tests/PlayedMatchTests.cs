@@ -144,7 +144,7 @@ namespace VelmeRex.Tests
             Assert.Equal(new[] {
                 "Goal for us: (penalty stroke) Jan", "Goal", "Red card NR 12", "Green card ", "Half time", "Second half started (15:06)",
                 "Match started in formation 4-3-3. Goalkeeper: Alex. Defence: Ben, Carl. Midfield: Dirk, Emil. Attack: Finn.",
-                "Substitution: Kees on for Jan", "Formation changed to 3-4-3", "Rain delay", "Assist by Kees" },
+                "Substitution: Jan on for Kees", "Formation changed to 3-4-3", "Rain delay", "Assist by Kees" },
                 events.MatchEvents.Select(e => e.Description));
         }
     }
