@@ -1,14 +1,19 @@
-// Stand-in for MvvmCross 3's Android layer (Cirrious.MvvmCross.Droid, Binding.Droid, CrossCore.Droid):
-// the setup sequence, the splash screen that runs it, the presenter that finds a view for a view
-// model and loads it, and the activity base classes. No layout engine: OnCreate of a shown view is
-// not run.
+// Stand-in for MvvmCross 3's Android layer (Cirrious.MvvmCross.Droid, Droid.Fragging, Binding.Droid,
+// CrossCore.Droid): the setup sequence, the splash screen that runs it, the presenter that finds a
+// view for a view model and loads it, the activity and fragment base classes, the activity event
+// source contract, and binding contexts that keep their data context. No layout engine: OnCreate of
+// a shown view is not run, and binding inflation gives a plain view. Also the few CrossCore members
+// only the Android part names (event args and their Raise, the property injector).
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Input;
 using Android.App;
 using Android.Content;
 using Android.OS;
+using Android.Support.V4.App;
+using Android.Views;
 using Android.Widget;
 using Cirrious.CrossCore;
 using Cirrious.CrossCore.Droid.Platform;
@@ -19,11 +24,52 @@ using Cirrious.MvvmCross.Droid.Views;
 using Cirrious.MvvmCross.ViewModels;
 using Cirrious.MvvmCross.Views;
 
+namespace Cirrious.CrossCore.Core
+{
+    public class MvxValueEventArgs<T> : EventArgs
+    {
+        public MvxValueEventArgs(T value) { Value = value; }
+
+        public T Value { get; }
+    }
+
+    public static class MvxDelegateExtensionMethods
+    {
+        public static void Raise(this EventHandler eventHandler, object sender) => eventHandler?.Invoke(sender, EventArgs.Empty);
+
+        public static void Raise<T>(this EventHandler<MvxValueEventArgs<T>> eventHandler, object sender, T value)
+            => eventHandler?.Invoke(sender, new MvxValueEventArgs<T>(value));
+    }
+}
+
+namespace Cirrious.CrossCore.IoC
+{
+    public class MvxPropertyInjector { }
+}
+
 namespace Cirrious.CrossCore.Droid.Platform
 {
     public interface IMvxAndroidCurrentTopActivity
     {
         Activity Activity { get; }
+    }
+}
+
+namespace Cirrious.CrossCore.Droid.Views
+{
+    using Cirrious.CrossCore.Core;
+
+    /// <summary>The activity lifecycle events that MvvmCross listens to.</summary>
+    public interface IMvxEventSourceActivity
+    {
+        event EventHandler<MvxValueEventArgs<Bundle>> CreateWillBeCalled;
+        event EventHandler<MvxValueEventArgs<Bundle>> CreateCalled;
+        event EventHandler StartCalled;
+        event EventHandler RestartCalled;
+        event EventHandler ResumeCalled;
+        event EventHandler PauseCalled;
+        event EventHandler StopCalled;
+        event EventHandler DestroyCalled;
     }
 }
 
@@ -38,11 +84,44 @@ namespace Cirrious.MvvmCross.Binding.BindingContext
     {
         IMvxBindingContext BindingContext { get; set; }
     }
+
+    /// <summary>Keeps the data context; there are no inflated views to bind here.</summary>
+    public class MvxBindingContext : IMvxBindingContext
+    {
+        public object DataContext { get; set; }
+    }
 }
 
 namespace Cirrious.MvvmCross.Binding.Droid.Views
 {
-    public interface IMvxLayoutInflater { }
+    public interface IMvxLayoutInflater
+    {
+        LayoutInflater LayoutInflater { get; }
+    }
+
+    public class MvxListView : ListView
+    {
+        public ICommand ItemClick { get; set; }
+    }
+
+    public class MvxSpinner : Spinner { }
+}
+
+namespace Cirrious.MvvmCross.Binding.Droid.BindingContext
+{
+    using Cirrious.MvvmCross.Binding.BindingContext;
+    using Cirrious.MvvmCross.Binding.Droid.Views;
+
+    public class MvxAndroidBindingContext : MvxBindingContext
+    {
+        public MvxAndroidBindingContext(Context droidContext, IMvxLayoutInflater layoutInflater) { }
+    }
+
+    public static class MvxBindingContextOwnerExtensions
+    {
+        /// <summary>No layout engine here: the inflated layout is a plain, empty view.</summary>
+        public static View BindingInflate(this IMvxBindingContextOwner owner, int resourceId, ViewGroup viewGroup) => new View();
+    }
 }
 
 namespace Cirrious.MvvmCross.Droid.Platform
@@ -169,13 +248,32 @@ namespace Cirrious.MvvmCross.Droid.Views
         static MvxAndroidViewPresenter()
         {
             // The activity a presenter's intent starts gets its view model from the request.
-            ActivityHost.Created += (activity, intent) =>
-            {
-                if (intent.Payload is MvxViewModelRequest request && activity is IMvxView view)
-                    view.ViewModel = new MvxViewModelLoader().LoadViewModel(request);
-                else if (intent.Payload is IMvxViewModel viewModel && activity is IMvxView owner)
-                    owner.ViewModel = viewModel;
-            };
+            ActivityHost.Created += AttachViewModel;
+        }
+
+        internal static void AttachViewModel(Activity activity, Intent intent)
+        {
+            if (intent?.Payload is MvxViewModelRequest request && activity is IMvxView view)
+                view.ViewModel = new MvxViewModelLoader().LoadViewModel(request);
+            else if (intent?.Payload is IMvxViewModel viewModel && activity is IMvxView owner)
+                owner.ViewModel = viewModel;
+        }
+    }
+
+    public static class MvxActivityViewExtensions
+    {
+        /// <summary>
+        /// Listens to an event source activity: at its create step a view that has no view model
+        /// yet gets the one its intent asks for.
+        /// </summary>
+        public static void AddEventListeners(this IMvxAndroidView view)
+        {
+            if (view is Cirrious.CrossCore.Droid.Views.IMvxEventSourceActivity eventSource)
+                eventSource.CreateWillBeCalled += (sender, args) =>
+                {
+                    if (view.ViewModel == null)
+                        MvxAndroidViewPresenter.AttachViewModel((Activity)view, ((Activity)view).Intent);
+                };
         }
     }
 
@@ -187,6 +285,8 @@ namespace Cirrious.MvvmCross.Droid.Views
     public class MvxTabActivity : MvxActivity
     {
         public TabHost TabHost { get; } = new TabHost();
+
+        public LocalActivityManager LocalActivityManager { get; } = new LocalActivityManager();
 
         /// <summary>An intent for a tab whose view model is already made.</summary>
         protected Intent CreateIntentFor(IMvxViewModel viewModel)
@@ -209,6 +309,36 @@ namespace Cirrious.MvvmCross.Droid.Views
             var setupType = GetType().Assembly.GetTypes().First(t => t.Name == "Setup" && typeof(Platform.MvxAndroidSetup).IsAssignableFrom(t));
             ((Platform.MvxAndroidSetup)Activator.CreateInstance(setupType, ApplicationContext)).Initialize();
             Mvx.Resolve<IMvxAppStart>().Start();
+        }
+    }
+}
+
+namespace Cirrious.MvvmCross.Droid.Fragging
+{
+    public class MvxFragmentActivity : FragmentActivity, IMvxAndroidView
+    {
+        public IMvxViewModel ViewModel { get; set; }
+    }
+}
+
+namespace Cirrious.MvvmCross.Droid.Fragging.Fragments
+{
+    using Cirrious.MvvmCross.Binding.BindingContext;
+
+    public class MvxFragment : Fragment, IMvxBindingContextOwner
+    {
+        public IMvxBindingContext BindingContext { get; set; } = new MvxBindingContext();
+
+        public object DataContext
+        {
+            get { return BindingContext.DataContext; }
+            set { BindingContext.DataContext = value; }
+        }
+
+        public IMvxViewModel ViewModel
+        {
+            get { return DataContext as IMvxViewModel; }
+            set { DataContext = value; }
         }
     }
 }
