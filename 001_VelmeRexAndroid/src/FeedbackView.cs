@@ -9,7 +9,6 @@ using Android.Widget;
 using Android.Support.V7.Widget;
 using VelmeRex.Core;
 using VelmeRex.Core.Infrastructure;
-using System.Runtime.Remoting.Contexts;
 using VelmeRex.Android.Views.Base;
 
 namespace VelmeRex.Android
@@ -123,7 +122,7 @@ namespace VelmeRex.Android
             // The store entry follows the sport of this build: hockey gets one package, every
             // other sport the other.
             var bundleID = string.Empty;
-            if (VelmeRex.Core.Infrastructure.Configuration.SportType == VelmeRex.Core.Infrastructure.SportType.Hockey)
+            if (VelmeRex.Core.Infrastructure.Configuration.SportType == VelmeRex.Core.Infrastructure.SportType.FieldHockey)
             {
                 bundleID = "com.example.hockeyapp";
             }

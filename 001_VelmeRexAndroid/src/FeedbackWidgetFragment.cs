@@ -6,7 +6,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using VelmeRex.Core;
-using System.Runtime.Remoting.Contexts;
 using VelmeRex.Android.Views.Base;
 using Cirrious.MvvmCross.Droid.Fragging.Fragments;
 using Cirrious.MvvmCross.Binding.Droid.BindingContext;

@@ -5,11 +5,149 @@ namespace VelmeRex.Android {
 	
 	public partial class Resource {
 		
+		/// <summary>Auto-generated class that represents a set of resource animations.</summary>
+		public partial class Animation {
+			
+			// aapt resource value: 0x7f04000e
+			public const int grow_fade = 2130968590;
+
+			static Animation() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Animation() {
+			}
+		}
+		
+		/// <summary>Auto-generated class that represents a set of resource colors.</summary>
+		public partial class Color {
+			
+			// aapt resource value: 0x7f08006a
+			public const int iceGray = 2131230826;
+
+			// aapt resource value: 0x7f08006b
+			public const int lightShade = 2131230827;
+
+			// aapt resource value: 0x7f08006c
+			public const int match_prep_separator = 2131230828;
+
+			static Color() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Color() {
+			}
+		}
+		
+		/// <summary>Auto-generated class that represents a set of resource dimensions.</summary>
+		public partial class Dimension {
+			
+			// aapt resource value: 0x7f0a006c
+			public const int move_distance = 2131361900;
+
+			static Dimension() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Dimension() {
+			}
+		}
+		
 		/// <summary>Auto-generated class that represents a set of resource IDs.</summary>
 		public partial class Id {
 			
+			// aapt resource value: 0x7f0b0105
+			public const int ConsentLayout = 2131427589;
+
+			// aapt resource value: 0x7f0b0106
+			public const int DashboardFooter = 2131427590;
+
+			// aapt resource value: 0x7f0b0107
+			public const int DashboardLeft = 2131427591;
+
+			// aapt resource value: 0x7f0b0108
+			public const int DashboardRight = 2131427592;
+
+			// aapt resource value: 0x7f0b0109
+			public const int DetailsButton = 2131427593;
+
+			// aapt resource value: 0x7f0b010a
+			public const int FeedbackFacebookButton = 2131427594;
+
+			// aapt resource value: 0x7f0b010b
+			public const int FeedbackMailButton = 2131427595;
+
+			// aapt resource value: 0x7f0b010c
+			public const int FeedbackOCSPhoneButton = 2131427596;
+
+			// aapt resource value: 0x7f0b010d
+			public const int FeedbackOCSWebsiteButton = 2131427597;
+
+			// aapt resource value: 0x7f0b010e
+			public const int FeedbackPhoneButton = 2131427598;
+
+			// aapt resource value: 0x7f0b010f
+			public const int FeedbackRatingButton = 2131427599;
+
+			// aapt resource value: 0x7f0b0110
+			public const int FeedbackTwitterButton = 2131427600;
+
+			// aapt resource value: 0x7f0b0111
+			public const int FeedbackWidgetViewButton = 2131427601;
+
 			// aapt resource value: 0x7f0b0104
 			public const int LinearContent = 2131427588;
+
+			// aapt resource value: 0x7f0b0112
+			public const int LoadingLayout = 2131427602;
+
+			// aapt resource value: 0x7f0b0113
+			public const int MatchActionView_MainLayout = 2131427603;
+
+			// aapt resource value: 0x7f0b0114
+			public const int MatchActionView_Toolbar = 2131427604;
+
+			// aapt resource value: 0x7f0b0115
+			public const int MatchActionView_Weather = 2131427605;
+
+			// aapt resource value: 0x7f0b0116
+			public const int MatchActionView_WeatherInfo = 2131427606;
+
+			// aapt resource value: 0x7f0b0117
+			public const int MatchActionView_WeatherLayout = 2131427607;
+
+			// aapt resource value: 0x7f0b0118
+			public const int MatchView_AwayRadio = 2131427608;
+
+			// aapt resource value: 0x7f0b0119
+			public const int MatchView_Date_MainLayout = 2131427609;
+
+			// aapt resource value: 0x7f0b011a
+			public const int MatchView_Duration_MainLayout = 2131427610;
+
+			// aapt resource value: 0x7f0b011b
+			public const int MatchView_HomeRadio = 2131427611;
+
+			// aapt resource value: 0x7f0b011c
+			public const int MatchView_MainLayout = 2131427612;
+
+			// aapt resource value: 0x7f0b011d
+			public const int MatchView_MatchType_Icon = 2131427613;
+
+			// aapt resource value: 0x7f0b011e
+			public const int MatchView_MatchType_MainLayout = 2131427614;
+
+			// aapt resource value: 0x7f0b011f
+			public const int MatchView_Opponent_MainLayout = 2131427615;
+
+			// aapt resource value: 0x7f0b0120
+			public const int MatchView_SaveButton = 2131427616;
+
+			// aapt resource value: 0x7f0b0121
+			public const int MatchView_Time_MainLayout = 2131427617;
+
+			// aapt resource value: 0x7f0b0122
+			public const int MatchView_Toolbar = 2131427618;
 
 			// aapt resource value: 0x7f0b000b
 			public const int MvxBindingTagUnique = 2131427339;
@@ -17,8 +155,50 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f0b00ec
 			public const int MvxContainer = 2131427564;
 
+			// aapt resource value: 0x7f0b0123
+			public const int NextMatchWidget_Button = 2131427619;
+
+			// aapt resource value: 0x7f0b0124
+			public const int NextMatchWidget_Image = 2131427620;
+
+			// aapt resource value: 0x7f0b0125
+			public const int NextMatchWidget_MainLayout = 2131427621;
+
+			// aapt resource value: 0x7f0b0126
+			public const int OpponentView_Save = 2131427622;
+
+			// aapt resource value: 0x7f0b0127
+			public const int OpponentVieww_MainLayout = 2131427623;
+
+			// aapt resource value: 0x7f0b0128
+			public const int OpponentsView_Add = 2131427624;
+
+			// aapt resource value: 0x7f0b0129
+			public const int OpponentsView_Toolbar = 2131427625;
+
+			// aapt resource value: 0x7f0b012a
+			public const int PreviousMatchWidget_Button = 2131427626;
+
+			// aapt resource value: 0x7f0b012b
+			public const int PreviousMatchWidget_Image = 2131427627;
+
+			// aapt resource value: 0x7f0b012c
+			public const int SettingsAlertsLayout = 2131427628;
+
+			// aapt resource value: 0x7f0b012d
+			public const int SettingsLayout = 2131427629;
+
+			// aapt resource value: 0x7f0b012e
+			public const int SettingsPerformanceLayout = 2131427630;
+
+			// aapt resource value: 0x7f0b012f
+			public const int SettingsUpgradeLayout = 2131427631;
+
 			// aapt resource value: 0x7f0b0103
 			public const int SportImageView = 2131427587;
+
+			// aapt resource value: 0x7f0b0130
+			public const int UsageDataLayout = 2131427632;
 
 			// aapt resource value: 0x7f0b00c3
 			public const int action0 = 2131427523;
@@ -68,6 +248,9 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f0b003f
 			public const int activity_chooser_view_content = 2131427391;
 
+			// aapt resource value: 0x7f0b0131
+			public const int addNoteButton = 2131427633;
+
 			// aapt resource value: 0x7f0b000c
 			public const int adjust_height = 2131427340;
 
@@ -83,6 +266,9 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f0b00bb
 			public const int art = 2131427515;
 
+			// aapt resource value: 0x7f0b0132
+			public const int assistPlayersList = 2131427634;
+
 			// aapt resource value: 0x7f0b0034
 			public const int beginning = 2131427380;
 
@@ -97,6 +283,33 @@ namespace VelmeRex.Android {
 
 			// aapt resource value: 0x7f0b00c4
 			public const int cancel_action = 2131427524;
+
+			// aapt resource value: 0x7f0b0133
+			public const int cardOpponentClicked = 2131427635;
+
+			// aapt resource value: 0x7f0b0134
+			public const int cardOpponent_RedIcon = 2131427636;
+
+			// aapt resource value: 0x7f0b0135
+			public const int cardOpponent_YellowIcon = 2131427637;
+
+			// aapt resource value: 0x7f0b0136
+			public const int cardOpponent_YellowRedIcon = 2131427638;
+
+			// aapt resource value: 0x7f0b0137
+			public const int cardOwnClicked = 2131427639;
+
+			// aapt resource value: 0x7f0b0138
+			public const int cardPlayersList = 2131427640;
+
+			// aapt resource value: 0x7f0b0139
+			public const int cardSelectedRedIcon = 2131427641;
+
+			// aapt resource value: 0x7f0b013a
+			public const int cardSelectedYellowIcon = 2131427642;
+
+			// aapt resource value: 0x7f0b013b
+			public const int cardSelectedYellowRedIcon = 2131427643;
 
 			// aapt resource value: 0x7f0b0016
 			public const int center = 2131427350;
@@ -167,6 +380,9 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f0b00c1
 			public const int disconnect = 2131427521;
 
+			// aapt resource value: 0x7f0b013c
+			public const int doneButton = 2131427644;
+
 			// aapt resource value: 0x7f0b005b
 			public const int edit_query = 2131427419;
 
@@ -190,6 +406,9 @@ namespace VelmeRex.Android {
 
 			// aapt resource value: 0x7f0b0050
 			public const int expanded_menu = 2131427408;
+
+			// aapt resource value: 0x7f0b013d
+			public const int fab = 2131427645;
 
 			// aapt resource value: 0x7f0b0072
 			public const int feedbackBtnFacebook = 2131427442;
@@ -245,8 +464,32 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f0b0025
 			public const int @fixed = 2131427365;
 
+			// aapt resource value: 0x7f0b013e
+			public const int fragmentContainer = 2131427646;
+
+			// aapt resource value: 0x7f0b013f
+			public const int fragment_container = 2131427647;
+
 			// aapt resource value: 0x7f0b00ee
 			public const int frameLayout2 = 2131427566;
+
+			// aapt resource value: 0x7f0b0140
+			public const int goalClicked = 2131427648;
+
+			// aapt resource value: 0x7f0b0141
+			public const int goalOpponentClicked = 2131427649;
+
+			// aapt resource value: 0x7f0b0142
+			public const int goalOwnClicked = 2131427650;
+
+			// aapt resource value: 0x7f0b0143
+			public const int goalPlayersList = 2131427651;
+
+			// aapt resource value: 0x7f0b0144
+			public const int goal_opponentIcon = 2131427652;
+
+			// aapt resource value: 0x7f0b0145
+			public const int goal_ownIcon = 2131427653;
 
 			// aapt resource value: 0x7f0b00fc
 			public const int headerImage = 2131427580;
@@ -275,6 +518,15 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f0b001b
 			public const int left = 2131427355;
 
+			// aapt resource value: 0x7f0b0146
+			public const int leftBarBackground = 2131427654;
+
+			// aapt resource value: 0x7f0b0147
+			public const int leftBarParent = 2131427655;
+
+			// aapt resource value: 0x7f0b0148
+			public const int legend = 2131427656;
+
 			// aapt resource value: 0x7f0b0100
 			public const int legendLayout = 2131427584;
 
@@ -287,6 +539,9 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f0b0027
 			public const int listMode = 2131427367;
 
+			// aapt resource value: 0x7f0b0149
+			public const int listView = 2131427657;
+
 			// aapt resource value: 0x7f0b0043
 			public const int list_item = 2131427395;
 
@@ -298,6 +553,9 @@ namespace VelmeRex.Android {
 
 			// aapt resource value: 0x7f0b0080
 			public const int loadingProgressWheel = 2131427456;
+
+			// aapt resource value: 0x7f0b014a
+			public const int mainLayout = 2131427658;
 
 			// aapt resource value: 0x7f0b0082
 			public const int matchActionContainer = 2131427458;
@@ -476,6 +734,9 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f0b0023
 			public const int mini = 2131427363;
 
+			// aapt resource value: 0x7f0b014b
+			public const int missedPenaltyClicked = 2131427659;
+
 			// aapt resource value: 0x7f0b002f
 			public const int multiply = 2131427375;
 
@@ -485,11 +746,17 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f0b0081
 			public const int my_awesome_toolbar = 2131427457;
 
+			// aapt resource value: 0x7f0b014c
+			public const int myfab = 2131427660;
+
 			// aapt resource value: 0x7f0b00e8
 			public const int mytoolbar = 2131427560;
 
 			// aapt resource value: 0x7f0b0039
 			public const int never = 2131427385;
+
+			// aapt resource value: 0x7f0b014d
+			public const int newNoteText = 2131427661;
 
 			// aapt resource value: 0x7f0b00f6
 			public const int nextMatchContainer = 2131427574;
@@ -512,14 +779,23 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f0b00ef
 			public const int overlay = 2131427567;
 
+			// aapt resource value: 0x7f0b014e
+			public const int ownGoalClicked = 2131427662;
+
 			// aapt resource value: 0x7f0b0013
 			public const int parallax = 2131427347;
+
+			// aapt resource value: 0x7f0b014f
+			public const int parentLinearLayout = 2131427663;
 
 			// aapt resource value: 0x7f0b0046
 			public const int parentPanel = 2131427398;
 
 			// aapt resource value: 0x7f0b0014
 			public const int pin = 2131427348;
+
+			// aapt resource value: 0x7f0b0150
+			public const int pitchBackground = 2131427664;
 
 			// aapt resource value: 0x7f0b00bc
 			public const int play_pause = 2131427516;
@@ -542,8 +818,26 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f0b00d5
 			public const int playerScrollView = 2131427541;
 
+			// aapt resource value: 0x7f0b0151
+			public const int player_camera = 2131427665;
+
+			// aapt resource value: 0x7f0b0152
+			public const int player_image = 2131427666;
+
+			// aapt resource value: 0x7f0b0153
+			public const int player_save = 2131427667;
+
+			// aapt resource value: 0x7f0b0154
+			public const int player_scroll = 2131427668;
+
 			// aapt resource value: 0x7f0b00eb
 			public const int plotContainer = 2131427563;
+
+			// aapt resource value: 0x7f0b0155
+			public const int plotView = 2131427669;
+
+			// aapt resource value: 0x7f0b0156
+			public const int prepContainer = 2131427670;
 
 			// aapt resource value: 0x7f0b0007
 			public const int progress_circular = 2131427335;
@@ -560,8 +854,23 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f0b00b1
 			public const int radioHome = 2131427505;
 
+			// aapt resource value: 0x7f0b0157
+			public const int redCardClicked = 2131427671;
+
 			// aapt resource value: 0x7f0b001c
 			public const int right = 2131427356;
+
+			// aapt resource value: 0x7f0b0158
+			public const int rightView = 2131427672;
+
+			// aapt resource value: 0x7f0b0159
+			public const int rootCardView = 2131427673;
+
+			// aapt resource value: 0x7f0b015a
+			public const int rootGoalView = 2131427674;
+
+			// aapt resource value: 0x7f0b015b
+			public const int rootInputView = 2131427675;
 
 			// aapt resource value: 0x7f0b00b7
 			public const int route_name = 2131427511;
@@ -574,6 +883,9 @@ namespace VelmeRex.Android {
 
 			// aapt resource value: 0x7f0b004b
 			public const int scrollView = 2131427403;
+
+			// aapt resource value: 0x7f0b015c
+			public const int scrollView1 = 2131427676;
 
 			// aapt resource value: 0x7f0b0026
 			public const int scrollable = 2131427366;
@@ -607,6 +919,9 @@ namespace VelmeRex.Android {
 
 			// aapt resource value: 0x7f0b0066
 			public const int search_voice_btn = 2131427430;
+
+			// aapt resource value: 0x7f0b015d
+			public const int secondYellowCardClicked = 2131427677;
 
 			// aapt resource value: 0x7f0b0067
 			public const int select_dialog_listview = 2131427431;
@@ -653,6 +968,36 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f0b00e1
 			public const int settingsDetailWebsite = 2131427553;
 
+			// aapt resource value: 0x7f0b015e
+			public const int settingsDetailsBtnDBWipe = 2131427678;
+
+			// aapt resource value: 0x7f0b015f
+			public const int settingsDetailsBtnFillDb = 2131427679;
+
+			// aapt resource value: 0x7f0b0160
+			public const int settingsDetailsDataLayout = 2131427680;
+
+			// aapt resource value: 0x7f0b0161
+			public const int settingsDetailsHalfDurationSpinner = 2131427681;
+
+			// aapt resource value: 0x7f0b0162
+			public const int settingsDetailsMatchSpinner = 2131427682;
+
+			// aapt resource value: 0x7f0b0163
+			public const int settingsDetailsSave = 2131427683;
+
+			// aapt resource value: 0x7f0b0164
+			public const int settingsDetailsTeamLayout = 2131427684;
+
+			// aapt resource value: 0x7f0b0165
+			public const int settingsDetailsTemperatureSpinner = 2131427685;
+
+			// aapt resource value: 0x7f0b0166
+			public const int settingsDetailsVersionLayout = 2131427686;
+
+			// aapt resource value: 0x7f0b0167
+			public const int settingsDetailsWebsiteLayout = 2131427687;
+
 			// aapt resource value: 0x7f0b00e5
 			public const int settingsSection1 = 2131427557;
 
@@ -680,6 +1025,9 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f0b006c
 			public const int snackbar_text = 2131427436;
 
+			// aapt resource value: 0x7f0b0168
+			public const int spinner = 2131427688;
+
 			// aapt resource value: 0x7f0b0009
 			public const int split_action_bar = 2131427337;
 
@@ -695,8 +1043,20 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f0b001d
 			public const int start = 2131427357;
 
+			// aapt resource value: 0x7f0b0169
+			public const int statisticsPlotView = 2131427689;
+
 			// aapt resource value: 0x7f0b00ed
 			public const int statisticsWidgetType = 2131427565;
+
+			// aapt resource value: 0x7f0b016a
+			public const int statisticsWidget_bottom = 2131427690;
+
+			// aapt resource value: 0x7f0b016b
+			public const int statisticsWidget_second = 2131427691;
+
+			// aapt resource value: 0x7f0b016c
+			public const int statisticsWidget_top = 2131427692;
 
 			// aapt resource value: 0x7f0b00f0
 			public const int statsSecion1 = 2131427568;
@@ -716,17 +1076,29 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f0b0064
 			public const int submit_area = 2131427428;
 
+			// aapt resource value: 0x7f0b016d
+			public const int substituteBackground = 2131427693;
+
 			// aapt resource value: 0x7f0b00bd
 			public const int subtitle = 2131427517;
 
+			// aapt resource value: 0x7f0b016e
+			public const int tOOLBAR = 2131427694;
+
 			// aapt resource value: 0x7f0b0028
 			public const int tabMode = 2131427368;
+
+			// aapt resource value: 0x7f0b016f
+			public const int teamLayout = 2131427695;
 
 			// aapt resource value: 0x7f0b00f4
 			public const int teamMainFragmentBtnAdd = 2131427572;
 
 			// aapt resource value: 0x7f0b00f3
 			public const int teamMainFragmentList = 2131427571;
+
+			// aapt resource value: 0x7f0b0170
+			public const int teamsItemsTeam = 2131427696;
 
 			// aapt resource value: 0x7f0b00f5
 			public const int teamscontainer = 2131427573;
@@ -746,6 +1118,12 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f0b00c9
 			public const int time = 2131427529;
 
+			// aapt resource value: 0x7f0b0171
+			public const int timeBox = 2131427697;
+
+			// aapt resource value: 0x7f0b0172
+			public const int timeBoxIcon = 2131427698;
+
 			// aapt resource value: 0x7f0b0045
 			public const int title = 2131427397;
 
@@ -763,6 +1141,9 @@ namespace VelmeRex.Android {
 
 			// aapt resource value: 0x7f0b0047
 			public const int topPanel = 2131427399;
+
+			// aapt resource value: 0x7f0b0173
+			public const int txtDetailsVersionNumber = 2131427699;
 
 			// aapt resource value: 0x7f0b000a
 			public const int up = 2131427338;
@@ -790,6 +1171,9 @@ namespace VelmeRex.Android {
 
 			// aapt resource value: 0x7f0b003b
 			public const int wrap_content = 2131427387;
+
+			// aapt resource value: 0x7f0b0174
+			public const int yellowCardClicked = 2131427700;
 
 			static Id() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -988,11 +1372,59 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f02003d
 			public const int abc_textfield_search_material = 2130837565;
 
+			// aapt resource value: 0x7f0200d6
+			public const int back = 2130837718;
+
+			// aapt resource value: 0x7f0200d7
+			public const int ball_img = 2130837719;
+
+			// aapt resource value: 0x7f0200d8
+			public const int ball_img_filled = 2130837720;
+
+			// aapt resource value: 0x7f0200d9
+			public const int ball_img_filled_white = 2130837721;
+
+			// aapt resource value: 0x7f0200da
+			public const int ball_img_outlined = 2130837722;
+
+			// aapt resource value: 0x7f0200db
+			public const int ball_img_outlined_white = 2130837723;
+
+			// aapt resource value: 0x7f0200dc
+			public const int ball_img_white = 2130837724;
+
+			// aapt resource value: 0x7f0200dd
+			public const int card = 2130837725;
+
+			// aapt resource value: 0x7f0200de
+			public const int chain = 2130837726;
+
+			// aapt resource value: 0x7f0200df
+			public const int chain_selected = 2130837727;
+
+			// aapt resource value: 0x7f0200e0
+			public const int circle_injured = 2130837728;
+
+			// aapt resource value: 0x7f0200e1
+			public const int circle_off = 2130837729;
+
+			// aapt resource value: 0x7f0200e2
+			public const int circle_on = 2130837730;
+
+			// aapt resource value: 0x7f0200e3
+			public const int circle_suspended = 2130837731;
+
+			// aapt resource value: 0x7f0200e4
+			public const int cloudy = 2130837732;
+
 			// aapt resource value: 0x7f02003e
 			public const int common_full_open_on_phone = 2130837566;
 
 			// aapt resource value: 0x7f02003f
 			public const int common_ic_googleplayservices = 2130837567;
+
+			// aapt resource value: 0x7f0200e5
+			public const int corner = 2130837733;
 
 			// aapt resource value: 0x7f020040
 			public const int design_fab_background = 2130837568;
@@ -1003,8 +1435,14 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f020042
 			public const int dialog_saved = 2130837570;
 
+			// aapt resource value: 0x7f0200e6
+			public const int drizzle = 2130837734;
+
 			// aapt resource value: 0x7f020043
 			public const int edit = 2130837571;
+
+			// aapt resource value: 0x7f0200e7
+			public const int extremeweather = 2130837735;
 
 			// aapt resource value: 0x7f020044
 			public const int fab_shadow = 2130837572;
@@ -1021,8 +1459,23 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f020048
 			public const int firstrunlogo_hockey = 2130837576;
 
+			// aapt resource value: 0x7f0200e8
+			public const int fog = 2130837736;
+
+			// aapt resource value: 0x7f0200e9
+			public const int gol = 2130837737;
+
+			// aapt resource value: 0x7f0200ea
+			public const int heavyrain = 2130837738;
+
+			// aapt resource value: 0x7f0200eb
+			public const int hfoam = 2130837739;
+
 			// aapt resource value: 0x7f0200d5
 			public const int hockey_player_icon = 2130837717;
+
+			// aapt resource value: 0x7f0200ec
+			public const int hockeycard = 2130837740;
 
 			// aapt resource value: 0x7f020049
 			public const int ic_add_white_24dp = 2130837577;
@@ -1050,6 +1503,9 @@ namespace VelmeRex.Android {
 
 			// aapt resource value: 0x7f020051
 			public const int ic_cast_on_light = 2130837585;
+
+			// aapt resource value: 0x7f0200ed
+			public const int ic_clear = 2130837741;
 
 			// aapt resource value: 0x7f020052
 			public const int ic_errorstatus = 2130837586;
@@ -1102,6 +1558,9 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f020062
 			public const int icon = 2130837602;
 
+			// aapt resource value: 0x7f0200ee
+			public const int icon_back = 2130837742;
+
 			// aapt resource value: 0x7f020063
 			public const int icon_feedbackFacebook = 2130837603;
 
@@ -1120,11 +1579,44 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f020068
 			public const int icon_feedbackWebsite = 2130837608;
 
+			// aapt resource value: 0x7f0200ef
+			public const int icon_goal_opponent = 2130837743;
+
+			// aapt resource value: 0x7f0200f0
+			public const int icon_goal_opponent_blue = 2130837744;
+
+			// aapt resource value: 0x7f0200f1
+			public const int icon_goal_own = 2130837745;
+
+			// aapt resource value: 0x7f0200f2
+			public const int icon_goal_own_blue = 2130837746;
+
 			// aapt resource value: 0x7f020069
 			public const int icon_mail = 2130837609;
 
+			// aapt resource value: 0x7f0200f3
+			public const int icon_menu_cardred = 2130837747;
+
+			// aapt resource value: 0x7f0200f4
+			public const int icon_menu_cardred_blue = 2130837748;
+
+			// aapt resource value: 0x7f0200f5
+			public const int icon_menu_cardyellow = 2130837749;
+
+			// aapt resource value: 0x7f0200f6
+			public const int icon_menu_cardyellow_blue = 2130837750;
+
+			// aapt resource value: 0x7f0200f7
+			public const int icon_menu_cardyellowred = 2130837751;
+
+			// aapt resource value: 0x7f0200f8
+			public const int icon_menu_cardyellowred_blue = 2130837752;
+
 			// aapt resource value: 0x7f02006a
 			public const int icon_player = 2130837610;
+
+			// aapt resource value: 0x7f0200f9
+			public const int jugador_default = 2130837753;
 
 			// aapt resource value: 0x7f02006b
 			public const int lineup = 2130837611;
@@ -1171,8 +1663,23 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f020079
 			public const int match_penaltycorner = 2130837625;
 
+			// aapt resource value: 0x7f0200fa
+			public const int match_prep_summer = 2130837754;
+
+			// aapt resource value: 0x7f0200fb
+			public const int match_prep_winter = 2130837755;
+
 			// aapt resource value: 0x7f02007a
 			public const int match_redcard = 2130837626;
+
+			// aapt resource value: 0x7f0200fc
+			public const int match_type_balloon = 2130837756;
+
+			// aapt resource value: 0x7f0200fd
+			public const int match_type_rosette = 2130837757;
+
+			// aapt resource value: 0x7f0200fe
+			public const int match_type_trophy = 2130837758;
 
 			// aapt resource value: 0x7f02007b
 			public const int match_yellowcard = 2130837627;
@@ -1333,11 +1840,23 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f0200d3
 			public const int outside_sport_event_logo = 2130837715;
 
+			// aapt resource value: 0x7f0200ff
+			public const int partlycloudy = 2130837759;
+
+			// aapt resource value: 0x7f020100
+			public const int pause = 2130837760;
+
+			// aapt resource value: 0x7f020101
+			public const int penalty = 2130837761;
+
 			// aapt resource value: 0x7f0200af
 			public const int pitch_football = 2130837679;
 
 			// aapt resource value: 0x7f0200b0
 			public const int pitch_hockey = 2130837680;
+
+			// aapt resource value: 0x7f020102
+			public const int play = 2130837762;
 
 			// aapt resource value: 0x7f0200b1
 			public const int player_add = 2130837681;
@@ -1384,11 +1903,17 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f0200bf
 			public const int settings_test = 2130837695;
 
+			// aapt resource value: 0x7f020103
+			public const int shirt = 2130837763;
+
 			// aapt resource value: 0x7f0200d4
 			public const int soccer_player_icon = 2130837716;
 
 			// aapt resource value: 0x7f0200c0
 			public const int splash = 2130837696;
+
+			// aapt resource value: 0x7f020104
+			public const int sunny = 2130837764;
 
 			// aapt resource value: 0x7f0200c1
 			public const int toolbar_football_logo = 2130837697;
@@ -1417,6 +1942,24 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f0200c9
 			public const int weather7 = 2130837705;
 
+			// aapt resource value: 0x7f020105
+			public const int weathermclr = 2130837765;
+
+			// aapt resource value: 0x7f020106
+			public const int weatherplvc_1 = 2130837766;
+
+			// aapt resource value: 0x7f020107
+			public const int weatherprsm = 2130837767;
+
+			// aapt resource value: 0x7f020108
+			public const int weatherrw = 2130837768;
+
+			// aapt resource value: 0x7f020109
+			public const int wheatherlsd = 2130837769;
+
+			// aapt resource value: 0x7f02010a
+			public const int wheatherwnd_1 = 2130837770;
+
 			// aapt resource value: 0x7f0200ca
 			public const int widget_feedback1 = 2130837706;
 
@@ -1425,6 +1968,18 @@ namespace VelmeRex.Android {
 
 			// aapt resource value: 0x7f0200cc
 			public const int widget_feedback3 = 2130837708;
+
+			// aapt resource value: 0x7f02010b
+			public const int widget_next_match_rugby = 2130837771;
+
+			// aapt resource value: 0x7f02010c
+			public const int widget_next_match_soccer = 2130837772;
+
+			// aapt resource value: 0x7f02010d
+			public const int widget_previous_match_rugby = 2130837773;
+
+			// aapt resource value: 0x7f02010e
+			public const int widget_previous_match_soccer = 2130837774;
 
 			// aapt resource value: 0x7f0200cd
 			public const int widgetnext_football = 2130837709;
@@ -1484,11 +2039,110 @@ namespace VelmeRex.Android {
 		/// <summary>Auto-generated class that represents a set of resource layouts.</summary>
 		public partial class Layout {
 			
+			// aapt resource value: 0x7f030083
+			public const int CardStatisticsView = 2130903171;
+
+			// aapt resource value: 0x7f030084
+			public const int DashboardView = 2130903172;
+
 			// aapt resource value: 0x7f030082
 			public const int FirstRunStep1View = 2130903170;
 
+			// aapt resource value: 0x7f030085
+			public const int FirstRunStep2View = 2130903173;
+
+			// aapt resource value: 0x7f030086
+			public const int FirstRunStep3View = 2130903174;
+
+			// aapt resource value: 0x7f030087
+			public const int FirstRunStep4View = 2130903175;
+
+			// aapt resource value: 0x7f030088
+			public const int MatchActionView = 2130903176;
+
+			// aapt resource value: 0x7f030089
+			public const int MatchFragment = 2130903177;
+
+			// aapt resource value: 0x7f03008a
+			public const int MatchTypeView = 2130903178;
+
+			// aapt resource value: 0x7f03008b
+			public const int MatchTypeViewTablet = 2130903179;
+
+			// aapt resource value: 0x7f03008c
+			public const int MatchView = 2130903180;
+
+			// aapt resource value: 0x7f03008d
+			public const int MatchesNewSplitView = 2130903181;
+
+			// aapt resource value: 0x7f03008e
+			public const int MatchesNewView = 2130903182;
+
+			// aapt resource value: 0x7f03008f
+			public const int MatchesOldView = 2130903183;
+
+			// aapt resource value: 0x7f030090
+			public const int MatchesView = 2130903184;
+
+			// aapt resource value: 0x7f030091
+			public const int NextMatchWidgetFragment = 2130903185;
+
+			// aapt resource value: 0x7f030092
+			public const int OpponentView = 2130903186;
+
+			// aapt resource value: 0x7f030093
+			public const int OpponentsView = 2130903187;
+
+			// aapt resource value: 0x7f030094
+			public const int PlayMatchInputView = 2130903188;
+
+			// aapt resource value: 0x7f030095
+			public const int PlayMatchNotesView = 2130903189;
+
+			// aapt resource value: 0x7f030096
+			public const int PlayMatchNotesViewTablet = 2130903190;
+
+			// aapt resource value: 0x7f030097
+			public const int PlayMatchTacticsView = 2130903191;
+
+			// aapt resource value: 0x7f030098
+			public const int PreviousMatchWidgetFragment = 2130903192;
+
+			// aapt resource value: 0x7f030099
+			public const int Settings_Details = 2130903193;
+
 			// aapt resource value: 0x7f030081
 			public const int SplashScreen = 2130903169;
+
+			// aapt resource value: 0x7f03009a
+			public const int StatisticsDetailsView_Bar = 2130903194;
+
+			// aapt resource value: 0x7f03009b
+			public const int StatisticsDetailsView_Pie = 2130903195;
+
+			// aapt resource value: 0x7f03009c
+			public const int StatisticsView = 2130903196;
+
+			// aapt resource value: 0x7f03009d
+			public const int StatisticsWidgetFragment = 2130903197;
+
+			// aapt resource value: 0x7f03009e
+			public const int TeamMainView = 2130903198;
+
+			// aapt resource value: 0x7f03009f
+			public const int TeamView = 2130903199;
+
+			// aapt resource value: 0x7f0300a0
+			public const int View_Match_PlayerStatus = 2130903200;
+
+			// aapt resource value: 0x7f0300a1
+			public const int View_Match_Player_List = 2130903201;
+
+			// aapt resource value: 0x7f0300a2
+			public const int View_Match_Preparation = 2130903202;
+
+			// aapt resource value: 0x7f0300a3
+			public const int View_Match_SelectFormation = 2130903203;
 
 			// aapt resource value: 0x7f030000
 			public const int abc_action_bar_title_item = 2130903040;
@@ -1663,6 +2317,15 @@ namespace VelmeRex.Android {
 
 			// aapt resource value: 0x7f030039
 			public const int Item_SpinnerDropDown = 2130903097;
+
+			// aapt resource value: 0x7f0300a4
+			public const int feedback = 2130903204;
+
+			// aapt resource value: 0x7f0300a5
+			public const int feedbackWidget = 2130903205;
+
+			// aapt resource value: 0x7f0300a6
+			public const int fragment_match_lineup_splash = 2130903206;
 
 			// aapt resource value: 0x7f03003a
 			public const int item_sub = 2130903098;
@@ -1847,6 +2510,12 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f030076
 			public const int StatisticsView_Universal = 2130903158;
 
+			// aapt resource value: 0x7f0300a7
+			public const int settings = 2130903207;
+
+			// aapt resource value: 0x7f0300a8
+			public const int settings_main = 2130903208;
+
 			// aapt resource value: 0x7f030077
 			public const int support_simple_spinner_dropdown_item = 2130903159;
 
@@ -1876,6 +2545,12 @@ namespace VelmeRex.Android {
 
 			// aapt resource value: 0x7f030080
 			public const int Widget_TopScorers = 2130903168;
+
+			// aapt resource value: 0x7f0300a9
+			public const int topScorersWidget = 2130903209;
+
+			// aapt resource value: 0x7f0300aa
+			public const int topscorers = 2130903210;
 
 			static Layout() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -1910,6 +2585,20 @@ namespace VelmeRex.Android {
 			}
 			
 			private Raw() {
+			}
+		}
+		
+		/// <summary>Auto-generated class that represents a set of resource styles.</summary>
+		public partial class Style {
+			
+			// aapt resource value: 0x7f060145
+			public const int Theme_Splash = 2131099973;
+
+			static Style() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Style() {
 			}
 		}
 	}

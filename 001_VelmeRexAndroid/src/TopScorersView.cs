@@ -1,7 +1,6 @@
 using Android.OS;
 using Android.Widget;
 using VelmeRex.Core.ViewModels.Settings;
-using VelmeRex.Core.ViewModels.Requests.Settings;
 using Acr.UserDialogs;
 using Android.Gms.Analytics;
 using Android.App;

@@ -12,9 +12,7 @@ using VelmeRex.Core.Infrastructure;
 using Android.Graphics.Drawables;
 using Android.Graphics;
 using VelmeRex.Android.Utils;
-using Android.Support.V4.Widget;
 using Android.Support.V7.Widget;
-using VelmeRex.Android.Adapters.TopScorers;
 using Cirrious.MvvmCross.Plugins.Visibility;
 using Android.Util;
 using VelmeRex.Core.ViewModels;
@@ -46,6 +44,15 @@ namespace VelmeRex.Android
             var view = this.BindingInflate (Resource.Layout.topScorersWidget, null);
 
             return view;
+        }
+
+        /// <summary>
+        /// Binds the list again to its widget after a reload: the widget fills its list after
+        /// announcing it, so only a new binding shows the scorers.
+        /// </summary>
+        public void ReloadList(TopScorersWidgetViewModel viewModel)
+        {
+            ViewModel = viewModel;
         }
         
     }

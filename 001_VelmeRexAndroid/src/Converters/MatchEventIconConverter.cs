@@ -21,66 +21,31 @@ namespace VelmeRex.Android.Converters
             // A null event throws here, because Type is read before any check.
             switch (value.Type)
             {
-                // SoccerMen gets one icon set and every other sport gets the other, which also
-                // holds for foams and cards below.
-                case MatchEventType.GreenToken:
-                case MatchEventType.YellowToken:
-
-                    return (Configuration.SportType == SportType.SoccerMen) ? Resource.Drawable.efoam : Resource.Drawable.hfoam;
-
-                case MatchEventType.CornerHome:
-                case MatchEventType.CornerAway:
-                case MatchEventType.CornerAwayFirstHalf:
-                case MatchEventType.CornerAwaySecondHalf:
+                case MatchEventType.CornerAhead:
+                case MatchEventType.CornerAgainst:
                     return Resource.Drawable.corner;
 
-                case MatchEventType.FreeKickAway:
-                case MatchEventType.FreeKickAwayCenter:
-                    return Resource.Drawable.corner_away;
-
-                case MatchEventType.FreeKickHome:
-                case MatchEventType.FreeKickHomeCenter:
-                    return Resource.Drawable.corner_home;
-
-                case MatchEventType.ReviewVarAway:
-                case MatchEventType.ReviewVarHome:
-                    return Resource.Drawable.goaldecline;
-
-                case MatchEventType.FoamHome:
-                case MatchEventType.FoamAway:
-                    return (Configuration.SportType == SportType.SoccerMen) ? Resource.Drawable.foam : Resource.Drawable.hockeyfoam;
-
-                case MatchEventType.InjuryAway:
-                case MatchEventType.InjuryHome:
-                    return Resource.Drawable.injury;
-
-                case MatchEventType.PenaltyAway:
-                case MatchEventType.PenaltyHome:
+                case MatchEventType.PenaltyAgainst:
+                case MatchEventType.PenaltyAhead:
                     return Resource.Drawable.penalty;
 
-                case MatchEventType.GoalAway:
-                case MatchEventType.GoalHome:
+                case MatchEventType.GoalAgainst:
+                case MatchEventType.GoalAhead:
                     return Resource.Drawable.gol;
 
-                case MatchEventType.YellowCard:
-                case MatchEventType.RedCard:
-                    return (Configuration.SportType == SportType.SoccerMen) ? Resource.Drawable.card : Resource.Drawable.hockeycard;
+                // Football gets one card icon and every other sport gets the other.
+                case MatchEventType.YellowCardAhead:
+                case MatchEventType.YellowCardAgainst:
+                case MatchEventType.RedCardAhead:
+                case MatchEventType.RedCardAgainst:
+                    return (Configuration.SportType == SportType.Football) ? Resource.Drawable.card : Resource.Drawable.hockeycard;
 
-                case MatchEventType.GoalReview:
-                    return Resource.Drawable.goal_revision;
-
-                case MatchEventType.Warning:
-                    return Resource.Drawable.warning;
-
-                case MatchEventType.PenaltyGrantedVAR:
-                    return Resource.Drawable.ic_var_penal_granted;
-
-                case MatchEventType.WeatherCondition:
+                case MatchEventType.Weather:
                     return GetWeatherImage(value);
-                // Unlisted event types throw for SoccerMen but fall back to the hfoam icon for any
-                // other sport, so new types must be added here before they are used in soccer.
+                // Unlisted event types throw for Football but fall back to the hfoam icon for any
+                // other sport, so new types must be added here before they are used in football.
                 default:
-                    if (Configuration.SportType == SportType.SoccerMen) {
+                    if (Configuration.SportType == SportType.Football) {
                         throw new NotImplementedException();
                     } else {
                         return Resource.Drawable.hfoam;
@@ -98,23 +63,21 @@ namespace VelmeRex.Android.Converters
             var payload = matchEvent.PayLoad.Split('|');
             switch ((WeatherType)System.Convert.ToInt32(payload[0]))
             {
-                case WeatherType.Cloudy:
-                    return Resource.Drawable.weatherncs;
-                case WeatherType.Soleado:
+                case WeatherType.Clear:
                     return Resource.Drawable.wheatherlsd;
-                case WeatherType.PartialSun:
+                case WeatherType.ScatterdClouds:
                     return Resource.Drawable.weatherplvc_1;
-                case WeatherType.MostlyClear:
+                case WeatherType.FewClouds:
                     return Resource.Drawable.weathermclr;
-                case WeatherType.PartialSnow:
+                case WeatherType.Snow:
                     return Resource.Drawable.weatherprsm;
-                case WeatherType.MostlyCloudy:
+                case WeatherType.BrokenClouds:
                     return Resource.Drawable.weatherplvc_1;
-                case WeatherType.ChancesOfRain:
+                case WeatherType.ShowerRain:
                     return Resource.Drawable.weatherprsm;
                 case WeatherType.Rain:
                     return Resource.Drawable.weatherrw;
-                case WeatherType.Temperesta:
+                case WeatherType.ThunderStorm:
                     return Resource.Drawable.wheatherwnd_1;
                 // Unmatched weather values return 0, which is not a valid Android resource id, so
                 // no image is shown.

@@ -15,9 +15,9 @@ namespace VelmeRex.Android.Converters
 		{
 			switch (value)
 			{
-				case MatchType.LocalLeague:
+				case MatchType.Competition:
                     return Resource.Drawable.ball_img_outlined_white;
-                case MatchType.MundialLeague:
+                case MatchType.Cup:
                     return Resource.Drawable.ball_img_filled_white;
 				default:
 					return Resource.Drawable.ball_img_white;

@@ -7,7 +7,7 @@ using VelmeRex.Core.Models;
 namespace VelmeRex.Android.Converters
 {
 	/// <summary>
-	/// Any status other than Playing, Suspended or Injured shows the off circle.
+	/// Any status other than Base, NotPresent or Injured shows the off circle.
 	/// </summary>
 	public class PlayerStatusIconConverter : MvxValueConverter<MatchPlayerStatus, int>
 	{
@@ -15,9 +15,9 @@ namespace VelmeRex.Android.Converters
 		{
 			switch (value)
 			{
-			case MatchPlayerStatus.Playing:
+			case MatchPlayerStatus.Base:
 				return Resource.Drawable.circle_on;
-			case MatchPlayerStatus.Suspended:
+			case MatchPlayerStatus.NotPresent:
 				return Resource.Drawable.circle_suspended;
 			case MatchPlayerStatus.Injured:
 				return Resource.Drawable.circle_injured;

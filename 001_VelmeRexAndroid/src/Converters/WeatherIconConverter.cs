@@ -1,6 +1,5 @@
 using System;
 using Cirrious.CrossCore.Converters;
-using Cirrious.CrossCore.UI;
 using VelmeRex.Core.Models;
 
 namespace VelmeRex.Android.Converters
@@ -11,23 +10,21 @@ namespace VelmeRex.Android.Converters
         {
             switch (value)
             {
-                case WeatherType.Cloudy:
+                case WeatherType.ScatterdClouds:
                     return Resource.Drawable.cloudy;
-                case WeatherType.Drizzle:
+                case WeatherType.ShowerRain:
                     return Resource.Drawable.drizzle;
-                case WeatherType.ExtremeWeather:
+                case WeatherType.ThunderStorm:
                     return Resource.Drawable.extremeweather;
-                case WeatherType.Fog:
+                case WeatherType.Mist:
                     return Resource.Drawable.fog;
-                case WeatherType.HeavyRain:
+                case WeatherType.Rain:
                     return Resource.Drawable.heavyrain;
-                case WeatherType.ModerateRain:
-                    return Resource.Drawable.extremeweather;
-                case WeatherType.Overcast:
+                case WeatherType.BrokenClouds:
                     return Resource.Drawable.heavyrain;
-                case WeatherType.PartlyCloudy:
+                case WeatherType.FewClouds:
                     return Resource.Drawable.partlycloudy;
-                case WeatherType.Sunny:
+                case WeatherType.Clear:
                     return Resource.Drawable.sunny;
                 default:
                     return 0;

@@ -1,15 +1,14 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Android.Database;
 using Android.Views;
 using Android.Widget;
 using Cirrious.MvvmCross.Droid.Views;
 using VelmeRex.Android.Views.Fragments.Widgets;
-using VelmeRex.Core.Entities;
 using VelmeRex.Core.Infrastructure;
 using VelmeRex.Core.ViewModels;
-using VelmeRex.Core.ViewModels.Widgets;
-using Android.Views.InputMethods;
+using VelmeRex.Core.ViewModels.Base;
+using VelmeRex.Core.ViewModels.Dashboard.Widgets;
+using VelmeRex.Core;
 using Cirrious.MvvmCross.ViewModels;
 using Android.App;
 using Android.Content.PM;
@@ -105,6 +104,7 @@ namespace VelmeRex.Android.Views
 
             transaction.Commit();
 
+            _widgetsLoaded = true;
         }
         /// <summary>
         /// Widgets load one at a time in list order. This method is async void, so callers cannot
@@ -115,7 +115,7 @@ namespace VelmeRex.Android.Views
 
             foreach (var widget in DashboardViewModel.Widgets)
             {
-                await widget.LoadAsync(1);
+                await ((IWidgetViewModel)widget).LoadData();
 
                 // Fragments are refreshed only while _widgetsLoaded is true. Otherwise each widget
                 // is just loaded.

@@ -37,14 +37,7 @@ namespace VelmeRex.Android.Views.FirstRun
             SetContentView(Resource.Layout.FirstRunStep2View);
 
 
-            if (Configuration.SportType == SportType.OutsideSport)
-            {
-                FindViewById<ImageView>(Resource.Id.SportImageView).SetImageResource(Resource.Drawable.inside_sport_event_logo);
-            }
-            else
-            {
-                FindViewById<ImageView>(Resource.Id.SportImageView).SetImageResource(Resource.Drawable.outside_sport_event_logo);
-            }
+            FindViewById<ImageView>(Resource.Id.SportImageView).SetImageResource(Resource.Drawable.outside_sport_event_logo);
             // Tablets get a fixed 600dp content column.
             if (Session.Instance.IsTablet)
             {

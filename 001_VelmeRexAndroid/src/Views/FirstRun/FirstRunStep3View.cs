@@ -38,14 +38,7 @@ namespace VelmeRex.Android.Views.FirstRun
 
             SetContentView(Resource.Layout.FirstRunStep3View);
 
-            if (Configuration.SportType == SportType.OutsideSport)
-            { 
-                FindViewById<ImageView>(Resource.Id.SportImageView).SetImageResource(Resource.Drawable.inside_sport_event_logo);
-            }
-            else
-            {
-                FindViewById<ImageView>(Resource.Id.SportImageView).SetImageResource(Resource.Drawable.outside_sport_event_logo);
-            }
+            FindViewById<ImageView>(Resource.Id.SportImageView).SetImageResource(Resource.Drawable.outside_sport_event_logo);
             // The tablet content width is fixed at 600dp, as on the other first-run steps.
             if (Session.Instance.IsTablet)
             {

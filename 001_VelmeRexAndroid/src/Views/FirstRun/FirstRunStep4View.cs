@@ -34,16 +34,7 @@ namespace VelmeRex.Android.Views.FirstRun
                 RequestedOrientation = ScreenOrientation.Portrait;
 
             SetContentView(Resource.Layout.FirstRunStep4View);
-            // OutsideSport shows the inside_sport logo and any other sport shows the outside_sport
-            // logo; the same mapping appears on every first-run step.
-            if (Configuration.SportType == SportType.OutsideSport)
-            {
-                FindViewById<ImageView>(Resource.Id.SportImageView).SetImageResource(Resource.Drawable.inside_sport_event_logo);
-            }
-            else
-            {
-                FindViewById<ImageView>(Resource.Id.SportImageView).SetImageResource(Resource.Drawable.outside_sport_event_logo);
-            }
+            FindViewById<ImageView>(Resource.Id.SportImageView).SetImageResource(Resource.Drawable.outside_sport_event_logo);
 
             if (Session.Instance.IsTablet)
             {

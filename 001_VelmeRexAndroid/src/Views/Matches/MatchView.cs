@@ -154,8 +154,8 @@ namespace VelmeRex.Android.Views.Matches
                 SetTypeImage();
             }));
 
-            // Cup matches are offered only for rugby.
-            if (Configuration.SportType == SportType.Rugby)
+            // Cup matches are offered only for football.
+            if (Configuration.SportType == SportType.Football)
             {
                 config.Options.Add(new ActionSheetOption(textService.GetLocalizedText("CupMatch"), () =>
                 {

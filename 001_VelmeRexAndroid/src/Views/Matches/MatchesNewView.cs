@@ -11,9 +11,9 @@ using com.refractored.fab;
 namespace VelmeRex.Android.Views.Matches
 {
     [Activity]
-    public class MatchesNewActivity : MvxActivity
+    public class MatchesNewView : MvxActivity
     {
-        public MatchesNewActivity()
+        public MatchesNewView()
         { }
 
         protected MatchesNewViewModel MatchesNewViewModel => ViewModel as MatchesNewViewModel; 

@@ -8,9 +8,9 @@ using Android.Views;
 namespace VelmeRex.Android.Views.Matches
 {
     [Activity]
-    public class MatchesOldActivity : MvxActivity
+    public class MatchesOldView : MvxActivity
     {
-        public MatchesOldActivity()
+        public MatchesOldView()
         { }
 
         protected MatchesOldViewModel MatchesOldViewModel => ViewModel as MatchesOldViewModel; 

@@ -1,5 +1,6 @@
 using System;
 
+using Cirrious.MvvmCross.Binding.Droid.BindingContext;
 using Cirrious.MvvmCross.Binding.Droid.Views;
 using Cirrious.MvvmCross.Droid.Fragging.Fragments;
 using global::Android.Content;
@@ -94,7 +95,7 @@ namespace VelmeRex.Android.Views.Settings
             // order must match.
             if (position == 0)
             {
-                SettingsDetailViewModel.Team.TemperatureUnit = Core.Models.TemperatureUnit.Celsius;
+                SettingsDetailViewModel.Team.TemperatureUnit = Core.Models.TemperatureUnit.Celcius;
             }
             else
             {

@@ -2,7 +2,6 @@ using System;
 using Android.OS;
 using Android.Widget;
 using VelmeRex.Core.ViewModels.Settings;
-using VelmeRex.Core.ViewModels.Requests.Settings;
 using Android.Support.V7.Widget;
 using Android.Support.V4.App;
 using VelmeRex.Android.Views.Fragments.Settings;

@@ -10,7 +10,6 @@ using Android.Widget;
 using Android.Content.PM;
 using OxyPlot;
 using VelmeRex.Android.Utils;
-using Android.Support.V4.Widget;
 
 namespace VelmeRex.Android.Views.Statistics
 {

@@ -1,7 +1,5 @@
 using VelmeRex.Android.Utils;
 using VelmeRex.Android.Views.Base;
-using VelmeRex.Android.Views.Controls;
-using VelmeRex.Android.Views.Dashboard;
 using VelmeRex.Core.Infrastructure;
 using VelmeRex.Core.Models;
 using VelmeRex.Core.Models.Statistics;
@@ -46,7 +44,7 @@ namespace VelmeRex.Android.Views.Statistics
         {
             base.OnCreate(bundle);
 
-            if (this.StatisticsDetailsViewModel.PlotModelType != PlotModelType.Pie)
+            if (this.StatisticsDetailsViewModel.PlotModelType != PlotModelType.PieChart)
             {
                 this.SetContentView(Resource.Layout.StatisticsDetailsView_Bar);
             }
@@ -72,7 +70,7 @@ namespace VelmeRex.Android.Views.Statistics
         /// </summary>
         private void renderDetails()
         {
-            if (this.StatisticsDetailsViewModel.PlotModelType != PlotModelType.Pie)
+            if (this.StatisticsDetailsViewModel.PlotModelType != PlotModelType.PieChart)
             {
                 return;
             }
@@ -163,21 +161,21 @@ namespace VelmeRex.Android.Views.Statistics
                     this.StatisticsDetailsViewModel.LoadData();
                     break;
 
-                //friendly
+                //competition
                 case 1:
+                    this.StatisticsDetailsViewModel.MatchType = VelmeRex.Core.Models.MatchType.Competition;
+                    this.StatisticsDetailsViewModel.LoadData();
+                    break;
+
+                //friendly
+                case 2:
                     this.StatisticsDetailsViewModel.MatchType = VelmeRex.Core.Models.MatchType.Friendly;
                     this.StatisticsDetailsViewModel.LoadData();
                     break;
 
-                //qualifier
-                case 2:
-                    this.StatisticsDetailsViewModel.MatchType = VelmeRex.Core.Models.MatchType.Qualifier;
-                    this.StatisticsDetailsViewModel.LoadData();
-                    break;
-
-                //tournament
+                //cup
                 case 3:
-                    this.StatisticsDetailsViewModel.MatchType = VelmeRex.Core.Models.MatchType.Tournament;
+                    this.StatisticsDetailsViewModel.MatchType = VelmeRex.Core.Models.MatchType.Cup;
                     this.StatisticsDetailsViewModel.LoadData();
                     break;
                 }
@@ -211,7 +209,7 @@ namespace VelmeRex.Android.Views.Statistics
         /// </summary>
         private async void ResizePlot()
         {
-            if (this.StatisticsDetailsViewModel.PlotModelType == PlotModelType.Pie)
+            if (this.StatisticsDetailsViewModel.PlotModelType == PlotModelType.PieChart)
             {
                 return;
             }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Android.App;
 using Cirrious.MvvmCross.Droid.Fragging;
+using VelmeRex.Core.ViewModels.Base;
 using VelmeRex.Core.ViewModels.Statistics;
 using Android.OS;
 using Android.Support.V4.App;
@@ -97,7 +98,13 @@ namespace VelmeRex.Android.Views.Statistics
         private async void LoadWidgets()
         {
             foreach (var widget in StatisticsViewModel.Widgets)
-                await widget.LoadData();
+                await ((IWidgetViewModel)widget).LoadData();
+
+            // The loaded plots are handed to the widget fragments that are still alive.
+            StatisticsWidgetFragment fragment;
+            foreach (var reference in _widgets)
+                if (reference.TryGetTarget(out fragment))
+                    fragment.Render();
         }
 
         protected async override void OnResume()

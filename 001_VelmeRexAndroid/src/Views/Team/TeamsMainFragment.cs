@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 
 using Cirrious.CrossCore;
+using Cirrious.MvvmCross.Binding.Droid.BindingContext;
 using Cirrious.MvvmCross.Binding.Droid.Views;
 using Cirrious.MvvmCross.Droid.Fragging.Fragments;
 using Cirrious.MvvmCross.Plugins.Messenger;

@@ -58,7 +58,7 @@ namespace VelmeRex.Android.Views.Fragments.Statistics
         {
             View.FindViewById<OxyPlot.Xamarin.Android.PlotView>(Resource.Id.statisticsPlotView).Model = ((StatisticsWidgetViewModel) DataContext).PlotModel;
             // Only pie charts get the legend, and it is drawn once per created view.
-            if (((StatisticsWidgetViewModel) DataContext).PlotModelType == PlotModelType.Pie &&
+            if (((StatisticsWidgetViewModel) DataContext).PlotModelType == PlotModelType.PieChart &&
                 legendIsDrawn == false)
             {
                 drawLegend();

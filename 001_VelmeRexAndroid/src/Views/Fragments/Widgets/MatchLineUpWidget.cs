@@ -16,7 +16,6 @@ using Cirrious.MvvmCross.Binding.BindingContext;
 using Cirrious.MvvmCross.Binding.Droid.BindingContext;
 using Cirrious.MvvmCross.Droid.Fragging.Fragments;
 using Cirrious.MvvmCross.Plugins.Messenger;
-using VelmeRex.Android.Resources;
 using VelmeRex.Android.Utils;
 using VelmeRex.Android.Views.Fragments.Widgets.LineUp;
 using VelmeRex.Core.Infrastructure;
@@ -92,7 +91,7 @@ namespace VelmeRex.Android.Views.Fragments.Widgets
 
             int imageDrawable = -1;
 
-            if (Configuration.SportType == SportType.Soccer)
+            if (Configuration.SportType == SportType.Football)
             {
                 imageDrawable = Resource.Drawable.match_prep_winter;
             }

@@ -28,7 +28,7 @@ namespace VelmeRex.Android.Views.Fragments.Widgets
 			var view = this.BindingInflate(Resource.Layout.NextMatchWidgetFragment, null);
 
 			// Any sport other than soccer gets the rugby artwork.
-			if (Configuration.SportType == SportType.Soccer)
+			if (Configuration.SportType == SportType.Football)
 			{
 				view.FindViewById<ImageView> (Resource.Id.NextMatchWidget_Image).SetImageResource (Resource.Drawable.widget_next_match_soccer);
 			}
@@ -97,5 +97,13 @@ namespace VelmeRex.Android.Views.Fragments.Widgets
 
 			((NextMatchWidgetViewModel)ViewModel).CancelCountDown();
 		}
+
+        /// <summary>
+        /// Binds the tile again to its widget after a reload, so it shows the new data.
+        /// </summary>
+        public void ReloadList(NextMatchWidgetViewModel viewModel)
+        {
+            ViewModel = viewModel;
+        }
     }
 }

@@ -25,7 +25,7 @@ namespace VelmeRex.Android.Views.Fragments.Widgets
             var view = this.BindingInflate(Resource.Layout.PreviousMatchWidgetFragment, null);
 
             // Any sport other than soccer gets the rugby artwork.
-            if (Configuration.SportType == SportType.Soccer)
+            if (Configuration.SportType == SportType.Football)
             {
                 view.FindViewById<ImageView>(Resource.Id.PreviousMatchWidget_Image).SetImageResource(Resource.Drawable.widget_previous_match_soccer);
             }
@@ -47,6 +47,14 @@ namespace VelmeRex.Android.Views.Fragments.Widgets
             };
 
             return view;
+        }
+
+        /// <summary>
+        /// Binds the tile again to its widget after a reload, so it shows the new data.
+        /// </summary>
+        public void ReloadList(PreviousMatchWidgetViewModel viewModel)
+        {
+            ViewModel = viewModel;
         }
     }
 }

@@ -338,7 +338,7 @@ namespace VelmeRex.Android.Views.Matches.PlayMatch
             {
                 PayLoad = player.Name,
                 SecondaryEventId = player.Id,
-                Type = MatchEventType.GoalAssist
+                Type = MatchEventType.AssistAhead
             }, 1);
         }
 

@@ -13,16 +13,12 @@ using System;
 using Cirrious.MvvmCross.Droid.Views;
 using Android.Content;
 using VelmeRex.Core.Infrastructure;
-using Android.Views.InputMethods;
 using Android.Graphics;
 using Android.Content.PM;
 using VelmeRex.Core.Models;
-using VelmeRex.Android.Views.Controls;
-using Refractored.FloatingActionButton;
 using VelmeRex.Core.Services.NativeResolver;
 using OxyPlot.Xamarin.Android;
 using OxyPlot;
-using VelmeRex.Android.Services.Dialog;
 using Cirrious.MvvmCross.Droid.Fragging;
 using VelmeRex.Android.Views.Base;
 

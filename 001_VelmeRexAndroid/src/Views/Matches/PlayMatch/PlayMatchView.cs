@@ -1,10 +1,6 @@
 using Android.App;
 using Android.OS;
-using Cirrious.MvvmCross.Plugins.File.Droid;
-using VelmeRex.Android.Services.Connectivity;
-using VelmeRex.Core.Models.Request;
 using VelmeRex.Core.ViewModels.Base;
-using VelmeRex.Core.ViewModels.Matches.Favorites;
 using VelmeRex.Core.ViewModels.Matches.PlayMatch;
 using VelmeRex.Core.ViewModels.Matches.PlayMatch.Match;
 using System;
@@ -14,7 +10,6 @@ using Android.Content;
 using Android.Content.PM;
 using Android.Graphics;
 using Android.Util;
-using Android.Views.InputMethods;
 using VelmeRex.Android.Utils;
 using Cirrious.CrossCore;
 using Cirrious.MvvmCross.Plugins.Messenger;

@@ -2,7 +2,6 @@ using System;
 using Android.App;
 using Android.Content;
 using Android.OS;
-using Android.Webkit;
 using Cirrious.MvvmCross.Droid.Views;
 using VelmeRex.Core.ViewModels.Matches.PlayedMatch;
 using Android.Text;
