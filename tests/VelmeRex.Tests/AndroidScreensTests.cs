@@ -104,12 +104,9 @@ namespace VelmeRex.Tests
         [Fact]
         public async Task TheDashboardRebindsItsWidgetTilesToTheLoadedWidgets()
         {
-            AppFixture.EmptyDatabase();
+            var main = _app.StartWithTeam();
+            var player = TestData.Player("Eva", 9);
             var db = DatabaseHelper.Instance.Connection;
-            db.Insert(new Team { Name = "Hurricanes", NrOfPlayers = 11, DefaultHalfDurationInSeconds = 2100 });
-            var main = (Vm.MainViewModel)_app.Start();
-            var player = new Player { Name = "Eva", Number = 9 };
-            db.Insert(player);
             var match = new Match { MatchStatus = MatchStatus.Finished, Scheduled = DateTime.Now.AddDays(-1) };
             db.Insert(match);
             db.Insert(new MatchEvent { MatchId = match.Id, SecondaryEventId = player.Id, Type = MatchEventType.GoalAhead, PayLoad = "0||Eva" });
@@ -177,9 +174,7 @@ namespace VelmeRex.Tests
         [Fact]
         public void TheStatisticsFilterPositionsPickTheMatchTypesTheViewModelOffers()
         {
-            AppFixture.EmptyDatabase();
-            DatabaseHelper.Instance.Connection.Insert(new Team { Name = "Hurricanes", NrOfPlayers = 11, DefaultHalfDurationInSeconds = 2100 });
-            var main = (Vm.MainViewModel)_app.Start();
+            var main = _app.StartWithTeam();
 
             // The top scorers chart's details, opened from its statistics widget.
             var widget = main.StatisticsViewModel.Widgets.Cast<Vm.Statistics.Widgets.StatisticsWidgetViewModel>().First(w => w.StatisticsType == Core.Models.Statistics.StatisticsType.TopScorers);

@@ -9,7 +9,7 @@ using VelmeRex.Core.ViewModels.Dashboard.Widgets;
 using VelmeRex.Core.ViewModels.Matches;
 using VelmeRex.Core.ViewModels.Matches.PlayMatch;
 using Xunit;
-using static VelmeRex.Tests.MatchReviewTestData;
+using static VelmeRex.Tests.TestData;
 
 namespace VelmeRex.Tests
 {
@@ -49,7 +49,6 @@ namespace VelmeRex.Tests
             var next = Match(opponent, false, MatchType.Friendly, MatchStatus.Planned, DateTime.Now.AddHours(5).AddSeconds(30));
 
             var dashboard = await LoadDashboard();
-            var shown = MatchReviewDispatcher.Register();
             Assert.Equal("Home", dashboard.Title);
             var nextMatch = Assert.IsType<NextMatchWidgetViewModel>(dashboard.Widgets[0]);
             var previousMatch = Assert.IsType<PreviousMatchWidgetViewModel>(dashboard.Widgets[1]);
@@ -60,24 +59,24 @@ namespace VelmeRex.Tests
             Assert.Equal(("Next match", "Oranje Zwart H4 - Hurricanes", "Go to match"), (nextMatch.NextMatchText, nextMatch.FormattedMatch, nextMatch.ButtonText));
             Assert.Matches(@"^Starts in 5:00:[0-3]\d$", nextMatch.NextMatchCountDown);
             nextMatch.GoToNextMatch();
-            Assert.Equal(next.Id, shown.Last<MatchActionViewModel>().Match.Id);
+            Assert.Equal(next.Id, _app.Last<MatchActionViewModel>().Match.Id);
             nextMatch.CancelCountDown();
 
             Assert.True(previousMatch.IsLoaded && !previousMatch.NoMatch);
             Assert.Equal("Previous match", previousMatch.PreviousMatchText);
             Assert.Equal(("Hurricanes - Oranje Zwart H4", "9 - 1"), (previousMatch.FormattedMatch, previousMatch.ResultText));
             previousMatch.GoToMatch();
-            Assert.Equal(playedLast.Id, shown.Last<MatchActionViewModel>().Match.Id);
+            Assert.Equal(playedLast.Id, _app.Last<MatchActionViewModel>().Match.Id);
 
             Assert.Equal(("Top scorers", "Show all"), (topScorers.TitleText, topScorers.ButtonText));
             Assert.Equal(new[] { "Dex 4  goals", "Cas 3  goals", "Bo 2  goals" }, topScorers.TopScorers.Select(t => t.Name + " " + t.Count));
             topScorers.ShowAllCommand.Execute(null);
-            shown.Last<TopScorersViewModel>();
+            _app.Last<TopScorersViewModel>();
 
             Assert.Equal(("Feedback", "Give feedback"), (feedback.Title, feedback.ButtonText));
             Assert.Equal("Do you enjoy using Hockey Insights, or do you have an idea to make it better? Let us know!", feedback.ContentText);
             feedback.GoToFeedbackView();
-            shown.Last<FeedbackViewModel>();
+            _app.Last<FeedbackViewModel>();
         }
 
         [Fact]
@@ -106,13 +105,12 @@ namespace VelmeRex.Tests
             Player("Jan", 9);
 
             var dashboard = await LoadDashboard();
-            var shown = MatchReviewDispatcher.Register();
             var nextMatch = (NextMatchWidgetViewModel)dashboard.Widgets[0];
             Assert.True(nextMatch.NoMatch && nextMatch.IsLoaded);
             Assert.Equal(("No upcoming matches planned.", "Add a match"), (nextMatch.NoMatchesText, nextMatch.ButtonText));
             Assert.Null(nextMatch.Weather);
             nextMatch.GoToAddMatch();
-            var newMatch = shown.Last<MatchViewModel>();
+            var newMatch = _app.Last<MatchViewModel>();
             Assert.True(newMatch.IsNewMatch);
             Assert.Equal(MatchType.Competition, newMatch.Match.MatchType);
 
@@ -124,7 +122,7 @@ namespace VelmeRex.Tests
             Assert.True(topScorers.NoData);
             Assert.Equal("No goals scored yet.", topScorers.NoDataText);
             topScorers.ShowAllCommand.Execute(null);
-            Assert.Single(shown.Shown);
+            Assert.Single(_app.Shown);
         }
 
         [Fact]

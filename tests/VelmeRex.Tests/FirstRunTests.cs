@@ -1,13 +1,9 @@
-using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Acr.UserDialogs;
 using Android.App;
 using Android.Gms.Analytics;
 using Cirrious.CrossCore;
-using Cirrious.MvvmCross.ViewModels;
-using Cirrious.MvvmCross.Views;
 using VelmeRex.Core.Infrastructure;
 using VelmeRex.Core.Models;
 using VelmeRex.Core.Services.TextService;
@@ -31,21 +27,21 @@ namespace VelmeRex.Tests
             CultureInfo.CurrentCulture = new CultureInfo("en-US");
             try
             {
-                var shown = StartWizard();
+                StartWizard();
                 ((FirstRunStep1ViewModel)_app.Top).GoToNextStepCommand.Execute(null);
 
-                var step2 = Assert.IsType<FirstRunStep2ViewModel>(shown.Last());
+                var step2 = _app.Last<FirstRunStep2ViewModel>();
                 step2.TeamName = "Tigers";
                 step2.TeamCity = "Utrecht";
                 step2.TeamCountry = "Netherlands";
                 step2.GoToNextStepCommand.Execute(null);
 
-                var step3 = Assert.IsType<FirstRunStep3ViewModel>(shown.Last());
+                var step3 = _app.Last<FirstRunStep3ViewModel>();
                 RecordingUserDialogs.Answers.Enqueue(step3.NrOfPlayersOptions[1]);
                 step3.PresentOptionsDialog();
                 step3.GoToNextStepCommand.Execute(null);
 
-                var step4 = Assert.IsType<FirstRunStep4ViewModel>(shown.Last());
+                var step4 = _app.Last<FirstRunStep4ViewModel>();
                 RecordingUserDialogs.Answers.Enqueue(step4.HalfDurationOptions[2]);
                 step4.PresentOptionsDialog();
                 step4.GoToNextStepCommand.Execute(null);
@@ -68,31 +64,31 @@ namespace VelmeRex.Tests
         [Fact]
         public void AnEmptyTeamNameShowsTheErrorAndStaysOnStep2()
         {
-            var shown = StartWizard();
+            StartWizard();
             ((FirstRunStep1ViewModel)_app.Top).GoToNextStepCommand.Execute(null);
-            var step2 = (FirstRunStep2ViewModel)shown.Last();
+            var step2 = _app.Last<FirstRunStep2ViewModel>();
             step2.TeamCity = "Utrecht";
 
             step2.GoToNextStepCommand.Execute(null);
 
             var alert = Assert.IsType<RecordingUserDialogs.AlertRecord>(Assert.Single(RecordingUserDialogs.Shown));
             Assert.Equal(Mvx.Resolve<ITextService>().GetLocalizedText("FirstRunStep2Error"), alert.Message);
-            Assert.Same(step2, shown.Last());
+            Assert.Same(step2, _app.Shown.Last());
             Assert.Null(Session.Instance.InitialSetupContainer.CityName);
         }
 
         [Fact]
         public void UntouchedChoicesSaveElevenPlayersAndTheLongestHalf()
         {
-            var shown = StartWizard();
+            StartWizard();
             ((FirstRunStep1ViewModel)_app.Top).GoToNextStepCommand.Execute(null);
-            var step2 = (FirstRunStep2ViewModel)shown.Last();
+            var step2 = _app.Last<FirstRunStep2ViewModel>();
             step2.TeamName = "Tigers";
             step2.GoToNextStepCommand.Execute(null);
-            var step3 = (FirstRunStep3ViewModel)shown.Last();
+            var step3 = _app.Last<FirstRunStep3ViewModel>();
             Assert.Equal(step3.NrOfPlayersOptions[0], step3.SelectedNumberOfPlayersText);
             step3.GoToNextStepCommand.Execute(null);
-            var step4 = (FirstRunStep4ViewModel)shown.Last();
+            var step4 = _app.Last<FirstRunStep4ViewModel>();
             Assert.Equal(step4.HalfDurationOptions[0], step4.SelectedDurationText);
 
             step4.GoToNextStepCommand.Execute(null);
@@ -101,11 +97,8 @@ namespace VelmeRex.Tests
             Assert.Equal((11, 45 * 60), (team.NrOfPlayers, team.DefaultHalfDurationInSeconds));
         }
 
-        /// <summary>
-        /// An empty database and a session as a new process has it; starts the app and records
-        /// the view models shown from then on.
-        /// </summary>
-        private List<IMvxViewModel> StartWizard()
+        /// <summary>An empty database and a session as a new process has it; starts the app.</summary>
+        private void StartWizard()
         {
             AppFixture.EmptyDatabase();
             lock (Tracker.Hits) Tracker.Hits.Clear();
@@ -116,40 +109,6 @@ namespace VelmeRex.Tests
             Session.Instance.TemperatureUnit = TemperatureUnit.Celcius;
 
             Assert.IsType<FirstRunStep1ViewModel>(_app.Start());
-            var dispatcher = new RecordingDispatcher(Mvx.Resolve<IMvxViewDispatcher>());
-            Mvx.RegisterSingleton<IMvxViewDispatcher>(dispatcher);
-            return dispatcher.Shown;
-        }
-
-        /// <summary>
-        /// Hands each request to the app's dispatcher; a view model whose view is not compiled yet
-        /// is loaded here instead, as the presenter would.
-        /// </summary>
-        private class RecordingDispatcher : IMvxViewDispatcher
-        {
-            private readonly IMvxViewDispatcher _inner;
-
-            public RecordingDispatcher(IMvxViewDispatcher inner) { _inner = inner; }
-
-            public List<IMvxViewModel> Shown { get; } = new List<IMvxViewModel>();
-
-            public bool RequestMainThreadAction(Action action) => _inner.RequestMainThreadAction(action);
-
-            public bool ShowViewModel(MvxViewModelRequest request)
-            {
-                try
-                {
-                    _inner.ShowViewModel(request);
-                    Shown.Add((ActivityHost.Top as IMvxView).ViewModel);
-                }
-                catch (KeyNotFoundException)
-                {
-                    Shown.Add(new MvxViewModelLoader().LoadViewModel(request));
-                }
-                return true;
-            }
-
-            public bool ChangePresentation(MvxPresentationHint hint) => _inner.ChangePresentation(hint);
         }
     }
 }

@@ -1,13 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
-using System.Net;
 using System.Threading;
 using Acr.UserDialogs;
 using Cirrious.CrossCore;
-using Cirrious.MvvmCross.ViewModels;
-using Cirrious.MvvmCross.Views;
 using VelmeRex.Core.Infrastructure;
 using VelmeRex.Core.Models;
 using VelmeRex.Core.Services.MatchPlayService;
@@ -24,42 +20,10 @@ namespace VelmeRex.Tests
     public class MatchStepsTests
     {
         private readonly AppFixture _app;
-        private RecordingDispatcher _dispatcher;
 
         public MatchStepsTests(AppFixture app)
         {
             _app = app;
-        }
-
-        /// <summary>Shows nothing: records each request, loads its view model as the presenter would, and records closes.</summary>
-        private class RecordingDispatcher : IMvxViewDispatcher
-        {
-            public readonly List<MvxViewModelRequest> Requests = new List<MvxViewModelRequest>();
-            public readonly List<IMvxViewModel> Shown = new List<IMvxViewModel>();
-            public readonly List<IMvxViewModel> Closed = new List<IMvxViewModel>();
-
-            public bool RequestMainThreadAction(Action action)
-            {
-                action();
-                return true;
-            }
-
-            public bool ShowViewModel(MvxViewModelRequest request)
-            {
-                Assert.NotEmpty(request.ViewModelType.GetCustomAttributes(typeof(RequestedPresentation), true));
-                Requests.Add(request);
-                var viewModel = new MvxViewModelLoader().LoadViewModel(request);
-                lock (Shown) Shown.Add(viewModel);
-                return true;
-            }
-
-            public bool ChangePresentation(MvxPresentationHint hint)
-            {
-                lock (Closed) Closed.Add(((MvxClosePresentationHint)hint).ViewModelToClose);
-                return true;
-            }
-
-            public T Last<T>() where T : class => Shown.LastOrDefault() as T;
         }
 
         // name, goalie, defender, midfielder, striker
@@ -78,12 +42,11 @@ namespace VelmeRex.Tests
         {
             AppFixture.EmptyDatabase();
             var db = DatabaseHelper.Instance.Connection;
-            db.Insert(new Team { Name = "Hurricanes", NrOfPlayers = 11, DefaultHalfDurationInSeconds = 2100, City = "Utrecht", Country = "NL" });
+            TestData.Team(city: "Utrecht", country: "NL");
             var number = 1;
             foreach (var (name, goalie, defender, midfielder, striker) in Squad.Take(players))
                 db.Insert(new Player { Name = name, Number = number++, IsGoalie = goalie, IsDefender = defender, IsMidfielder = midfielder, IsStriker = striker });
-            var opponent = new Opponent { ClubName = "Tigers", TeamName = "H1", City = "Zeist", Country = "NL" };
-            db.Insert(opponent);
+            var opponent = TestData.Opponent("Tigers", "H1", "Zeist", "NL");
             var match = new MatchModel
             {
                 Scheduled = DateTime.Now.AddDays(1), HomeMatch = true, Duration = duration, OpponentId = opponent.Id,
@@ -92,17 +55,10 @@ namespace VelmeRex.Tests
             };
             db.Insert(match);
             _app.Start();
-            Mvx.RegisterSingleton<IMvxViewDispatcher>(_dispatcher = new RecordingDispatcher());
             return match;
         }
 
-        private MatchActionViewModel OpenMatch(MatchModel match)
-        {
-            var bundle = new MvxBundle();
-            bundle.Data.Add("id", string.Empty + match.Id);
-            _dispatcher.ShowViewModel(new MvxViewModelRequest(typeof(MatchActionViewModel), bundle));
-            return _dispatcher.Last<MatchActionViewModel>();
-        }
+        private MatchActionViewModel OpenMatch(MatchModel match) => _app.Show<MatchActionViewModel>(match.Id);
 
         private static void SetStatus(MatchModel match, string name, MatchPlayerStatus status)
         {
@@ -117,7 +73,7 @@ namespace VelmeRex.Tests
         private MatchPreparationViewModel Prepare(MatchActionViewModel action)
         {
             action.StepTwoCommand.Execute();
-            var preparation = _dispatcher.Last<MatchPreparationViewModel>();
+            var preparation = _app.Last<MatchPreparationViewModel>();
             preparation.MatchLineUpWidgetViewModel.LoadData().Wait();
             return preparation;
         }
@@ -125,16 +81,6 @@ namespace VelmeRex.Tests
         private static MatchModel Stored(MatchModel match) => DatabaseHelper.Instance.Connection.Get<MatchModel>(match.Id);
 
         private static List<string> Names(IEnumerable<Player> players) => players.Select(p => p.Name).ToList();
-
-        private static void WaitFor(Func<bool> condition, int seconds = 10)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!condition())
-            {
-                Assert.True(watch.Elapsed < TimeSpan.FromSeconds(seconds), "timed out");
-                Thread.Sleep(50);
-            }
-        }
 
         [Fact]
         public void MatchStepsOpenInOrderAsEachStepIsCompleted()
@@ -147,10 +93,10 @@ namespace VelmeRex.Tests
             Assert.Equal(new[] { true, false, false, false }, new[] { action.MatchFaseOneEnabled, action.MatchFaseTwoEnabled, action.MatchFaseThreeEnabled, action.MatchFaseFourEnabled });
 
             action.StepTwoCommand.Execute();
-            Assert.Single(_dispatcher.Shown);
+            Assert.Single(_app.Shown);
 
             action.StepOneCommand.Execute();
-            var list = _dispatcher.Last<MatchPlayerListViewModel>();
+            var list = _app.Last<MatchPlayerListViewModel>();
             Assert.Equal(match.Id, list.Match.Id);
             list.DoneCommand.Execute(null);
             action.LoadData(action.Match.Id);
@@ -166,7 +112,7 @@ namespace VelmeRex.Tests
             Assert.True(action.MatchFaseThreeEnabled);
 
             action.StepThreeCommand.Execute();
-            var play = _dispatcher.Last<PlayMatchViewModel>();
+            var play = _app.Last<PlayMatchViewModel>();
             Assert.Equal(match.Id, play.Match.Id);
             Assert.Equal(match.Id, play.PlayMatchInputViewModel.Match.Id);
 
@@ -177,8 +123,8 @@ namespace VelmeRex.Tests
             Assert.True(action.MatchFaseFourEnabled);
             Assert.Equal("(0 - 0) Draw", action.MatchDescription);
             action.StepFourCommand.Execute();
-            Assert.Equal(typeof(PlayedMatchViewModel), _dispatcher.Requests.Last().ViewModelType);
-            Assert.Equal(string.Empty + match.Id, _dispatcher.Requests.Last().ParameterValues["id"]);
+            Assert.Equal(typeof(PlayedMatchViewModel), _app.LastRequest.ViewModelType);
+            Assert.Equal(string.Empty + match.Id, _app.LastRequest.ParameterValues["id"]);
         }
 
         [Fact]
@@ -186,7 +132,7 @@ namespace VelmeRex.Tests
         {
             var match = Seed();
             OpenMatch(match).StepOneCommand.Execute();
-            var list = _dispatcher.Last<MatchPlayerListViewModel>();
+            var list = _app.Last<MatchPlayerListViewModel>();
             Assert.False(list.NoPlayers);
             Assert.Equal(Squad.Select(s => s.Item1), list.Players.Select(p => p.Player.Name));
             Assert.All(list.Players, p => Assert.Equal("Starting lineup", p.StatusAsText));
@@ -195,10 +141,10 @@ namespace VelmeRex.Tests
             foreach (var (name, option, status) in choices)
             {
                 list.ItemCommand.Execute(list.Players.Single(p => p.Player.Name == name));
-                var statusScreen = _dispatcher.Last<MatchPlayerStatusViewModel>();
+                var statusScreen = _app.Last<MatchPlayerStatusViewModel>();
                 Assert.Equal(new[] { "Starting lineup", "Not present", "Injured", "Substitute" }, statusScreen.Options.Select(o => o.Name));
                 statusScreen.ItemCommand.Execute(statusScreen.Options.Single(o => o.Name == option));
-                Assert.Same(statusScreen, _dispatcher.Closed.Last());
+                Assert.True(_app.Closed(statusScreen));
                 list.LoadData();
                 var row = list.Players.Single(p => p.Player.Name == name);
                 Assert.Equal(status, row.MatchPlayerStatus);
@@ -226,11 +172,11 @@ namespace VelmeRex.Tests
             Assert.Equal(new[] { "Femke", "Joost" }, Names(lineUp.Substitutes));
 
             lineUp.FormationCommand.Execute(null);
-            var select = _dispatcher.Last<MatchSelectFormationViewModel>();
+            var select = _app.Last<MatchSelectFormationViewModel>();
             Assert.Equal(11, select.Formations.Count);
             var threeFourThree = select.Formations.Single(f => f.Name == "3-4-3");
             select.ItemCommand.Execute(threeFourThree);
-            Assert.Same(select, _dispatcher.Closed.Last());
+            Assert.True(_app.Closed(select));
             Assert.Same(threeFourThree, lineUp.SelectedFormation);
 
             lineUp.SwapPlayers(false, true, 1, 0);   // Bram to the bench, Femke on
@@ -241,14 +187,14 @@ namespace VelmeRex.Tests
 
             preparation.MarkPreparationComplete();
             lineUp.UnregisterForMessages();
-            Assert.Same(preparation, _dispatcher.Closed.Last());
+            Assert.True(_app.Closed(preparation));
             var stored = Stored(match);
             Assert.True(stored.PreparationCompleted);
             Assert.Equal(select.Formations.IndexOf(threeFourThree), stored.FormationId);
 
             action.LoadData(match.Id);
             action.StepThreeCommand.Execute();
-            var tactics = _dispatcher.Last<PlayMatchViewModel>().PlayMatchTacticsViewModel.MatchLineUpWidgetViewModel;
+            var tactics = _app.Last<PlayMatchViewModel>().PlayMatchTacticsViewModel.MatchLineUpWidgetViewModel;
             Assert.Equal("3-4-3", tactics.SelectedFormation.Name);
             Assert.Equal(chosen, Names(tactics.LinedUp));
             Assert.Equal(new[] { "Bram", "Joost" }, Names(tactics.Substitutes));
@@ -258,7 +204,7 @@ namespace VelmeRex.Tests
         private PlayMatchViewModel OpenPlayMatch(MatchModel match)
         {
             OpenMatch(match).StepThreeCommand.Execute();
-            var play = _dispatcher.Last<PlayMatchViewModel>();
+            var play = _app.Last<PlayMatchViewModel>();
             play.PlayMatchInputViewModel.RegisterForMessages();
             play.PlayMatchTacticsViewModel.MatchLineUpWidgetViewModel.LoadData().Wait();
             play.PlayMatchTacticsViewModel.MatchLineUpWidgetViewModel.RegisterForMessages();
@@ -336,16 +282,16 @@ namespace VelmeRex.Tests
             Assert.DoesNotContain(goalAgainst, input.MatchEvents);
             Assert.Equal((1, 0), (input.GoalsAhead, input.GoalsAgainst));
 
-            WaitFor(() => input.HalfCanBeEnded);
+            AppFixture.WaitFor(() => input.HalfCanBeEnded);
             input.EndHalf();
             Assert.Equal(MatchStatus.HalfTime, input.Status);
             Assert.False(input.TimerIsRunning);
             ClockButton(input);
             Assert.Equal(MatchStatus.SecondHalf, input.Status);
-            WaitFor(() => input.HalfCanBeEnded);
+            AppFixture.WaitFor(() => input.HalfCanBeEnded);
             input.EndHalf();
             Assert.Equal(MatchStatus.Finished, input.Status);
-            WaitFor(() => _dispatcher.Closed.Contains(play));
+            AppFixture.WaitFor(() => _app.Closed(play));
             CloseScreen(play);
 
             Assert.Equal(MatchStatus.Finished, Stored(match).MatchStatus);
@@ -398,7 +344,7 @@ namespace VelmeRex.Tests
             db.Update(kim);
 
             OpenMatch(match).StepOneCommand.Execute();
-            var list = _dispatcher.Last<MatchPlayerListViewModel>();
+            var list = _app.Last<MatchPlayerListViewModel>();
             Assert.Equal(Squad.Select(s => s.Item1).Where(n => n != "Kim"), list.Players.Select(p => p.Player.Name));
             Assert.Equal(MatchPlayerStatus.Injured, list.Players.Single(p => p.Player.Name == "Anna").MatchPlayerStatus);
             Assert.Equal(MatchPlayerStatus.Base, list.Players.Single(p => p.Player.Name == "Mila").MatchPlayerStatus);
@@ -462,7 +408,7 @@ namespace VelmeRex.Tests
             Action<string> chooseFormation = name =>
             {
                 tactics.FormationCommand.Execute(null);
-                var select = _dispatcher.Last<MatchSelectFormationViewModel>();
+                var select = _app.Last<MatchSelectFormationViewModel>();
                 select.ItemCommand.Execute(select.Formations.Single(f => f.Name == name));
             };
 

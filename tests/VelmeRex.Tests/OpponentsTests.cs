@@ -20,15 +20,15 @@ namespace VelmeRex.Tests
         public OpponentsTests(AppFixture app) { _app = app; }
 
         /// <summary>From the main screen to a new match and its opponents list, as the screens go.</summary>
-        private static (MatchViewModel, OpponentsViewModel) OpenOpponents(AppFixture app, out ShownViewModels shown)
+        private (MatchViewModel, OpponentsViewModel) OpenOpponents()
         {
-            var main = ShownViewModels.StartWithTeam(app, out shown);
+            var main = _app.StartWithTeam();
             main.MatchTypeViewModel.TypeClickCommand.Execute(main.MatchTypeViewModel.Types.First());
-            shown.Last<MatchesViewModel>().MatchesNewViewModel.AddMatch();
-            var match = shown.Last<MatchViewModel>();
+            _app.Last<MatchesViewModel>().MatchesNewViewModel.AddMatch();
+            var match = _app.Last<MatchViewModel>();
             match.RegisterForMessages();
             match.NavigateToOpponents();
-            var opponents = shown.Last<OpponentsViewModel>();
+            var opponents = _app.Last<OpponentsViewModel>();
             opponents.RegisterForMessages();
             opponents.LoadData(opponents.CurrentOpponentId);
             return (match, opponents);
@@ -37,29 +37,29 @@ namespace VelmeRex.Tests
         [Fact]
         public void ManagingOpponentsWhilePlanningAMatchAddsEditsDeletesAndChoosesOne()
         {
-            var (match, opponents) = OpenOpponents(_app, out var shown);
+            var (match, opponents) = OpenOpponents();
             Assert.True(opponents.NoOpponents);
 
             foreach (var (club, team) in new[] { ("Zwaluwen", "H1"), ("Amsterdam", "H2"), ("Amsterdam", "H1") })
             {
                 opponents.AddOpponent();
-                var added = shown.Last<OpponentViewModel>();
-                Assert.Equal(("-1", "Add"), (shown.Requests.Last().ParameterValues["id"], added.ButtonText));
+                var added = _app.Last<OpponentViewModel>();
+                Assert.Equal(("-1", "Add"), (_app.LastRequest.ParameterValues["id"], added.ButtonText));
                 added.Opponent.ClubName = club;
                 added.Opponent.TeamName = team;
                 Assert.True(added.Save());
                 opponents.LoadData(opponents.CurrentOpponentId);
             }
             Assert.Equal(new[] { "Amsterdam H1", "Amsterdam H2", "Zwaluwen H1" }, opponents.Opponents.Select(o => o.FormattedName));
-            ShownViewModels.WaitFor(() => Toasts("The opponent has been added.") == 3);
+            AppFixture.WaitFor(() => Toasts("The opponent has been added.") == 3);
 
             opponents.ItemClickCommand.Execute(opponents.Opponents[2]);
-            var edited = shown.Last<OpponentViewModel>();
+            var edited = _app.Last<OpponentViewModel>();
             Assert.Equal(("Zwaluwen", "Save"), (edited.Opponent.ClubName, edited.ButtonText));
             edited.Opponent.TeamName = "H3";
             Assert.True(edited.Save());
             opponents.LoadData(opponents.CurrentOpponentId);
-            ShownViewModels.WaitFor(() => Toasts("The opponent has been saved.") == 1);
+            AppFixture.WaitFor(() => Toasts("The opponent has been saved.") == 1);
 
             opponents.ItemLongClickCommand.Execute(opponents.Opponents[1]);
             Assert.Equal(3, opponents.Opponents.Count);
@@ -76,7 +76,7 @@ namespace VelmeRex.Tests
             Assert.Equal(opponents.Opponents[1].Id, DatabaseHelper.Instance.Connection.Table<Match>().Single().OpponentId);
 
             match.NavigateToOpponents();
-            var again = shown.Last<OpponentsViewModel>();
+            var again = _app.Last<OpponentsViewModel>();
             again.LoadData(again.CurrentOpponentId);
             Assert.Equal(new[] { false, true }, again.Opponents.Select(o => o.IsSelected));
         }
@@ -84,12 +84,12 @@ namespace VelmeRex.Tests
         [Fact]
         public void AnOpponentNeedsAClubNameThenATeamNameAndNothingIsStoredWithoutThem()
         {
-            var (_, opponents) = OpenOpponents(_app, out var shown);
+            var (_, opponents) = OpenOpponents();
             var messages = new List<MvxMessage>();
             var messenger = Mvx.Resolve<IMvxMessenger>();
             var token = messenger.Subscribe<OpponentAddedMessage>(messages.Add);
             opponents.AddOpponent();
-            var opponent = shown.Last<OpponentViewModel>();
+            var opponent = _app.Last<OpponentViewModel>();
 
             opponent.Opponent.TeamName = "H1";
             Assert.False(opponent.Save());

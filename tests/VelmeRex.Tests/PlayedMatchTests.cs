@@ -6,7 +6,7 @@ using VelmeRex.Core.ViewModels.Matches;
 using VelmeRex.Core.ViewModels.Matches.PlayMatch;
 using VelmeRex.Core.ViewModels.Matches.PlayedMatch;
 using Xunit;
-using static VelmeRex.Tests.MatchReviewTestData;
+using static VelmeRex.Tests.TestData;
 
 namespace VelmeRex.Tests
 {
@@ -21,15 +21,14 @@ namespace VelmeRex.Tests
         private PlayedMatchViewModel OpenPlayedMatch(MatchType type)
         {
             var main = Assert.IsType<MainViewModel>(_app.Start());
-            var shown = MatchReviewDispatcher.Register();
             main.MatchTypeViewModel.TypeClickCommand.Execute(main.MatchTypeViewModel.Types.Single(t => t.MatchType == type));
-            var played = shown.Last<MatchesViewModel>().MatchesOldViewModel;
+            var played = _app.Last<MatchesViewModel>().MatchesOldViewModel;
             played.LoadData();
             played.ItemClickCommand.Execute(played.Matches.Single());
-            var action = shown.Last<MatchActionViewModel>();
+            var action = _app.Last<MatchActionViewModel>();
             Assert.True(action.MatchFaseFourEnabled);
             action.StepFourCommand.Execute();
-            return shown.Last<PlayedMatchViewModel>();
+            return _app.Last<PlayedMatchViewModel>();
         }
 
         [Fact]

@@ -1,12 +1,7 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
-using Cirrious.CrossCore;
-using Cirrious.MvvmCross.ViewModels;
-using Cirrious.MvvmCross.Views;
 using VelmeRex.Core.Infrastructure;
 using VelmeRex.Core.Models;
 using VelmeRex.Core.ViewModels;
@@ -24,50 +19,22 @@ namespace VelmeRex.Tests
 
         public SettingsTests(AppFixture app) { _app = app; }
 
-        /// <summary>Records what a view model asks to show and loads it, as the presenter would.</summary>
-        private class RecordingDispatcher : IMvxViewDispatcher
-        {
-            public readonly List<IMvxViewModel> Shown = new List<IMvxViewModel>();
-
-            public bool RequestMainThreadAction(Action action) { action(); return true; }
-
-            public bool ShowViewModel(MvxViewModelRequest request)
-            {
-                // CustomPresenter shows only view models that carry RequestedPresentation.
-                Assert.NotEmpty(request.ViewModelType.GetCustomAttributes(typeof(RequestedPresentation), true));
-                Shown.Add(new MvxViewModelLoader().LoadViewModel(request));
-                return true;
-            }
-
-            public bool ChangePresentation(MvxPresentationHint hint) => true;
-        }
-
         /// <summary>A saved team, the app started, and the toolbar's settings item tapped (MainView).</summary>
         private SettingsDetailViewModel OpenSettings(Team team)
         {
             AppFixture.EmptyDatabase();
             DatabaseHelper.Instance.Connection.Insert(team);
             var main = (MainViewModel)_app.Start();
-            var dispatcher = new RecordingDispatcher();
-            Mvx.RegisterSingleton<IMvxViewDispatcher>(dispatcher);
             main.NavigateToSettingsView(false);
-            return Assert.IsType<SettingsViewModel>(dispatcher.Shown.Single()).SettingsDetailViewModel;
+            return Assert.IsType<SettingsViewModel>(_app.Shown.Single()).SettingsDetailViewModel;
         }
 
         /// <summary>The async void tools go on on another thread; wait for the alert that ends them.</summary>
         private static RecordingUserDialogs.AlertRecord WaitForAlert()
         {
-            for (var i = 0; i < 200; i++)
-            {
-                lock (RecordingUserDialogs.Shown)
-                {
-                    var alert = RecordingUserDialogs.Shown.OfType<RecordingUserDialogs.AlertRecord>().FirstOrDefault();
-                    if (alert != null)
-                        return alert;
-                }
-                Thread.Sleep(50);
-            }
-            throw new TimeoutException("no alert");
+            RecordingUserDialogs.AlertRecord alert = null;
+            AppFixture.WaitFor(() => { lock (RecordingUserDialogs.Shown) return (alert = RecordingUserDialogs.Shown.OfType<RecordingUserDialogs.AlertRecord>().FirstOrDefault()) != null; });
+            return alert;
         }
 
         private static int Count<T>() where T : class, new() => DatabaseHelper.Instance.Connection.Table<T>().Count();

@@ -9,7 +9,6 @@ using Cirrious.MvvmCross.Plugins.PictureChooser;
 using VelmeRex.Core.Infrastructure;
 using VelmeRex.Core.Messages;
 using VelmeRex.Core.Models;
-using VelmeRex.Core.ViewModels;
 using VelmeRex.Core.ViewModels.Team;
 using Xunit;
 
@@ -26,10 +25,8 @@ namespace VelmeRex.Tests
         /// <summary>A saved team, the app started, and the team tab's view model as TeamView.OnCreate loads it.</summary>
         private TeamViewModel StartTeamTab()
         {
-            AppFixture.EmptyDatabase();
             MvxPictureChooserTask.Queued.Clear();
-            DatabaseHelper.Instance.Connection.Insert(new Team { Name = "Hurricanes", NrOfPlayers = 11, DefaultHalfDurationInSeconds = 2100 });
-            var team = ((MainViewModel)_app.Start()).TeamsViewModel;
+            var team = _app.StartWithTeam().TeamsViewModel;
             team.TeamsMainViewModel.LoadData();
             return team;
         }

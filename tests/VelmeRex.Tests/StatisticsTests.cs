@@ -12,7 +12,7 @@ using VelmeRex.Core.ViewModels;
 using VelmeRex.Core.ViewModels.Statistics;
 using VelmeRex.Core.ViewModels.Statistics.Widgets;
 using Xunit;
-using static VelmeRex.Tests.MatchReviewTestData;
+using static VelmeRex.Tests.TestData;
 
 namespace VelmeRex.Tests
 {
@@ -57,7 +57,6 @@ namespace VelmeRex.Tests
             matchPlayService.UpdateMatchPlayer(absent);
 
             var main = Assert.IsType<MainViewModel>(_app.Start());
-            var shown = MatchReviewDispatcher.Register();
             var widgets = main.StatisticsViewModel.Widgets.Cast<StatisticsWidgetViewModel>().ToList();
             Assert.Equal(new[] { "Match results", "Top scorers", "Assists", "Cards", "Attendance" }, widgets.Select(w => w.Title));
             foreach (var widget in widgets)
@@ -75,7 +74,7 @@ namespace VelmeRex.Tests
 
             // Details of the cards chart, then each option of its match type spinner.
             widgets[3].GoToDetails();
-            var details = shown.Last<StatisticsDetailsViewModel>();
+            var details = _app.Last<StatisticsDetailsViewModel>();
             Assert.Equal(("Cards", PlotModelType.ColumnStack), (details.Title, details.PlotModelType));
             Assert.Equal(new[] { "All", "Competition", "Friendly" }, details.MatchTypeOptions);
             var cards = FilterOfOption.Select(filter => { details.MatchType = filter; details.LoadData(); return Columns(details.DetailPlotModel); }).ToList();
@@ -84,14 +83,14 @@ namespace VelmeRex.Tests
             Assert.Equal(new[] { "Piet=0/0/1", "Kees=1/0/0" }, cards[2]);
 
             widgets[0].GoToDetails();
-            details = shown.Last<StatisticsDetailsViewModel>();
+            details = _app.Last<StatisticsDetailsViewModel>();
             Assert.Equal(("Match results", PlotModelType.PieChart), (details.Title, details.PlotModelType));
             details.MatchType = MatchType.Friendly;
             details.LoadData();
             Assert.Equal(new[] { "Wins=0", "Draws=1", "Losses=0" }, details.DetailStatistics.Select(s => s.Label + "=" + s.Count));
 
             widgets[1].GoToDetails();
-            details = shown.Last<StatisticsDetailsViewModel>();
+            details = _app.Last<StatisticsDetailsViewModel>();
             details.MatchType = MatchType.Competition;
             details.LoadData();
             Assert.Equal(new[] { "Jan=2" }, Columns(details.DetailPlotModel));
@@ -138,13 +137,12 @@ namespace VelmeRex.Tests
             Core.Infrastructure.DatabaseHelper.Instance.Connection.Update(deleted);
 
             var main = Assert.IsType<MainViewModel>(_app.Start());
-            var shown = MatchReviewDispatcher.Register();
             var widget = (TopScorersWidgetViewModel)main.DashboardViewModel.Widgets[3];
             await widget.LoadData();
             Assert.Equal(new[] { "Dex 4  goals", "Cas 3  goals" }, widget.TopScorers.Select(t => t.Name + " " + t.Count));
             Assert.Equal(2, widget.Nr);
             widget.ShowAllCommand.Execute(null);
-            var all = shown.Last<TopScorersViewModel>();
+            var all = _app.Last<TopScorersViewModel>();
             Assert.Equal(("Top scorers", "Done"), (all.Title, all.DoneText));
             all.LoadData();
             for (var wait = 0; wait < 100 && (all.TopScorers == null || all.TopScorers.Count < 4); wait++)
@@ -153,7 +151,7 @@ namespace VelmeRex.Tests
 
             var statistics = main.StatisticsViewModel.Widgets.Cast<StatisticsWidgetViewModel>().Single(w => w.StatisticsType == StatisticsType.TopScorers);
             statistics.GoToDetails();
-            var details = shown.Last<StatisticsDetailsViewModel>();
+            var details = _app.Last<StatisticsDetailsViewModel>();
             Assert.Equal(new[] { "Unknown=5", "Dex=4", "Cas=3", "Bo=2", "Ann=1" }, details.DetailStatistics.Select(s => s.Label + "=" + s.Count));
         }
     }

@@ -7,10 +7,8 @@ using System.Text.Json;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using Cirrious.CrossCore;
-using Cirrious.MvvmCross.ViewModels;
 using Microsoft.AspNetCore.Builder;
 using VelmeRex.Core.Converters;
-using VelmeRex.Core.Infrastructure;
 using VelmeRex.Core.Models;
 using VelmeRex.Core.Services.MatchPlayService;
 using VelmeRex.Core.ViewModels.Dashboard.Widgets;
@@ -59,17 +57,17 @@ namespace VelmeRex.Tests
         {
             var match = Plan("Utrecht", "NL", "Antwerpen", "BE", DateTime.Today.AddDays(3).AddHours(14.5), home: true);
 
-            var action = Load<MatchActionViewModel>(match.Id);
+            var action = _app.Show<MatchActionViewModel>(match.Id);
             await action.GetWeather();
             Assert.Equal(Shown(await Forecast("Utrecht,NL", match.Scheduled)), action.FormattedWeather);
 
-            var play = Load<PlayMatchViewModel>(match.Id);
+            var play = _app.Show<PlayMatchViewModel>(match.Id);
             play.PlayMatchInputViewModel.StartHalf();
             await Wait(() => play.PlayMatchInputViewModel.MatchEvents.FirstOrDefault(e => e.Type == MatchEventType.Weather));
             play.PlayMatchInputViewModel.CancelTimer();
             Mvx.Resolve<IMatchPlayService>().SaveMatchEvents(match, play.PlayMatchInputViewModel.MatchEvents);
 
-            var played = Load<PlayedMatchViewModel>(match.Id);
+            var played = _app.Show<PlayedMatchViewModel>(match.Id);
             played.PlayedMatchEventsViewModel.LoadData();
             Assert.Equal(Shown(await Current("Utrecht,NL")),
                 played.PlayedMatchEventsViewModel.MatchEvents.Single(e => e.Type == MatchEventType.Weather).Description);
@@ -94,7 +92,7 @@ namespace VelmeRex.Tests
             var match = Plan("Utrecht", "NL", "Antwerpen", "Belgium", DateTime.Today.AddDays(2).AddSeconds(1), home: false);
             var expected = Shown(await Forecast("Antwerpen,BE", match.Scheduled));
 
-            var action = Load<MatchActionViewModel>(match.Id);
+            var action = _app.Show<MatchActionViewModel>(match.Id);
             await action.GetWeather();
             Assert.Equal(expected, action.FormattedWeather);
 
@@ -109,7 +107,7 @@ namespace VelmeRex.Tests
         {
             var match = Plan("Utrecht", "NL", "Atlantis", "XX", DateTime.Today.AddDays(1).AddHours(15), home: false);
 
-            var action = Load<MatchActionViewModel>(match.Id);
+            var action = _app.Show<MatchActionViewModel>(match.Id);
             await action.GetWeather();
             Assert.Null(action.Weather);
             Assert.Null(action.FormattedWeather);
@@ -120,7 +118,7 @@ namespace VelmeRex.Tests
             Assert.Null(widget.Weather);
             Assert.True(widget.IsLoaded);
 
-            var play = Load<PlayMatchViewModel>(match.Id);
+            var play = _app.Show<PlayMatchViewModel>(match.Id);
             play.PlayMatchInputViewModel.StartHalf();
             await Task.Delay(1000);
             play.PlayMatchInputViewModel.CancelTimer();
@@ -132,21 +130,9 @@ namespace VelmeRex.Tests
         private Match Plan(string teamCity, string teamCountry, string opponentCity, string opponentCountry, DateTime scheduled, bool home, TemperatureUnit unit = TemperatureUnit.Celcius)
         {
             AppFixture.EmptyDatabase();
-            var db = DatabaseHelper.Instance.Connection;
-            db.Insert(new Team { Name = "Hurricanes", NrOfPlayers = 11, DefaultHalfDurationInSeconds = 2100, City = teamCity, Country = teamCountry, TemperatureUnit = unit });
+            TestData.Team(city: teamCity, country: teamCountry, unit: unit);
             _app.Start();
-            var opponent = new Opponent { ClubName = "Rovers", TeamName = "H1", City = opponentCity, Country = opponentCountry };
-            db.Insert(opponent);
-            var match = new Match { Scheduled = scheduled, HomeMatch = home, Duration = 2100, OpponentId = opponent.Id, MatchType = MatchType.Competition, MatchStatus = MatchStatus.Planned };
-            db.Insert(match);
-            return match;
-        }
-
-        private static T Load<T>(int matchId) where T : IMvxViewModel
-        {
-            var bundle = new MvxBundle();
-            bundle.Data.Add("id", string.Empty + matchId);
-            return (T)new MvxViewModelLoader().LoadViewModel(new MvxViewModelRequest(typeof(T), bundle));
+            return TestData.Match(TestData.Opponent("Rovers", "H1", opponentCity, opponentCountry), home, MatchType.Competition, MatchStatus.Planned, scheduled);
         }
 
         private static async Task<T> Wait<T>(Func<T> found) where T : class

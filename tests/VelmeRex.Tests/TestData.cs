@@ -1,56 +1,19 @@
 using System;
-using System.Collections.Generic;
-using Cirrious.CrossCore;
-using Cirrious.MvvmCross.ViewModels;
-using Cirrious.MvvmCross.Views;
 using VelmeRex.Core.Infrastructure;
 using VelmeRex.Core.Models;
-using Xunit;
 
 namespace VelmeRex.Tests
 {
-    /// <summary>
-    /// Helpers of the played-match, statistics and dashboard tests: a dispatcher that records what a
-    /// view model asks to show and loads it as the presenter would (the views of those screens are
-    /// not compiled yet), and rows put straight into the database.
-    /// </summary>
-    internal class MatchReviewDispatcher : IMvxViewDispatcher
-    {
-        public readonly List<IMvxViewModel> Shown = new List<IMvxViewModel>();
-
-        /// <summary>Registers a new recorder in place of the presenter's dispatcher (after AppFixture.Start).</summary>
-        public static MatchReviewDispatcher Register()
-        {
-            var dispatcher = new MatchReviewDispatcher();
-            Mvx.RegisterSingleton<IMvxViewDispatcher>(dispatcher);
-            return dispatcher;
-        }
-
-        public bool RequestMainThreadAction(Action action)
-        {
-            action();
-            return true;
-        }
-
-        public bool ShowViewModel(MvxViewModelRequest request)
-        {
-            Shown.Add(new MvxViewModelLoader().LoadViewModel(request));
-            return true;
-        }
-
-        public bool ChangePresentation(MvxPresentationHint hint) => true;
-
-        public T Last<T>() where T : class, IMvxViewModel => Assert.IsType<T>(Shown[Shown.Count - 1]);
-    }
-
-    internal static class MatchReviewTestData
+    /// <summary>Rows put straight into the database, as the screens would have saved them.</summary>
+    internal static class TestData
     {
         /// <summary>The "unknown" entry of the live input's player lists (opponent goals, scorer not known).</summary>
         public static readonly Player Unknown = new Player { Id = -1, Name = string.Empty };
 
-        public static Team Team(string name = "Hurricanes")
+        /// <summary>The team, made the session's team.</summary>
+        public static Team Team(string name = "Hurricanes", int halfSeconds = 2100, string city = "Eindhoven", string country = "Nederland", TemperatureUnit unit = TemperatureUnit.Celcius)
         {
-            var team = new Team { Name = name, NrOfPlayers = 11, DefaultHalfDurationInSeconds = 2100, City = "Eindhoven", Country = "Nederland" };
+            var team = new Team { Name = name, NrOfPlayers = 11, DefaultHalfDurationInSeconds = halfSeconds, City = city, Country = country, TemperatureUnit = unit };
             DatabaseHelper.Instance.Connection.Insert(team);
             Session.Instance.ReloadTeamName();
             return team;
@@ -63,16 +26,16 @@ namespace VelmeRex.Tests
             return player;
         }
 
-        public static Opponent Opponent(string club, string team)
+        public static Opponent Opponent(string club, string team, string city = "Venlo", string country = "Nederland")
         {
-            var opponent = new Opponent { ClubName = club, TeamName = team, City = "Venlo", Country = "Nederland" };
+            var opponent = new Opponent { ClubName = club, TeamName = team, City = city, Country = country };
             DatabaseHelper.Instance.Connection.Insert(opponent);
             return opponent;
         }
 
-        public static Match Match(Opponent opponent, bool home, MatchType type, MatchStatus status, DateTime scheduled)
+        public static Match Match(Opponent opponent, bool home, MatchType type, MatchStatus status, DateTime scheduled, bool deleted = false)
         {
-            var match = new Match { OpponentId = opponent.Id, HomeMatch = home, MatchType = type, MatchStatus = status, Scheduled = scheduled, Duration = 2100, PlayerListCompleted = true, PreparationCompleted = true };
+            var match = new Match { OpponentId = opponent.Id, HomeMatch = home, MatchType = type, MatchStatus = status, Scheduled = scheduled, IsDeleted = deleted, Duration = 2100, PlayerListCompleted = true, PreparationCompleted = true };
             DatabaseHelper.Instance.Connection.Insert(match);
             return match;
         }
