@@ -1459,6 +1459,9 @@ namespace VelmeRex.Android {
 			// aapt resource value: 0x7f020048
 			public const int firstrunlogo_hockey = 2130837576;
 
+			// aapt resource value: 0x7f02010f
+			public const int foam = 2130837775;
+
 			// aapt resource value: 0x7f0200e8
 			public const int fog = 2130837736;
 
@@ -1476,6 +1479,9 @@ namespace VelmeRex.Android {
 
 			// aapt resource value: 0x7f0200ec
 			public const int hockeycard = 2130837740;
+
+			// aapt resource value: 0x7f020110
+			public const int hockeyfoam = 2130837776;
 
 			// aapt resource value: 0x7f020049
 			public const int ic_add_white_24dp = 2130837577;

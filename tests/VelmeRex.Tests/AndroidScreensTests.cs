@@ -146,9 +146,10 @@ namespace VelmeRex.Tests
             Assert.Equal(Droid.Resource.Drawable.gol, Convert(events, new MatchEvent { Type = MatchEventType.GoalAgainst }));
             Assert.Equal(Droid.Resource.Drawable.corner, Convert(events, new MatchEvent { Type = MatchEventType.CornerAhead }));
             Assert.Equal(Droid.Resource.Drawable.penalty, Convert(events, new MatchEvent { Type = MatchEventType.PenaltyAgainst }));
-            // Field hockey (the configured sport) gets the hockey card and the hfoam fallback.
+            // Field hockey (the configured sport) gets the hockey card and foul icons and the hfoam fallback.
             Assert.Equal(Droid.Resource.Drawable.hockeycard, Convert(events, new MatchEvent { Type = MatchEventType.RedCardAhead }));
-            Assert.Equal(Droid.Resource.Drawable.hfoam, Convert(events, new MatchEvent { Type = MatchEventType.FoulAgainst }));
+            Assert.Equal(Droid.Resource.Drawable.hockeyfoam, Convert(events, new MatchEvent { Type = MatchEventType.FoulAgainst }));
+            Assert.Equal(Droid.Resource.Drawable.hfoam, Convert(events, new MatchEvent { Type = MatchEventType.PenaltyCornerAhead }));
             // A weather event carries "type|kelvin"; MatchActionView builds "type|" for the forecast.
             Assert.Equal(Droid.Resource.Drawable.weatherrw, Convert(events, new MatchEvent { Type = MatchEventType.Weather, PayLoad = (int)WeatherType.Rain + "|285.3" }));
             Assert.Equal(Droid.Resource.Drawable.wheatherlsd, events.GetWeatherImage(new MatchEvent { PayLoad = (int)WeatherType.Clear + "|" }));

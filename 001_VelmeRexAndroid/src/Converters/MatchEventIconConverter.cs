@@ -25,6 +25,10 @@ namespace VelmeRex.Android.Converters
                 case MatchEventType.CornerAgainst:
                     return Resource.Drawable.corner;
 
+                case MatchEventType.FoulAhead:
+                case MatchEventType.FoulAgainst:
+                    return (Configuration.SportType == SportType.Football) ? Resource.Drawable.foam : Resource.Drawable.hockeyfoam;
+
                 case MatchEventType.PenaltyAgainst:
                 case MatchEventType.PenaltyAhead:
                     return Resource.Drawable.penalty;

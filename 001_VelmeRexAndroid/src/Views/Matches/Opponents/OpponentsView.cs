@@ -69,11 +69,10 @@ namespace VelmeRex.Android.Views.Matches.Opponents
 
             OpponentsViewModel.UnregisterForMessages();
 
-            // The type argument differs from the message type for the first and third tokens; the
-            // Dispose calls below release each token as well.
-            _messenger.Unsubscribe<OpponentEditClickedMessage>(_opponentToken);
+            // The Dispose calls below release each token as well.
+            _messenger.Unsubscribe<OpponentClickedMessage>(_opponentToken);
             _messenger.Unsubscribe<OpponentEditClickedMessage>(_opponentEditToken);
-            _messenger.Unsubscribe<OpponentEditClickedMessage>(_opponentLongToken);
+            _messenger.Unsubscribe<OpponentLongClickedMessage>(_opponentLongToken);
             _messenger.Unsubscribe<OpponentAddedMessage>(_addedToken);
             _messenger.Unsubscribe<OpponentSavedMessage>(_savedToken);
 
