@@ -759,6 +759,12 @@ namespace Android.App
 
     public class Application : Context
     {
+        /// <summary>The app's Personal folder (its files directory) exists, as installing the app makes it on a device.</summary>
+        public Application()
+        {
+            Directory.CreateDirectory(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal, System.Environment.SpecialFolderOption.DoNotVerify));
+        }
+
         /// <summary>The process's application context; the host sets it before any activity is created.</summary>
         public static Context Context { get; set; }
     }

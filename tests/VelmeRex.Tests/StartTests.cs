@@ -17,6 +17,7 @@ namespace VelmeRex.Tests
         public void EmptyDatabaseStartsTheFirstRunWizardAndASavedTeamStartsTheMainScreen()
         {
             AppFixture.EmptyDatabase();
+            Assert.StartsWith(System.Environment.GetEnvironmentVariable("HOME") + "/", System.IO.Path.GetFullPath(DatabaseHelper.Instance.Connection.DatabasePath));
             Assert.IsType<FirstRunStep1ViewModel>(_app.Start());
             Assert.IsType<VelmeRex.Android.Views.FirstRun.FirstRunStep1View>(global::Android.App.ActivityHost.Top);
 
