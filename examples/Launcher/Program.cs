@@ -1,6 +1,7 @@
 // The start: does what Android does when the app icon is tapped, and no more. It makes the
-// application context, creates the MainLauncher activity and runs its create step (which runs the
-// app's Setup and its app start), then prints the view and view model that came up.
+// application context and has the host start the MainLauncher activity (its create step runs the
+// app's Setup and its app start, which shows the first screen), runs the main thread until it is
+// idle, then prints the view and view model that came up.
 using System;
 using System.Linq;
 using Android.App;
@@ -14,7 +15,8 @@ class Program
         Application.Context = new Application();
         var mainLauncher = typeof(VelmeRex.Android.Setup).Assembly.GetTypes()
             .Single(t => (Attribute.GetCustomAttribute(t, typeof(ActivityAttribute)) as ActivityAttribute)?.MainLauncher == true);
-        ((Activity)Activator.CreateInstance(mainLauncher)).PerformCreate(null);
+        ActivityHost.Start(Application.Context, new Android.Content.Intent(Application.Context, mainLauncher));
+        ActivityHost.RunUntilIdle();
 
         var view = ActivityHost.Top;
         var viewModel = (view as IMvxView)?.ViewModel;

@@ -1,11 +1,16 @@
 // Plain stand-in for the Android host (Xamarin.Android's Android.* and Java.* types): no device,
-// window or layout engine runs here. It holds only what the app's code calls; activities are
-// created and stepped by the host (ActivityHost), toasts and snackbars record what they show.
+// window or drawing here. It does Android's part so the app's own screen code runs: the host
+// (ActivityHost) runs the activity lifecycle and a main-thread queue, layouts are built from the
+// app's layout files, other apps record the intents they take, toasts and snackbars record what
+// they show. It holds only what the app's code calls.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Xml.Linq;
 
 namespace Android.Runtime
 {
@@ -56,7 +61,14 @@ namespace Android.Content.PM
 
 namespace Android.OS
 {
-    public class Bundle { }
+    public class Bundle
+    {
+        private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
+
+        public object Get(string key) => _values.TryGetValue(key, out var value) ? value : null;
+
+        internal void Put(string key, object value) => _values[key] = value;
+    }
 
     public class Vibrator
     {
@@ -249,9 +261,14 @@ namespace Android.Content
         public Intent(string action, Net.Uri uri)
         {
             Action = action;
+            Data = uri;
         }
 
         public string Action { get; }
+
+        public Net.Uri Data { get; private set; }
+
+        public OS.Bundle Extras { get; } = new OS.Bundle();
 
         /// <summary>The activity class the intent starts.</summary>
         public Type Type { get; }
@@ -267,11 +284,19 @@ namespace Android.Content
             return this;
         }
 
-        public Intent PutExtra(string name, object value) => this;
+        public Intent PutExtra(string name, object value)
+        {
+            Extras.Put(name, value);
+            return this;
+        }
 
         public Intent SetType(string type) => this;
 
-        public Intent SetData(Net.Uri data) => this;
+        public Intent SetData(Net.Uri data)
+        {
+            Data = data;
+            return this;
+        }
     }
 }
 
@@ -279,9 +304,15 @@ namespace Android.Net
 {
     public class Uri
     {
-        private Uri() { }
+        private readonly string _uriString;
 
-        public static Uri Parse(string uriString) => new Uri();
+        private Uri(string uriString) { _uriString = uriString; }
+
+        public string Scheme => _uriString.Contains(':') ? _uriString.Substring(0, _uriString.IndexOf(':')) : null;
+
+        public static Uri Parse(string uriString) => new Uri(uriString);
+
+        public override string ToString() => _uriString;
     }
 }
 
@@ -322,7 +353,101 @@ namespace Android.Views
         int ItemId { get; }
     }
 
-    public class LayoutInflater { }
+    /// <summary>
+    /// Builds a view tree from the app's layout file (embedded in the assembly of the context's
+    /// class as layout/&lt;name&gt;.xml, the name being the lower-cased field of its Resource.Layout):
+    /// element name -> the stand-in's view class, @+id/Name -> Resource.Id.Name, layout_width and
+    /// layout_height -> layout params of the parent's kind. MvxBind is not evaluated.
+    /// </summary>
+    public class LayoutInflater
+    {
+        private static readonly Dictionary<string, Type> ViewTypes = new Dictionary<string, Type>();
+        private readonly Context _context;
+
+        public LayoutInflater(Context context) { _context = context; }
+
+        /// <summary>With a root the tree is added to it and the root is returned, else the tree.</summary>
+        public View Inflate(int resource, ViewGroup root)
+        {
+            var assembly = _context.GetType().Assembly;
+            var name = "layout/" + ResourceName(assembly, "Layout", resource).ToLowerInvariant() + ".xml";
+            using (var stream = assembly.GetManifestResourceStream(name) ?? throw new FileNotFoundException(name))
+            {
+                var view = Build(XDocument.Load(stream).Root, root);
+                if (root == null)
+                    return view;
+                root.AddView(view);
+                return root;
+            }
+        }
+
+        private static string ResourceName(Assembly assembly, string kind, int id)
+        {
+            var fields = assembly.GetTypes().First(t => t.Name == "Resource" && t.GetNestedType(kind) != null).GetNestedType(kind).GetFields();
+            return fields.First(f => (int)f.GetValue(null) == id).Name;
+        }
+
+        private View Build(XElement element, ViewGroup parent)
+        {
+            var type = ViewType(element.Name.LocalName);
+            var view = (View)(type.GetConstructor(new[] { typeof(Context) }) != null ? Activator.CreateInstance(type, _context) : Activator.CreateInstance(type));
+            XNamespace android = "http://schemas.android.com/apk/res/android";
+            string Attribute(string name) => (string)element.Attribute(android + name);
+            if (Attribute("id") != null)
+                view.Id = IdOf(Attribute("id"));
+            if (Attribute("orientation") != null)
+                ((Widget.LinearLayout)view).Orientation = Attribute("orientation") == "vertical" ? Widget.Orientation.Vertical : Widget.Orientation.Horizontal;
+            if (Attribute("visibility") != null)
+                view.Visibility = Attribute("visibility") == "gone" ? ViewStates.Gone : Attribute("visibility") == "invisible" ? ViewStates.Invisible : ViewStates.Visible;
+            if (Attribute("text") != null)
+                ((Widget.TextView)view).Text = Attribute("text");
+            if (parent != null)
+            {
+                int width = Size(Attribute("layout_width")), height = Size(Attribute("layout_height"));
+                view.LayoutParameters = parent is Widget.LinearLayout ? new Widget.LinearLayout.LayoutParams(width, height, float.Parse(Attribute("layout_weight") ?? "0", CultureInfo.InvariantCulture))
+                    : parent is Widget.FrameLayout ? new Widget.FrameLayout.LayoutParams(width, height)
+                    : new ViewGroup.MarginLayoutParams(width, height);
+            }
+            foreach (var child in element.Elements())
+                ((ViewGroup)view).AddView(Build(child, (ViewGroup)view));
+            return view;
+        }
+
+        /// <summary>A full class name (any case, as Java packages are lower case), else Android.Widget or Android.Views.</summary>
+        private static Type ViewType(string name)
+        {
+            lock (ViewTypes)
+            {
+                if (!ViewTypes.TryGetValue(name, out var type))
+                {
+                    var types = typeof(View).Assembly.GetTypes();
+                    type = name.Contains('.') ? types.FirstOrDefault(t => string.Equals(t.FullName, name, StringComparison.OrdinalIgnoreCase))
+                        : types.FirstOrDefault(t => t.FullName == "Android.Widget." + name) ?? types.FirstOrDefault(t => t.FullName == "Android.Views." + name);
+                    ViewTypes[name] = type ?? throw new InvalidOperationException("Error inflating class " + name);
+                }
+                return type;
+            }
+        }
+
+        /// <summary>"@+id/Name" is the app's Resource.Id.Name, "@android:id/name" Android.Resource.Id; an id no code names stays 0.</summary>
+        private int IdOf(string value)
+        {
+            var name = value.Substring(value.IndexOf('/') + 1);
+            var ids = value.StartsWith("@android:") ? typeof(Android.Resource.Id) : _context.GetType().Assembly.GetTypes().First(t => t.Name == "Resource" && t.GetNestedType("Id") != null).GetNestedType("Id");
+            var field = ids.GetField(name) ?? ids.GetFields().FirstOrDefault(f => string.Equals(f.Name, name, StringComparison.OrdinalIgnoreCase));
+            return field == null ? 0 : (int)field.GetValue(null);
+        }
+
+        private int Size(string value)
+        {
+            if (value == "match_parent" || value == "fill_parent")
+                return ViewGroup.LayoutParams.MatchParent;
+            if (value == null || value == "wrap_content")
+                return ViewGroup.LayoutParams.WrapContent;
+            var number = float.Parse(new string(value.TakeWhile(c => char.IsDigit(c) || c == '.').ToArray()), CultureInfo.InvariantCulture);
+            return value.EndsWith("px") ? (int)number : (int)Math.Round(number * _context.Resources.DisplayMetrics.Density);
+        }
+    }
 
     public class View
     {
@@ -341,6 +466,15 @@ namespace Android.Views
         public View(Context context) { }
 
         public event EventHandler Click;
+
+        /// <summary>A tap: runs the view's click handler on the main thread.</summary>
+        public bool PerformClick()
+        {
+            if (Click == null)
+                return false;
+            App.ActivityHost.RunOnMainThread(() => Click(this, EventArgs.Empty));
+            return true;
+        }
 
         public int Id { get; set; }
 
@@ -462,6 +596,12 @@ namespace Android.Views
                 view.Parent = null;
         }
 
+        public void RemoveAllViews()
+        {
+            foreach (var child in _children.ToList())
+                RemoveView(child);
+        }
+
         public override View FindViewById(int id) => base.FindViewById(id) ?? _children.Select(c => c.FindViewById(id)).FirstOrDefault(v => v != null);
     }
 
@@ -495,6 +635,9 @@ namespace Android
         public static class Id
         {
             public const int Content = 16908290;
+            public const int Tabcontent = 16908305;
+            public const int Tabhost = 16908306;
+            public const int Tabs = 16908307;
         }
     }
 }
@@ -639,10 +782,28 @@ namespace Android.Widget
 
         public event EventHandler<CheckedChangeEventArgs> CheckedChange;
 
-        public bool Checked { get; set; }
+        private bool _checked;
+
+        public bool Checked
+        {
+            get { return _checked; }
+            set
+            {
+                if (_checked == value)
+                    return;
+                _checked = value;
+                CheckedChange?.Invoke(this, new CheckedChangeEventArgs(value));
+            }
+        }
     }
 
     public class RadioButton : CompoundButton { }
+
+    public class RadioGroup : LinearLayout { }
+
+    public class ImageButton : ImageView { }
+
+    public class ProgressBar : View { }
 
     public class CheckBox : CompoundButton { }
 
@@ -675,6 +836,13 @@ namespace Android.Widget
         public event EventHandler<ItemSelectedEventArgs> ItemSelected;
 
         public IOnItemSelectedListener OnItemSelectedListener { get; set; }
+
+        /// <summary>Hands a picked position to the listener and the ItemSelected handlers, on the main thread.</summary>
+        protected void Selected(int position) => App.ActivityHost.RunOnMainThread(() =>
+        {
+            OnItemSelectedListener?.OnItemSelected(this, null, position, position);
+            ItemSelected?.Invoke(this, new ItemSelectedEventArgs(position));
+        });
     }
 
     public class AbsListView : AdapterView { }
@@ -683,7 +851,16 @@ namespace Android.Widget
 
     public class Spinner : AdapterView
     {
-        public void SetSelection(int position) { }
+        public int SelectedItemPosition { get; private set; }
+
+        /// <summary>A pick: a new position is selected.</summary>
+        public void SetSelection(int position)
+        {
+            if (position == SelectedItemPosition)
+                return;
+            SelectedItemPosition = position;
+            Selected(position);
+        }
     }
 
     public enum ToastLength { Short, Long }
@@ -728,13 +905,23 @@ namespace Android.Widget
             }
         }
 
-        public TabWidget TabWidget { get; } = new TabWidget();
+        private App.LocalActivityManager _activityManager;
 
-        public List<TabSpec> Tabs { get; } = new List<TabSpec>();
+        public TabWidget TabWidget => FindViewById<TabWidget>(Android.Resource.Id.Tabs);
 
         public TabSpec NewTabSpec(string tag) => new TabSpec(tag);
 
-        public void AddTab(TabSpec tabSpec) => Tabs.Add(tabSpec);
+        public void Setup(App.LocalActivityManager activityGroup) => _activityManager = activityGroup;
+
+        /// <summary>Android's default indicator (an icon and the label) joins the tab widget, and the tab's activity is started.</summary>
+        public void AddTab(TabSpec tabSpec)
+        {
+            var indicator = new LinearLayout();
+            indicator.AddView(new ImageView(), new LinearLayout.LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent));
+            indicator.AddView(new TextView { Text = tabSpec.Indicator }, new LinearLayout.LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent));
+            TabWidget.AddView(indicator, new LinearLayout.LayoutParams(0, LayoutParams.MatchParent, 1));
+            _activityManager.StartActivity(tabSpec.Tag, tabSpec.Content);
+        }
     }
 }
 
@@ -771,6 +958,16 @@ namespace Android.App
 
     public class Activity : Context, IWindowManager
     {
+        /// <summary>Lifecycle states, in order; the host moves an activity up or down one step at a time.</summary>
+        internal const int Destroyed = 0, Initialized = 1, Created = 2, Started = 3, Resumed = 4;
+
+        private bool _stopped;
+
+        public Activity()
+        {
+            LayoutInflater = new LayoutInflater(this);
+        }
+
         public Window Window { get; } = new Window();
 
         public IWindowManager WindowManager => this;
@@ -781,22 +978,63 @@ namespace Android.App
 
         public ScreenOrientation RequestedOrientation { get; set; }
 
-        public bool IsFinishing { get; private set; }
+        public bool IsFinishing { get; internal set; }
 
-        public bool IsDestroyed { get; }
+        public bool IsDestroyed => State == Destroyed;
 
         /// <summary>The intent that started the activity.</summary>
         public Intent Intent { get; set; }
 
+        /// <summary>The activity this one is embedded in (a tab's activity), else null.</summary>
+        public Activity Parent { get; internal set; }
+
         public string Title { get; set; }
 
-        public LayoutInflater LayoutInflater { get; } = new LayoutInflater();
+        public LayoutInflater LayoutInflater { get; }
 
-        /// <summary>The host's create step (Android calls OnCreate when it starts the activity).</summary>
-        public void PerformCreate(Bundle savedInstanceState) => OnCreate(savedInstanceState);
+        internal int State { get; private set; } = Initialized;
 
-        /// <summary>The host's start step (Android calls OnStart when the activity becomes visible).</summary>
-        public void PerformStart() => OnStart();
+        /// <summary>True while one of the activity's lifecycle methods runs.</summary>
+        internal bool InStep { get; private set; }
+
+        /// <summary>Moves the activity through its lifecycle methods to the state; its children follow.</summary>
+        internal void MoveTo(int target)
+        {
+            while (State != target && State != Destroyed)
+            {
+                if (State < target)
+                {
+                    var next = State + 1;
+                    Step(next == Created ? () => OnCreate(null) : next == Started ? () => { if (_stopped) OnRestart(); OnStart(); } : (Action)OnResume);
+                    State = next;
+                    StateChanged(next);
+                }
+                else
+                {
+                    var next = State == Created ? Destroyed : State - 1;
+                    StateChanged(next);
+                    Step(State == Resumed ? OnPause : State == Started ? OnStop : State == Created ? OnDestroy : (Action)(() => { }));
+                    _stopped |= State == Started;
+                    State = next;
+                }
+            }
+        }
+
+        private void Step(Action lifecycleMethod)
+        {
+            InStep = true;
+            try
+            {
+                lifecycleMethod();
+            }
+            finally
+            {
+                InStep = false;
+            }
+        }
+
+        /// <summary>Brings what the activity holds (fragments, tab activities) to its new state.</summary>
+        internal virtual void StateChanged(int state) { }
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
 
@@ -818,57 +1056,251 @@ namespace Android.App
 
         public virtual void OnConfigurationChanged(Content.Res.Configuration newConfig) { }
 
-        public virtual void SetContentView(int layoutResId) { }
+        public virtual void OnContentChanged() { }
 
-        public virtual void SetContentView(View view) { }
+        private ViewGroup ContentFrame => (ViewGroup)Window.DecorView.FindViewById(Android.Resource.Id.Content);
+
+        public virtual void SetContentView(int layoutResId)
+        {
+            ContentFrame.RemoveAllViews();
+            LayoutInflater.Inflate(layoutResId, ContentFrame);
+            OnContentChanged();
+        }
+
+        public virtual void SetContentView(View view)
+        {
+            ContentFrame.RemoveAllViews();
+            ContentFrame.AddView(view);
+            OnContentChanged();
+        }
 
         public View FindViewById(int id) => Window.DecorView.FindViewById(id);
 
         public T FindViewById<T>(int id) where T : View => FindViewById(id) as T;
 
+        public void RunOnUiThread(Action action) => ActivityHost.RunOnMainThread(action);
+
         public void StartActivity(Intent intent) => ActivityHost.Start(this, intent);
 
         public void StartActivityForResult(Intent intent, int requestCode) => ActivityHost.Start(this, intent);
 
+        /// <summary>A tab's activity finishes the activity it is embedded in, as Android does.</summary>
         public virtual void Finish()
         {
             IsFinishing = true;
-            ActivityHost.Remove(this);
+            if (Parent != null)
+                Parent.Finish();
+            else
+                ActivityHost.Finish(this);
         }
     }
 
     /// <summary>
-    /// Stand-in for Android's activity manager: creates the activity an intent names, keeps the
-    /// back stack, and hands the intent's payload to whoever waits for new activities.
+    /// Stand-in for Android's activity manager and main thread: creates the activity an intent
+    /// names and runs its lifecycle as Android does, keeps the back stack, hands an intent that
+    /// names no activity to another app (a browser for http(s) views, a mail app for mailto: and
+    /// send intents; none takes other schemes), and runs the main thread's queue: async steps of
+    /// the screens continue on it when the host runs it (RunUntilIdle).
     /// </summary>
     public static class ActivityHost
     {
+        private static readonly MainLooper Looper = new MainLooper();
+        private static readonly Queue<Action> Deferred = new Queue<Action>();
+        private static int _depth;
+
         public static readonly List<Activity> BackStack = new List<Activity>();
 
-        /// <summary>Runs for each activity the host creates, before it joins the stack.</summary>
+        /// <summary>The intents other apps took, with the app that took each ("browser", "mail").</summary>
+        public static readonly List<(string App, Intent Intent)> OtherApps = new List<(string App, Intent Intent)>();
+
+        /// <summary>Runs for each activity the host creates, before its create step.</summary>
         public static event Action<Activity, Intent> Created;
 
         public static Activity Top => BackStack.LastOrDefault();
 
+        /// <summary>
+        /// The top activity pauses, the new one is created, started and resumed, then the one under
+        /// it stops (and is finished when it keeps no history); ClearTask destroys the old ones. A
+        /// start asked for while the main thread is busy runs when the current message is done.
+        /// </summary>
         public static void Start(Context from, Intent intent)
         {
             if (intent.Type == null)
-                throw new ActivityNotFoundException("No activity found to handle " + intent.Action);
-            var activity = (Activity)Activator.CreateInstance(intent.Type);
-            activity.Intent = intent;
-            Created?.Invoke(activity, intent);
-            if ((intent.Flags & ActivityFlags.ClearTask) != 0)
-                BackStack.Clear();
-            BackStack.Add(activity);
+            {
+                TakeByOtherApp(intent);
+                return;
+            }
+            Defer(() =>
+            {
+                var below = Top;
+                var cleared = (intent.Flags & ActivityFlags.ClearTask) != 0 ? BackStack.ToList() : new List<Activity>();
+                below?.MoveTo(Activity.Started);
+                var activity = Create(intent, null);
+                BackStack.Add(activity);
+                activity.MoveTo(Activity.Resumed);
+                below?.MoveTo(Activity.Created);
+                if (below != null && (Attribute.GetCustomAttribute(below.GetType(), typeof(ActivityAttribute)) as ActivityAttribute)?.NoHistory == true)
+                    cleared.Add(below);
+                foreach (var old in cleared)
+                {
+                    old.IsFinishing = true;
+                    old.MoveTo(Activity.Destroyed);
+                    BackStack.Remove(old);
+                }
+            });
         }
 
-        public static void Remove(Activity activity) => BackStack.Remove(activity);
+        internal static Activity Create(Intent intent, Activity parent)
+        {
+            var activity = (Activity)Activator.CreateInstance(intent.Type);
+            activity.Intent = intent;
+            activity.Parent = parent;
+            Created?.Invoke(activity, intent);
+            return activity;
+        }
+
+        /// <summary>The activity pauses, the one below restarts and resumes, then the finished one stops and is destroyed.</summary>
+        internal static void Finish(Activity activity) => Defer(() =>
+        {
+            if (activity.IsDestroyed)
+                return;
+            var wasTop = Top == activity;
+            activity.MoveTo(Activity.Started);
+            BackStack.Remove(activity);
+            if (wasTop)
+                Top?.MoveTo(Activity.Resumed);
+            activity.MoveTo(Activity.Destroyed);
+        });
+
+        private static void TakeByOtherApp(Intent intent)
+        {
+            var scheme = intent.Data?.Scheme;
+            var app = intent.Action == Intent.ActionView && (scheme == "http" || scheme == "https") ? "browser"
+                : intent.Action == Intent.ActionSend || scheme == "mailto" ? "mail" : null;
+            if (app == null)
+                throw new ActivityNotFoundException("No Activity found to handle " + intent.Action + " " + intent.Data);
+            lock (OtherApps) OtherApps.Add((app, intent));
+        }
+
+        /// <summary>Runs the action now as a message of the main thread; what it asks the host for follows it.</summary>
+        public static void RunOnMainThread(Action action)
+        {
+            var previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(Looper);
+            _depth++;
+            try
+            {
+                action();
+            }
+            catch
+            {
+                if (_depth == 1)
+                    Deferred.Clear();
+                throw;
+            }
+            finally
+            {
+                _depth--;
+                SynchronizationContext.SetSynchronizationContext(previous);
+            }
+            while (_depth == 0 && Deferred.Count > 0)
+                RunOnMainThread(Deferred.Dequeue());
+        }
+
+        private static void Defer(Action action)
+        {
+            if (_depth > 0)
+                Deferred.Enqueue(action);
+            else
+                RunOnMainThread(action);
+        }
+
+        /// <summary>
+        /// Runs the main thread's queue until it is empty and no async void step of the screens is
+        /// still running (an exception one of them ends with is thrown here, as it ends the app).
+        /// </summary>
+        public static void RunUntilIdle()
+        {
+            var deadline = DateTime.UtcNow.AddSeconds(30);
+            while (true)
+            {
+                var message = Looper.Next(deadline);
+                if (message == null)
+                    return;
+                RunOnMainThread(message);
+            }
+        }
+
+        private sealed class MainLooper : SynchronizationContext
+        {
+            private readonly Queue<Action> _queue = new Queue<Action>();
+            private int _running;
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                lock (_queue)
+                {
+                    _queue.Enqueue(() => d(state));
+                    Monitor.PulseAll(_queue);
+                }
+            }
+
+            public override void OperationStarted() => Interlocked.Increment(ref _running);
+
+            public override void OperationCompleted()
+            {
+                lock (_queue)
+                {
+                    Interlocked.Decrement(ref _running);
+                    Monitor.PulseAll(_queue);
+                }
+            }
+
+            public override SynchronizationContext CreateCopy() => this;
+
+            /// <summary>The next message, waiting while async steps run; null when idle.</summary>
+            public Action Next(DateTime deadline)
+            {
+                lock (_queue)
+                {
+                    while (_queue.Count == 0)
+                    {
+                        if (Volatile.Read(ref _running) == 0)
+                            return null;
+                        var left = deadline - DateTime.UtcNow;
+                        if (left <= TimeSpan.Zero)
+                            throw new TimeoutException("The main thread did not become idle.");
+                        Monitor.Wait(_queue, left);
+                    }
+                    return _queue.Dequeue();
+                }
+            }
+        }
     }
 
-    /// <summary>The activities of a tab host; tabs are not started here.</summary>
+    /// <summary>The activities of a tab host: each follows the state of the activity that holds it.</summary>
     public class LocalActivityManager
     {
-        public Activity GetActivity(string id) => null;
+        private readonly Activity _parent;
+        private readonly Dictionary<string, Activity> _activities = new Dictionary<string, Activity>();
+
+        public LocalActivityManager(Activity parent, bool singleMode) { _parent = parent; }
+
+        public Activity GetActivity(string id) => _activities.TryGetValue(id, out var activity) ? activity : null;
+
+        public Window StartActivity(string id, Intent intent)
+        {
+            var activity = ActivityHost.Create(intent, _parent);
+            _activities[id] = activity;
+            activity.MoveTo(Math.Max(_parent.State, Activity.Created));
+            return activity.Window;
+        }
+
+        internal void MoveTo(int state)
+        {
+            foreach (var activity in _activities.Values.ToList())
+                activity.MoveTo(state);
+        }
     }
 
     /// <summary>No dialog is shown here; the picked date is never set.</summary>

@@ -1,6 +1,6 @@
 // Plain stand-ins for two Android view libraries the screens use: com.refractored.fab's
-// FloatingActionButton and OxyPlot.Xamarin.Android's PlotView (which only holds its model; the
-// served OxyPlot.Core builds the models). Nothing is drawn here.
+// FloatingActionButton and OxyPlot.Xamarin.Android's PlotView (it updates its model, built by the
+// served OxyPlot.Core, when the model is set or the plot invalidated). Nothing is drawn here.
 using Android.Views;
 using Android.Widget;
 
@@ -16,8 +16,18 @@ namespace OxyPlot.Xamarin.Android
 {
     public class PlotView : View
     {
-        public PlotModel Model { get; set; }
+        private PlotModel _model;
 
-        public void InvalidatePlot(bool updateData) { }
+        public PlotModel Model
+        {
+            get { return _model; }
+            set
+            {
+                _model = value;
+                InvalidatePlot(true);
+            }
+        }
+
+        public void InvalidatePlot(bool updateData) => ((IPlotModel)_model)?.Update(updateData);
     }
 }

@@ -1,9 +1,10 @@
 // Stand-in for MvvmCross 3's Android layer (Cirrious.MvvmCross.Droid, Droid.Fragging, Binding.Droid,
 // CrossCore.Droid): the setup sequence, the splash screen that runs it, the presenter that finds a
-// view for a view model and loads it, the activity and fragment base classes, the activity event
-// source contract, and binding contexts that keep their data context. No layout engine: OnCreate of
-// a shown view is not run, and binding inflation gives a plain view. Also the few CrossCore members
-// only the Android part names (event args and their Raise, the property injector).
+// view for a view model and loads it, the activity and fragment base classes (tab activities start
+// their tabs through their LocalActivityManager), the activity event source contract, and binding
+// contexts that keep their data context. Binding inflation builds the layout's views; MvxBind is
+// not evaluated (no binding engine). Also the few CrossCore members only the Android part names
+// (event args and their Raise, the property injector).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -105,6 +106,10 @@ namespace Cirrious.MvvmCross.Binding.Droid.Views
     }
 
     public class MvxSpinner : Spinner { }
+
+    public class MvxLinearLayout : LinearLayout { }
+
+    public class MvxGridView : AbsListView { }
 }
 
 namespace Cirrious.MvvmCross.Binding.Droid.BindingContext
@@ -119,8 +124,9 @@ namespace Cirrious.MvvmCross.Binding.Droid.BindingContext
 
     public static class MvxBindingContextOwnerExtensions
     {
-        /// <summary>No layout engine here: the inflated layout is a plain, empty view.</summary>
-        public static View BindingInflate(this IMvxBindingContextOwner owner, int resourceId, ViewGroup viewGroup) => new View();
+        /// <summary>Inflates the layout with the owner's context (a fragment's is its activity); the bindings are not applied.</summary>
+        public static View BindingInflate(this IMvxBindingContextOwner owner, int resourceId, ViewGroup viewGroup)
+            => new LayoutInflater(owner is Fragment fragment ? fragment.Activity : (Context)owner).Inflate(resourceId, viewGroup);
     }
 }
 
@@ -282,11 +288,21 @@ namespace Cirrious.MvvmCross.Droid.Views
         public IMvxViewModel ViewModel { get; set; }
     }
 
+    /// <summary>A tab activity: its layout's tab host starts each tab's activity, and the tabs follow its lifecycle.</summary>
     public class MvxTabActivity : MvxActivity
     {
-        public TabHost TabHost { get; } = new TabHost();
+        public MvxTabActivity()
+        {
+            LocalActivityManager = new LocalActivityManager(this, true);
+        }
 
-        public LocalActivityManager LocalActivityManager { get; } = new LocalActivityManager();
+        public TabHost TabHost => FindViewById<TabHost>(global::Android.Resource.Id.Tabhost);
+
+        public LocalActivityManager LocalActivityManager { get; }
+
+        public override void OnContentChanged() => TabHost?.Setup(LocalActivityManager);
+
+        internal override void StateChanged(int state) => LocalActivityManager.MoveTo(state);
 
         /// <summary>An intent for a tab whose view model is already made.</summary>
         protected Intent CreateIntentFor(IMvxViewModel viewModel)

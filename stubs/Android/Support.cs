@@ -1,8 +1,9 @@
 // Plain stand-in for the Android Support libraries (Android.Support.V4.App fragments and
-// Android.Support.V7 AppCompat): fragment transactions only keep the list of added fragments (no
-// fragment view is created, as there is no layout engine), and the support action bar only keeps
-// what is set on it.
+// Android.Support.V7 AppCompat): committed fragment transactions create their fragments' views in
+// their containers and the fragments follow their activity's lifecycle; the support action bar
+// shows its title on the toolbar it was set from.
 using System.Collections.Generic;
+using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.Content.Res;
@@ -13,9 +14,13 @@ namespace Android.Support.V4.App
 {
     public class Fragment
     {
+        internal int State { get; private set; } = Android.App.Activity.Initialized;
+
+        internal int ContainerViewId { get; set; }
+
         public FragmentActivity Activity { get; internal set; }
 
-        /// <summary>The fragment's view; no view is created here.</summary>
+        /// <summary>The fragment's view, made by OnCreateView when the fragment is created.</summary>
         public View View { get; internal set; }
 
         public Resources Resources => Activity?.Resources;
@@ -29,6 +34,38 @@ namespace Android.Support.V4.App
         public virtual void OnDestroy() { }
 
         public void StartActivity(Intent intent) => Activity.StartActivity(intent);
+
+        /// <summary>Create: its view goes into the container with its id; then start, resume, and back down: pause, stop, destroy.</summary>
+        internal void MoveTo(int target)
+        {
+            while (State != target && State != Android.App.Activity.Destroyed)
+            {
+                var container = Activity.FindViewById<ViewGroup>(ContainerViewId);
+                if (State < target)
+                {
+                    State++;
+                    if (State == Android.App.Activity.Created)
+                    {
+                        View = OnCreateView(Activity.LayoutInflater, container, null);
+                        if (View != null)
+                            container.AddView(View);
+                    }
+                    else if (State == Android.App.Activity.Started)
+                        OnStart();
+                }
+                else
+                {
+                    if (State == Android.App.Activity.Resumed)
+                        OnPause();
+                    else if (State == Android.App.Activity.Created)
+                    {
+                        container?.RemoveView(View);
+                        OnDestroy();
+                    }
+                    State = State == Android.App.Activity.Created ? Android.App.Activity.Destroyed : State - 1;
+                }
+            }
+        }
     }
 
     public class FragmentActivity : Activity
@@ -39,11 +76,14 @@ namespace Android.Support.V4.App
         }
 
         public FragmentManager SupportFragmentManager { get; }
+
+        internal override void StateChanged(int state) => SupportFragmentManager.MoveTo(state);
     }
 
     public class FragmentManager
     {
         private readonly FragmentActivity _activity;
+        private readonly List<System.Action> _pending = new List<System.Action>();
 
         internal FragmentManager(FragmentActivity activity) { _activity = activity; }
 
@@ -52,14 +92,36 @@ namespace Android.Support.V4.App
 
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
 
-        internal void Add(Fragment fragment)
+        /// <summary>A transaction committed during a lifecycle method runs when that step is done.</summary>
+        internal void Commit(List<System.Action> steps)
+        {
+            if (_activity.InStep)
+                _pending.AddRange(steps);
+            else
+                steps.ForEach(step => step());
+        }
+
+        /// <summary>Runs the pending transactions, then brings every fragment to the activity's state.</summary>
+        internal void MoveTo(int state)
+        {
+            var pending = _pending.ToList();
+            _pending.Clear();
+            pending.ForEach(step => step());
+            foreach (var fragment in Fragments.ToList())
+                fragment.MoveTo(state);
+        }
+
+        internal void Add(int containerViewId, Fragment fragment)
         {
             fragment.Activity = _activity;
+            fragment.ContainerViewId = containerViewId;
             Fragments.Add(fragment);
+            fragment.MoveTo(_activity.State);
         }
 
         internal void Remove(Fragment fragment)
         {
+            fragment.MoveTo(Activity.Destroyed);
             Fragments.Remove(fragment);
             fragment.Activity = null;
         }
@@ -74,7 +136,7 @@ namespace Android.Support.V4.App
 
         public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag)
         {
-            _steps.Add(() => _manager.Add(fragment));
+            _steps.Add(() => _manager.Add(containerViewId, fragment));
             return this;
         }
 
@@ -86,7 +148,7 @@ namespace Android.Support.V4.App
 
         public int Commit()
         {
-            _steps.ForEach(step => step());
+            _manager.Commit(_steps);
             return 0;
         }
 
@@ -101,7 +163,15 @@ namespace Android.Support.V7.App
 
     public class ActionBar
     {
-        public string Title { get; set; }
+        private readonly Widget.Toolbar _toolbar;
+
+        internal ActionBar(Widget.Toolbar toolbar) { _toolbar = toolbar; }
+
+        public string Title
+        {
+            get { return _toolbar.Title; }
+            set { _toolbar.Title = value; }
+        }
 
         public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) { }
 
@@ -115,7 +185,7 @@ namespace Android.Support.V7.App
         /// <summary>Null until a toolbar is set as the action bar (the app's themes have none).</summary>
         public ActionBar SupportActionBar { get; private set; }
 
-        public void SetSupportActionBar(Widget.Toolbar toolbar) => SupportActionBar = toolbar == null ? null : new ActionBar();
+        public void SetSupportActionBar(Widget.Toolbar toolbar) => SupportActionBar = toolbar == null ? null : new ActionBar(toolbar);
     }
 }
 

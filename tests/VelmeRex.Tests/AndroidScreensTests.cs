@@ -8,6 +8,8 @@ using Cirrious.CrossCore.Converters;
 using Cirrious.MvvmCross.Binding.BindingContext;
 using Cirrious.MvvmCross.Droid.Fragging.Fragments;
 using Cirrious.MvvmCross.Droid.Views;
+using Cirrious.MvvmCross.ViewModels;
+using Cirrious.MvvmCross.Views;
 using VelmeRex.Core.Infrastructure;
 using VelmeRex.Core.Models;
 using Xunit;
@@ -78,6 +80,104 @@ namespace VelmeRex.Tests
                 Assert.Equal(screen.View, presenter.FindViewType(screen.ViewModel));
         }
 
+        /// <summary>Shows a view model through the app's dispatcher with the bundle given, as the screens ask for it.</summary>
+        private static global::Android.App.Activity Show(Type viewModel, params (string Key, object Value)[] data)
+        {
+            var bundle = new MvxBundle();
+            foreach (var (key, value) in data)
+                bundle.Data.Add(key, string.Empty + value);
+            Mvx.Resolve<IMvxViewDispatcher>().ShowViewModel(new MvxViewModelRequest(viewModel, bundle));
+            global::Android.App.ActivityHost.RunUntilIdle();
+            return global::Android.App.ActivityHost.Top;
+        }
+
+        [Fact]
+        public void EveryScreenRunsItsOwnLifecycleAndItsTabsFollowIt()
+        {
+            _app.StartWithTeam();
+            var db = DatabaseHelper.Instance.Connection;
+            var players = Enumerable.Range(1, 12).Select(n => TestData.Player("P" + n, n)).ToList();
+            var opponent = TestData.Opponent("Tigers", "H1");
+            var planned = TestData.Match(opponent, true, MatchType.Competition, MatchStatus.Planned, DateTime.Now.AddDays(1));
+            var played = TestData.Match(opponent, false, MatchType.Friendly, MatchStatus.Finished, DateTime.Now.AddDays(-1));
+            foreach (var player in players)
+                db.Insert(new MatchPlayer { MatchId = planned.Id, PlayerId = player.Id, MatchPlayerStatus = MatchPlayerStatus.Base });
+            TestData.Event(played, MatchEventType.GoalAhead, 12, players[0]);
+            TestData.Note(played, 20, "Good press");
+            var matchPlayer = db.Table<MatchPlayer>().First();
+
+            var tabs = new Dictionary<Type, Type[]>
+            {
+                [typeof(Droid.Views.MainView)] = new[] { typeof(Droid.Views.DashboardView), typeof(Droid.Views.Team.TeamView), typeof(Droid.Views.MatchTypeView), typeof(Droid.Views.Statistics.StatisticsView) },
+                [typeof(Droid.Views.MatchesView)] = new[] { typeof(Droid.Views.Matches.MatchesNewView), typeof(Droid.Views.Matches.MatchesOldView) },
+                [typeof(Droid.Views.Matches.PlayMatch.PlayMatchView)] = new[] { typeof(Droid.Views.Matches.PlayMatch.PlayMatchInputView), typeof(Droid.Views.Matches.PlayMatch.PlayMatchTacticsView), typeof(Droid.Views.Matches.PlayMatch.PlayMatchNotesView) },
+                [typeof(Droid.Views.Matches.PlayedMatch.PlayedMatchView)] = new[] { typeof(Droid.Views.Matches.PlayedMatch.PlayedMatchSummaryView), typeof(Droid.Views.Matches.PlayedMatch.PlayedMatchEventsView), typeof(Droid.Views.Matches.PlayedMatch.PlayedMatchNotesView) },
+            };
+            var statistics = new (string, object)[] { ("Title", "Top scorers"), ("PlotModelType", (int)Core.Models.Statistics.PlotModelType.Columm), ("StatsType", (int)Core.Models.Statistics.StatisticsType.TopScorers) };
+            var opened = new List<global::Android.App.Activity>
+            {
+                Show(typeof(Vm.FirstRun.FirstRunStep1ViewModel)), Show(typeof(Vm.FirstRun.FirstRunStep2ViewModel)),
+                Show(typeof(Vm.FirstRun.FirstRunStep3ViewModel)), Show(typeof(Vm.FirstRun.FirstRunStep4ViewModel)),
+                Show(typeof(Vm.MainViewModel)), Show(typeof(Core.FeedbackViewModel)), Show(typeof(Core.TopScorersViewModel)),
+                Show(typeof(Vm.Settings.SettingsViewModel)), Show(typeof(Vm.Statistics.StatisticsDetailsViewModel), statistics),
+                Show(typeof(Vm.Matches.MatchesViewModel), ("type", (int)MatchType.Competition)),
+                Show(typeof(Vm.Matches.MatchViewModel), ("id", planned.Id), ("type", (int)MatchType.Competition)),
+                Show(typeof(Vm.Matches.Opponents.OpponentsViewModel)), Show(typeof(Vm.Matches.Opponents.OpponentViewModel), ("id", opponent.Id)),
+                Show(typeof(Vm.Matches.PlayMatch.MatchActionViewModel), ("id", planned.Id)),
+                Show(typeof(Vm.Matches.PlayMatch.MatchPlayerListViewModel), ("id", planned.Id)),
+                Show(typeof(Vm.Matches.PlayMatch.MatchPlayerStatusViewModel), ("id", matchPlayer.Id)),
+                Show(typeof(Vm.Matches.PlayMatch.MatchPreparationViewModel), ("id", planned.Id)),
+                Show(typeof(Vm.Matches.PlayMatch.MatchSelectFormationViewModel), ("id", planned.Id)),
+                Show(typeof(Vm.Matches.PlayMatch.Match.PlayMatchViewModel), ("id", planned.Id)),
+                Show(typeof(Vm.Matches.PlayedMatch.PlayedMatchViewModel), ("id", played.Id)),
+            };
+
+            // Each screen came up over the one before (the main screen cleared the wizard) with its content view.
+            Assert.Equal(Screens.Take(20).Select(s => s.View), opened.Select(a => a.GetType()));
+            Assert.Equal(opened.Skip(4), global::Android.App.ActivityHost.BackStack);
+            Assert.All(opened.Take(4), a => Assert.True(a.IsDestroyed));
+            foreach (var (tabHolder, tabTypes) in tabs)
+            {
+                var manager = ((Cirrious.MvvmCross.Droid.Views.MvxTabActivity)opened.Single(a => a.GetType() == tabHolder)).LocalActivityManager;
+                Assert.Equal(tabTypes, tabTypes.Select((t, i) => manager.GetActivity("child" + (i + 1))?.GetType()));
+            }
+
+            // Back through every screen: each is finished and destroyed, with its tabs.
+            foreach (var activity in opened.Skip(4).Reverse())
+            {
+                activity.Finish();
+                global::Android.App.ActivityHost.RunUntilIdle();
+                Assert.True(activity.IsDestroyed, activity.GetType().Name);
+                if (activity is Cirrious.MvvmCross.Droid.Views.MvxTabActivity tabActivity)
+                    Assert.All(Enumerable.Range(1, tabs[activity.GetType()].Length), i => Assert.True(tabActivity.LocalActivityManager.GetActivity("child" + i).IsDestroyed));
+            }
+            Assert.Empty(global::Android.App.ActivityHost.BackStack);
+        }
+
+        [Fact]
+        public void TheDashboardReloadsItsWidgetTilesWhenTheMainScreenComesBack()
+        {
+            var main = _app.StartWithTeam();
+            var player = TestData.Player("Eva", 9);
+            var db = DatabaseHelper.Instance.Connection;
+            var match = new Match { MatchStatus = MatchStatus.Finished, Scheduled = DateTime.Now.AddDays(-1) };
+            db.Insert(match);
+            db.Insert(new MatchEvent { MatchId = match.Id, SecondaryEventId = player.Id, Type = MatchEventType.GoalAhead, PayLoad = "0||Eva" });
+
+            // Back from the settings, the dashboard tab loads its widgets again and rebinds the tiles but the feedback one.
+            var dashboard = (Droid.Views.DashboardView)((Droid.Views.MainView)global::Android.App.ActivityHost.Top).LocalActivityManager.GetActivity("child1");
+            var bound = new List<object>();
+            foreach (MvxFragment fragment in dashboard.SupportFragmentManager.Fragments)
+                fragment.BindingContext = new RecordingBindingContext(fragment.DataContext, bound);
+            main.NavigateToSettingsView(false);
+            global::Android.App.ActivityHost.Top.OnBackPressed();
+            global::Android.App.ActivityHost.RunUntilIdle();
+
+            var widgets = main.DashboardViewModel.Widgets;
+            Assert.Equal(new[] { widgets[0], widgets[1], widgets[3] }, bound.Distinct());
+            Assert.Equal("Eva", Assert.Single(((Core.TopScorersWidgetViewModel)widgets[3]).TopScorers).Name);
+        }
+
         /// <summary>Records every data context a fragment is bound to.</summary>
         private class RecordingBindingContext : IMvxBindingContext
         {
@@ -99,40 +199,6 @@ namespace VelmeRex.Tests
                     lock (_bound) _bound.Add(value);
                 }
             }
-        }
-
-        [Fact]
-        public async Task TheDashboardRebindsItsWidgetTilesToTheLoadedWidgets()
-        {
-            var main = _app.StartWithTeam();
-            var player = TestData.Player("Eva", 9);
-            var db = DatabaseHelper.Instance.Connection;
-            var match = new Match { MatchStatus = MatchStatus.Finished, Scheduled = DateTime.Now.AddDays(-1) };
-            db.Insert(match);
-            db.Insert(new MatchEvent { MatchId = match.Id, SecondaryEventId = player.Id, Type = MatchEventType.GoalAhead, PayLoad = "0||Eva" });
-
-            // The dashboard tab as MainView opens it, with the containers its layout holds.
-            var presenter = (MvxAndroidViewPresenter)Mvx.Resolve<IMvxAndroidViewPresenter>();
-            var context = global::Android.App.Application.Context;
-            global::Android.App.ActivityHost.Start(context, new global::Android.Content.Intent(context, presenter.FindViewType(typeof(Vm.DashboardViewModel))) { Payload = main.DashboardViewModel });
-            var dashboard = (Droid.Views.DashboardView)global::Android.App.ActivityHost.Top;
-            foreach (var id in new[] { Droid.Resource.Id.DashboardLeft, Droid.Resource.Id.DashboardRight, Droid.Resource.Id.DashboardFooter })
-                dashboard.Window.DecorView.AddView(new global::Android.Widget.LinearLayout { Id = id });
-            dashboard.Window.DecorView.AddView(new global::Android.Widget.ScrollView { Id = Droid.Resource.Id.scrollView1 });
-            dashboard.PerformCreate(null);
-
-            var bound = new List<object>();
-            foreach (MvxFragment fragment in dashboard.SupportFragmentManager.Fragments)
-                fragment.BindingContext = new RecordingBindingContext(fragment.DataContext, bound);
-            dashboard.PerformStart();
-            for (var i = 0; i < 200 && bound.Count < 3; i++)
-                await Task.Delay(50);
-
-            // Each tile but the feedback one is bound again to its widget once the widget has loaded.
-            var widgets = main.DashboardViewModel.Widgets;
-            Assert.Equal(new object[] { widgets[0], widgets[1], widgets[3] }, bound);
-            var topScorers = (Core.TopScorersWidgetViewModel)bound[2];
-            Assert.Equal("Eva", Assert.Single(topScorers.TopScorers).Name);
         }
 
         private static object Convert(IMvxValueConverter converter, object value)
@@ -173,27 +239,30 @@ namespace VelmeRex.Tests
         }
 
         [Fact]
-        public void TheStatisticsFilterPositionsPickTheMatchTypesTheViewModelOffers()
+        public void TheStatisticsMatchTypeSpinnerPicksTheMatchTypesTheViewModelOffers()
         {
             var main = _app.StartWithTeam();
 
             // The top scorers chart's details, opened from its statistics widget.
             var widget = main.StatisticsViewModel.Widgets.Cast<Vm.Statistics.Widgets.StatisticsWidgetViewModel>().First(w => w.StatisticsType == Core.Models.Statistics.StatisticsType.TopScorers);
             widget.GoToDetails();
+            global::Android.App.ActivityHost.RunUntilIdle();
             var details = Assert.IsType<Droid.Views.Statistics.StatisticsDetailsView>(global::Android.App.ActivityHost.Top);
-            details.Window.DecorView.AddView(new OxyPlot.Xamarin.Android.PlotView { Id = Droid.Resource.Id.plotView });
-            details.Window.DecorView.AddView(new global::Android.Widget.LinearLayout { Id = Droid.Resource.Id.LoadingLayout });
             var viewModel = (Vm.Statistics.StatisticsDetailsViewModel)details.ViewModel;
+            var spinner = details.FindViewById<Cirrious.MvvmCross.Binding.Droid.Views.MvxSpinner>(Droid.Resource.Id.spinner);
 
             var picked = new List<MatchType?>();
-            for (var position = 0; position < 4; position++)
+            foreach (var position in new[] { 1, 2, 3, 0 })
             {
-                details.OnItemSelected(null, null, position, position);
+                spinner.SetSelection(position);
                 picked.Add(viewModel.MatchType);
             }
+            global::Android.App.ActivityHost.RunUntilIdle();
 
             Assert.Equal(new[] { viewModel.AllText, viewModel.CompetitionText, viewModel.FriendlyText }, viewModel.MatchTypeOptions);
-            Assert.Equal(new MatchType?[] { null, MatchType.Competition, MatchType.Friendly, MatchType.Cup }, picked);
+            Assert.Equal(new MatchType?[] { MatchType.Competition, MatchType.Friendly, MatchType.Cup, null }, picked);
+            Assert.NotNull(details.FindViewById<OxyPlot.Xamarin.Android.PlotView>(Droid.Resource.Id.plotView).Model.DefaultXAxis);
+            Assert.Equal(global::Android.Views.ViewStates.Gone, details.FindViewById(Droid.Resource.Id.LoadingLayout).Visibility);
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading;
 using Acr.UserDialogs;
 using Android.App;
+using Android.Content;
 using Android.Support.Design.Widget;
 using Cirrious.CrossCore;
 using Cirrious.MvvmCross.ViewModels;
@@ -18,8 +19,8 @@ using Xunit;
 namespace VelmeRex.Tests
 {
     /// <summary>
-    /// Starts the program as the Launcher does (application context, the MainLauncher activity's
-    /// create step: Setup and the app start) in a HOME of its own, so every test works on one database.
+    /// Starts the program as the Launcher does (application context, the host starts the MainLauncher
+    /// activity: Setup and the app start) in a HOME of its own, so every test works on one database.
     /// </summary>
     public class AppFixture
     {
@@ -36,11 +37,15 @@ namespace VelmeRex.Tests
             Start();
         }
 
-        /// <summary>Taps the app icon: a new MainLauncher activity and its create step. Returns the view model shown.</summary>
+        /// <summary>
+        /// Taps the app icon in a new task (the old screens are destroyed, as ClearTask does) and runs
+        /// the main thread until it is idle. Returns the view model shown.
+        /// </summary>
         public IMvxViewModel Start()
         {
-            ActivityHost.BackStack.Clear();
-            new VelmeRex.Android.SplashScreen().PerformCreate(null);
+            var context = Application.Context;
+            ActivityHost.Start(context, new Intent(context, typeof(VelmeRex.Android.SplashScreen)).SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask));
+            ActivityHost.RunUntilIdle();
             lock (_created) _created.Clear();
             return Top;
         }
@@ -58,13 +63,13 @@ namespace VelmeRex.Tests
         /// <summary>The activities the host created since the last Start (its start screen not counted), oldest first.</summary>
         private List<Activity> Created { get { lock (_created) return _created.ToList(); } }
 
-        /// <summary>The view models shown since the last Start: those the presenter gave the activities it had the host create.</summary>
-        public List<IMvxViewModel> Shown => Created.Select(a => (a as IMvxView)?.ViewModel).ToList();
+        /// <summary>The view models shown since the last Start: those the presenter gave the activities it had the host start (not tabs).</summary>
+        public List<IMvxViewModel> Shown => Created.Where(a => a.Parent == null).Select(a => (a as IMvxView)?.ViewModel).ToList();
 
         public T Last<T>() where T : IMvxViewModel => Assert.IsType<T>(Shown.LastOrDefault());
 
         /// <summary>The request the last view model was shown for (the presenter puts it in the activity's intent).</summary>
-        public MvxViewModelRequest LastRequest => (MvxViewModelRequest)Created.Last().Intent.Payload;
+        public MvxViewModelRequest LastRequest => (MvxViewModelRequest)Created.Last(a => a.Parent == null).Intent.Payload;
 
         /// <summary>Whether the presenter closed the view model: the activity that showed it is finished.</summary>
         public bool Closed(IMvxViewModel viewModel) => Created.Any(a => a.IsFinishing && (a as IMvxView)?.ViewModel == viewModel);
@@ -75,7 +80,18 @@ namespace VelmeRex.Tests
             var bundle = new MvxBundle();
             bundle.Data.Add("id", string.Empty + id);
             Mvx.Resolve<IMvxViewDispatcher>().ShowViewModel(new MvxViewModelRequest(typeof(T), bundle));
+            ActivityHost.RunUntilIdle();
             return Last<T>();
+        }
+
+        /// <summary>The tab activity of the top screen with that tag ("child1" is the first tab), as its tab host started it.</summary>
+        public static T Tab<T>(string tag) where T : Activity => Assert.IsType<T>(((Cirrious.MvvmCross.Droid.Views.MvxTabActivity)ActivityHost.Top).LocalActivityManager.GetActivity(tag));
+
+        /// <summary>Does on the main thread what a tap or a binding does, then runs the main thread until it is idle.</summary>
+        public static void OnMainThread(Action action)
+        {
+            ActivityHost.RunOnMainThread(action);
+            ActivityHost.RunUntilIdle();
         }
 
         /// <summary>Waits for an async void step that goes on on another thread or awaits a real delay.</summary>

@@ -204,12 +204,8 @@ namespace VelmeRex.Tests
         private PlayMatchViewModel OpenPlayMatch(MatchModel match)
         {
             OpenMatch(match).StepThreeCommand.Execute();
-            var play = _app.Last<PlayMatchViewModel>();
-            play.PlayMatchInputViewModel.RegisterForMessages();
-            play.PlayMatchTacticsViewModel.MatchLineUpWidgetViewModel.LoadData().Wait();
-            play.PlayMatchTacticsViewModel.MatchLineUpWidgetViewModel.RegisterForMessages();
-            play.PlayMatchNotesViewModel.LoadData();
-            return play;
+            global::Android.App.ActivityHost.RunUntilIdle();
+            return _app.Last<PlayMatchViewModel>();
         }
 
         /// <summary>What the screen's clock button does when the clock is not running.</summary>
@@ -221,9 +217,8 @@ namespace VelmeRex.Tests
 
         private static void CloseScreen(PlayMatchViewModel play)
         {
-            play.PlayMatchInputViewModel.CancelTimer();
-            play.PlayMatchInputViewModel.UnregisterForMessages();
-            play.PlayMatchTacticsViewModel.MatchLineUpWidgetViewModel.UnregisterForMessages();
+            global::Android.App.ActivityHost.Top.Finish();
+            global::Android.App.ActivityHost.RunUntilIdle();
         }
 
         [Fact]

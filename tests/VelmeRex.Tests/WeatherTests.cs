@@ -64,7 +64,6 @@ namespace VelmeRex.Tests
             var play = _app.Show<PlayMatchViewModel>(match.Id);
             play.PlayMatchInputViewModel.StartHalf();
             await Wait(() => play.PlayMatchInputViewModel.MatchEvents.FirstOrDefault(e => e.Type == MatchEventType.Weather));
-            play.PlayMatchInputViewModel.CancelTimer();
             Mvx.Resolve<IMatchPlayService>().SaveMatchEvents(match, play.PlayMatchInputViewModel.MatchEvents);
 
             var played = _app.Show<PlayedMatchViewModel>(match.Id);
@@ -121,7 +120,6 @@ namespace VelmeRex.Tests
             var play = _app.Show<PlayMatchViewModel>(match.Id);
             play.PlayMatchInputViewModel.StartHalf();
             await Task.Delay(1000);
-            play.PlayMatchInputViewModel.CancelTimer();
             Assert.Equal(MatchStatus.FirstHalf, play.PlayMatchInputViewModel.Status);
             Assert.DoesNotContain(play.PlayMatchInputViewModel.MatchEvents, e => e.Type == MatchEventType.Weather);
         }
