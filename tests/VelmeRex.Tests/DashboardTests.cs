@@ -1,15 +1,19 @@
 using System;
 using System.Linq;
-using System.Threading.Tasks;
+using Android.App;
+using Android.Widget;
+using Cirrious.MvvmCross.Droid.Fragging.Fragments;
+using VelmeRex.Android.Views;
+using VelmeRex.Android.Views.Fragments.Widgets;
 using VelmeRex.Core;
 using VelmeRex.Core.Models;
 using VelmeRex.Core.ViewModels;
-using VelmeRex.Core.ViewModels.Base;
 using VelmeRex.Core.ViewModels.Dashboard.Widgets;
 using VelmeRex.Core.ViewModels.Matches;
 using VelmeRex.Core.ViewModels.Matches.PlayMatch;
 using Xunit;
 using static VelmeRex.Tests.TestData;
+using Droid = VelmeRex.Android;
 
 namespace VelmeRex.Tests
 {
@@ -20,17 +24,25 @@ namespace VelmeRex.Tests
 
         public DashboardTests(AppFixture app) { _app = app; }
 
-        /// <summary>Starts the app and loads the dashboard's widgets one by one, as its view does on start.</summary>
-        private async Task<DashboardViewModel> LoadDashboard()
+        /// <summary>Starts the app; its dashboard tab loads the widgets when it starts and resumes.</summary>
+        private DashboardViewModel StartDashboard() => Assert.IsType<MainViewModel>(_app.Start()).DashboardViewModel;
+
+        /// <summary>Taps the button of a widget tile on the dashboard tab (the main screen on top).</summary>
+        private static void Tap<TFragment>(int buttonId) where TFragment : MvxFragment
         {
-            var dashboard = Assert.IsType<MainViewModel>(_app.Start()).DashboardViewModel;
-            foreach (IWidgetViewModel widget in dashboard.Widgets)
-                await widget.LoadData();
-            return dashboard;
+            var tile = AppFixture.Tab<DashboardView>("child1").SupportFragmentManager.Fragments.OfType<TFragment>().Single();
+            tile.View.FindViewById<Button>(buttonId).PerformClick();
+            ActivityHost.RunUntilIdle();
+        }
+
+        private static void Back()
+        {
+            ActivityHost.Top.OnBackPressed();
+            ActivityHost.RunUntilIdle();
         }
 
         [Fact]
-        public async Task TheDashboardShowsTheNextAndPreviousMatchTheTopScorersAndTheFeedbackCard()
+        public void TheDashboardShowsTheNextAndPreviousMatchTheTopScorersAndTheFeedbackCard()
         {
             AppFixture.EmptyDatabase();
             Team("Hurricanes");
@@ -48,7 +60,7 @@ namespace VelmeRex.Tests
             Match(opponent, true, MatchType.Competition, MatchStatus.Planned, DateTime.Now.AddDays(20));
             var next = Match(opponent, false, MatchType.Friendly, MatchStatus.Planned, DateTime.Now.AddHours(5).AddSeconds(30));
 
-            var dashboard = await LoadDashboard();
+            var dashboard = StartDashboard();
             Assert.Equal("Home", dashboard.Title);
             var nextMatch = Assert.IsType<NextMatchWidgetViewModel>(dashboard.Widgets[0]);
             var previousMatch = Assert.IsType<PreviousMatchWidgetViewModel>(dashboard.Widgets[1]);
@@ -58,29 +70,32 @@ namespace VelmeRex.Tests
             Assert.True(nextMatch.IsLoaded);
             Assert.Equal(("Next match", "Oranje Zwart H4 - Hurricanes", "Go to match"), (nextMatch.NextMatchText, nextMatch.FormattedMatch, nextMatch.ButtonText));
             Assert.Matches(@"^Starts in 5:00:[0-3]\d$", nextMatch.NextMatchCountDown);
-            nextMatch.GoToNextMatch();
+            Tap<NextMatchWidgetFragment>(Droid.Resource.Id.NextMatchWidget_Button);
             Assert.Equal(next.Id, _app.Last<MatchActionViewModel>().Match.Id);
-            nextMatch.CancelCountDown();
+            Back();
 
             Assert.True(previousMatch.IsLoaded && !previousMatch.NoMatch);
             Assert.Equal("Previous match", previousMatch.PreviousMatchText);
             Assert.Equal(("Hurricanes - Oranje Zwart H4", "9 - 1"), (previousMatch.FormattedMatch, previousMatch.ResultText));
-            previousMatch.GoToMatch();
+            Tap<PreviousMatchWidgetFragment>(Droid.Resource.Id.PreviousMatchWidget_Button);
             Assert.Equal(playedLast.Id, _app.Last<MatchActionViewModel>().Match.Id);
+            Back();
 
             Assert.Equal(("Top scorers", "Show all"), (topScorers.TitleText, topScorers.ButtonText));
             Assert.Equal(new[] { "Dex 4  goals", "Cas 3  goals", "Bo 2  goals" }, topScorers.TopScorers.Select(t => t.Name + " " + t.Count));
-            topScorers.ShowAllCommand.Execute(null);
+            // The tile's button is bound to the command.
+            AppFixture.OnMainThread(() => topScorers.ShowAllCommand.Execute(null));
             _app.Last<TopScorersViewModel>();
+            Back();
 
             Assert.Equal(("Feedback", "Give feedback"), (feedback.Title, feedback.ButtonText));
             Assert.Equal("Do you enjoy using Hockey Insights, or do you have an idea to make it better? Let us know!", feedback.ContentText);
-            feedback.GoToFeedbackView();
+            Tap<Droid.FeedbackWidgetFragment>(Droid.Resource.Id.FeedbackWidgetViewButton);
             _app.Last<FeedbackViewModel>();
         }
 
         [Fact]
-        public async Task ThePreviousAwayMatchReadsItsScoreInTheOrderOfTheNames()
+        public void ThePreviousAwayMatchReadsItsScoreInTheOrderOfTheNames()
         {
             AppFixture.EmptyDatabase();
             Team("Hurricanes");
@@ -91,28 +106,24 @@ namespace VelmeRex.Tests
             Event(match, MatchEventType.GoalAgainst, 40, Unknown);
             Event(match, MatchEventType.MatchEnded, 70);
 
-            var previousMatch = (PreviousMatchWidgetViewModel)(await LoadDashboard()).Widgets[1];
+            var previousMatch = (PreviousMatchWidgetViewModel)StartDashboard().Widgets[1];
             Assert.Equal(match.Id, previousMatch.PreviousMatch.Id);
             Assert.Equal((previousMatch.PreviousMatch.FormattedTitle, "3 - 1"), (previousMatch.FormattedMatch, previousMatch.ResultText));
             Assert.Equal("Basko H3 - Hurricanes", previousMatch.FormattedMatch);
         }
 
         [Fact]
-        public async Task WithoutMatchesTheWidgetsShowTheirEmptyTextsAndTheButtonAddsAMatch()
+        public void WithoutMatchesTheWidgetsShowTheirEmptyTextsAndTheButtonAddsAMatch()
         {
             AppFixture.EmptyDatabase();
             Team();
             Player("Jan", 9);
 
-            var dashboard = await LoadDashboard();
+            var dashboard = StartDashboard();
             var nextMatch = (NextMatchWidgetViewModel)dashboard.Widgets[0];
             Assert.True(nextMatch.NoMatch && nextMatch.IsLoaded);
             Assert.Equal(("No upcoming matches planned.", "Add a match"), (nextMatch.NoMatchesText, nextMatch.ButtonText));
             Assert.Null(nextMatch.Weather);
-            nextMatch.GoToAddMatch();
-            var newMatch = _app.Last<MatchViewModel>();
-            Assert.True(newMatch.IsNewMatch);
-            Assert.Equal(MatchType.Competition, newMatch.Match.MatchType);
 
             var previousMatch = (PreviousMatchWidgetViewModel)dashboard.Widgets[1];
             Assert.True(previousMatch.NoMatch);
@@ -121,24 +132,28 @@ namespace VelmeRex.Tests
             var topScorers = (TopScorersWidgetViewModel)dashboard.Widgets[3];
             Assert.True(topScorers.NoData);
             Assert.Equal("No goals scored yet.", topScorers.NoDataText);
-            topScorers.ShowAllCommand.Execute(null);
-            Assert.Single(_app.Shown);
+            AppFixture.OnMainThread(() => topScorers.ShowAllCommand.Execute(null));
+            Assert.Empty(_app.Shown);
+
+            Tap<NextMatchWidgetFragment>(Droid.Resource.Id.NextMatchWidget_Button);
+            var newMatch = _app.Last<MatchViewModel>();
+            Assert.True(newMatch.IsNewMatch);
+            Assert.Equal(MatchType.Competition, newMatch.Match.MatchType);
         }
 
         [Fact]
-        public async Task TheCountdownNamesTheDaysBeyondADayAndShowsADashForAPlannedMatchThatIsPast()
+        public void TheCountdownNamesTheDaysBeyondADayAndShowsADashForAPlannedMatchThatIsPast()
         {
             AppFixture.EmptyDatabase();
             Team();
             var opponent = Opponent("Nuenen", "H2");
             Match(opponent, true, MatchType.Competition, MatchStatus.Planned, DateTime.Now.AddDays(3).AddHours(2).AddSeconds(30));
 
-            var nextMatch = (NextMatchWidgetViewModel)(await LoadDashboard()).Widgets[0];
-            nextMatch.CancelCountDown();
+            var nextMatch = (NextMatchWidgetViewModel)StartDashboard().Widgets[0];
             Assert.Matches(@"^Starts in 3 day\(s\) and 2:00:[0-3]\d$", nextMatch.NextMatchCountDown);
 
             Match(opponent, false, MatchType.Friendly, MatchStatus.Planned, DateTime.Now.AddHours(-3));
-            nextMatch = (NextMatchWidgetViewModel)(await LoadDashboard()).Widgets[0];
+            nextMatch = (NextMatchWidgetViewModel)StartDashboard().Widgets[0];
             Assert.Equal("-", nextMatch.NextMatchCountDown);
             Assert.False(nextMatch.NoMatch);
         }

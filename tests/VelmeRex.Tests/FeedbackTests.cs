@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
+using Android.App;
+using Android.Content;
 using Android.Gms.Analytics;
+using VelmeRex.Android.Views;
 using VelmeRex.Core;
 using VelmeRex.Core.Infrastructure;
 using Xunit;
@@ -15,36 +18,48 @@ namespace VelmeRex.Tests
 
         public FeedbackTests(AppFixture app) { _app = app; }
 
+        /// <summary>A tap on a view of the activity, then the main thread runs until idle.</summary>
+        private static void Tap(Activity activity, int id)
+        {
+            activity.FindViewById(id).PerformClick();
+            ActivityHost.RunUntilIdle();
+        }
+
         [Fact]
         public void CoachOpensFeedbackAndEachChannelIsTracked()
         {
             var main = _app.StartWithTeam();
             lock (Tracker.Hits) Tracker.Hits.Clear();
+            lock (ActivityHost.OtherApps) ActivityHost.OtherApps.Clear();
 
-            // The dashboard's third widget is the feedback card (DashboardView.AddWidgets).
+            // The dashboard's third widget is the feedback card (DashboardView.AddWidgets); its button opens the feedback screen.
             var widget = Assert.IsType<FeedbackWidgetViewModel>(main.DashboardViewModel.Widgets[2]);
             var appName = Session.Instance.AppName;
             Assert.Contains(appName, widget.ContentText);
-            widget.GoToFeedbackView();
+            Tap(AppFixture.Tab<DashboardView>("child1"), VelmeRex.Android.Resource.Id.FeedbackWidgetViewButton);
 
             var feedback = Assert.IsType<FeedbackViewModel>(_app.Shown.Single());
             Assert.Equal("Feedback  " + appName, feedback.EmailSubject);
             Assert.Equal(("Send us an e-mail", "Rate this app"), (feedback.txtMail, feedback.txtRate));
 
             // The buttons of FeedbackView, in its order.
-            feedback.TrackMail();
-            feedback.TrackRating();
-            feedback.TrackFacebook();
-            feedback.TrackTwitter();
-            feedback.TrackPhone();
-            feedback.TrackOCSPhone();
-            feedback.TrackOCSWebsite();
+            var view = Assert.IsType<VelmeRex.Android.FeedbackView>(ActivityHost.Top);
+            foreach (var button in new[] { VelmeRex.Android.Resource.Id.FeedbackMailButton, VelmeRex.Android.Resource.Id.FeedbackRatingButton,
+                VelmeRex.Android.Resource.Id.FeedbackFacebookButton, VelmeRex.Android.Resource.Id.FeedbackTwitterButton, VelmeRex.Android.Resource.Id.FeedbackPhoneButton,
+                VelmeRex.Android.Resource.Id.FeedbackOCSPhoneButton, VelmeRex.Android.Resource.Id.FeedbackOCSWebsiteButton })
+                Tap(view, button);
 
             List<IDictionary<string, string>> hits;
             lock (Tracker.Hits) hits = Tracker.Hits.ToList();
             Assert.Equal("Feedback", hits.Single(h => h["&t"] == "screenview")["&cd"]);
             Assert.Equal(new[] { "FeedbackMail", "FeedbackRating", "FeedbackFacebook", "FeedbackTwitter", "FeedbackPhone", "FeedbackOCSPhone", "FeedbackOCSWebsite" },
                 hits.Where(h => h["&t"] == "event").Select(h => h["&ea"]));
+
+            // No store, Facebook, Twitter or dialer app here: the mail app takes the mail, the browser the web pages; the calls go nowhere.
+            Assert.Equal(new[] { "mail ", "browser https://play.google.com/store/apps/details?id=com.example.hockeyapp", "browser https://www.facebook.com/examplepage",
+                "browser https://twitter.com/exampleuser", "browser http://www.vendor.example" }, ActivityHost.OtherApps.Select(a => a.App + " " + a.Intent.Data));
+            var mail = ActivityHost.OtherApps[0].Intent;
+            Assert.Equal((Intent.ActionSend, "Feedback  " + appName), (mail.Action, (string)mail.Extras.Get(Intent.ExtraSubject)));
         }
     }
 }

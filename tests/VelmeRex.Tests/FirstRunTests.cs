@@ -1,5 +1,6 @@
 using System.Globalization;
 using System.Linq;
+using System.Windows.Input;
 using Acr.UserDialogs;
 using Android.App;
 using Android.Gms.Analytics;
@@ -28,23 +29,23 @@ namespace VelmeRex.Tests
             try
             {
                 StartWizard();
-                ((FirstRunStep1ViewModel)_app.Top).GoToNextStepCommand.Execute(null);
+                Next(((FirstRunStep1ViewModel)_app.Top).GoToNextStepCommand);
 
                 var step2 = _app.Last<FirstRunStep2ViewModel>();
                 step2.TeamName = "Tigers";
                 step2.TeamCity = "Utrecht";
                 step2.TeamCountry = "Netherlands";
-                step2.GoToNextStepCommand.Execute(null);
+                Next(step2.GoToNextStepCommand);
 
                 var step3 = _app.Last<FirstRunStep3ViewModel>();
                 RecordingUserDialogs.Answers.Enqueue(step3.NrOfPlayersOptions[1]);
-                step3.PresentOptionsDialog();
-                step3.GoToNextStepCommand.Execute(null);
+                Tap(VelmeRex.Android.Resource.Id.UsageDataLayout);
+                Next(step3.GoToNextStepCommand);
 
                 var step4 = _app.Last<FirstRunStep4ViewModel>();
                 RecordingUserDialogs.Answers.Enqueue(step4.HalfDurationOptions[2]);
-                step4.PresentOptionsDialog();
-                step4.GoToNextStepCommand.Execute(null);
+                Tap(VelmeRex.Android.Resource.Id.ConsentLayout);
+                Next(step4.GoToNextStepCommand);
 
                 var team = Assert.Single(DatabaseHelper.Instance.Connection.Table<Team>().ToList());
                 Assert.Equal(("Tigers", "Utrecht", "Netherlands", 9, 35 * 60, TemperatureUnit.Fahrenheit),
@@ -65,15 +66,16 @@ namespace VelmeRex.Tests
         public void AnEmptyTeamNameShowsTheErrorAndStaysOnStep2()
         {
             StartWizard();
-            ((FirstRunStep1ViewModel)_app.Top).GoToNextStepCommand.Execute(null);
+            Next(((FirstRunStep1ViewModel)_app.Top).GoToNextStepCommand);
             var step2 = _app.Last<FirstRunStep2ViewModel>();
             step2.TeamCity = "Utrecht";
 
-            step2.GoToNextStepCommand.Execute(null);
+            Next(step2.GoToNextStepCommand);
 
             var alert = Assert.IsType<RecordingUserDialogs.AlertRecord>(Assert.Single(RecordingUserDialogs.Shown));
             Assert.Equal(Mvx.Resolve<ITextService>().GetLocalizedText("FirstRunStep2Error"), alert.Message);
             Assert.Same(step2, _app.Shown.Last());
+            Assert.IsType<VelmeRex.Android.Views.FirstRun.FirstRunStep2View>(ActivityHost.Top);
             Assert.Null(Session.Instance.InitialSetupContainer.CityName);
         }
 
@@ -81,20 +83,30 @@ namespace VelmeRex.Tests
         public void UntouchedChoicesSaveElevenPlayersAndTheLongestHalf()
         {
             StartWizard();
-            ((FirstRunStep1ViewModel)_app.Top).GoToNextStepCommand.Execute(null);
+            Next(((FirstRunStep1ViewModel)_app.Top).GoToNextStepCommand);
             var step2 = _app.Last<FirstRunStep2ViewModel>();
             step2.TeamName = "Tigers";
-            step2.GoToNextStepCommand.Execute(null);
+            Next(step2.GoToNextStepCommand);
             var step3 = _app.Last<FirstRunStep3ViewModel>();
             Assert.Equal(step3.NrOfPlayersOptions[0], step3.SelectedNumberOfPlayersText);
-            step3.GoToNextStepCommand.Execute(null);
+            Next(step3.GoToNextStepCommand);
             var step4 = _app.Last<FirstRunStep4ViewModel>();
             Assert.Equal(step4.HalfDurationOptions[0], step4.SelectedDurationText);
 
-            step4.GoToNextStepCommand.Execute(null);
+            Next(step4.GoToNextStepCommand);
 
             var team = Assert.Single(DatabaseHelper.Instance.Connection.Table<Team>().ToList());
             Assert.Equal((11, 45 * 60), (team.NrOfPlayers, team.DefaultHalfDurationInSeconds));
+        }
+
+        /// <summary>The Next button: its layout binding executes the step's GoToNextStepCommand.</summary>
+        private static void Next(ICommand goToNextStep) => AppFixture.OnMainThread(() => goToNextStep.Execute(null));
+
+        /// <summary>A tap on a view of the top screen (the step wires its options row in code), then the main thread runs until idle.</summary>
+        private static void Tap(int id)
+        {
+            ActivityHost.Top.FindViewById(id).PerformClick();
+            ActivityHost.RunUntilIdle();
         }
 
         /// <summary>An empty database and a session as a new process has it; starts the app.</summary>

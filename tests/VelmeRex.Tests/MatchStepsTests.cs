@@ -2,15 +2,21 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using System.Windows.Input;
 using Acr.UserDialogs;
+using Android.App;
+using Android.Widget;
 using Cirrious.CrossCore;
+using Cirrious.MvvmCross.Binding.Droid.Views;
 using VelmeRex.Core.Infrastructure;
 using VelmeRex.Core.Models;
 using VelmeRex.Core.Services.MatchPlayService;
 using VelmeRex.Core.ViewModels.Matches.PlayedMatch;
 using VelmeRex.Core.ViewModels.Matches.PlayMatch;
 using VelmeRex.Core.ViewModels.Matches.PlayMatch.Match;
+using VelmeRex.Android.Views.Matches.PlayMatch;
 using Xunit;
+using Droid = VelmeRex.Android;
 using MatchModel = VelmeRex.Core.Models.Match;
 
 namespace VelmeRex.Tests
@@ -69,13 +75,32 @@ namespace VelmeRex.Tests
             db.Update(row);
         }
 
-        /// <summary>Step two as its screen opens it: the preparation view model with its line-up widget loaded.</summary>
+        /// <summary>Step two opened from the match's screen (its screen loads the line-up widget).</summary>
         private MatchPreparationViewModel Prepare(MatchActionViewModel action)
         {
-            action.StepTwoCommand.Execute();
-            var preparation = _app.Last<MatchPreparationViewModel>();
-            preparation.MatchLineUpWidgetViewModel.LoadData().Wait();
-            return preparation;
+            Execute(action.StepTwoCommand);
+            return _app.Last<MatchPreparationViewModel>();
+        }
+
+        /// <summary>What a binding does on a tap: the command runs on the main thread.</summary>
+        private static void Execute(ICommand command, object parameter = null) => AppFixture.OnMainThread(() => command.Execute(parameter));
+
+        /// <summary>A tap on a view whose click handler the screen wires in code.</summary>
+        private static void Tap(Activity screen, int id)
+        {
+            Assert.True(screen.FindViewById(id).PerformClick());
+            ActivityHost.RunUntilIdle();
+        }
+
+        /// <summary>A tap on an item of a list whose ItemClick the screen sets in code.</summary>
+        private static void Pick(Activity screen, int listId, object item)
+            => AppFixture.OnMainThread(() => screen.FindViewById<MvxListView>(listId).ItemClick.Execute(item));
+
+        /// <summary>The back key on the top screen.</summary>
+        private static void Back()
+        {
+            ActivityHost.Top.OnBackPressed();
+            ActivityHost.RunUntilIdle();
         }
 
         private static MatchModel Stored(MatchModel match) => DatabaseHelper.Instance.Connection.Get<MatchModel>(match.Id);
@@ -87,31 +112,30 @@ namespace VelmeRex.Tests
         {
             var match = Seed();
             var action = OpenMatch(match);
-            Assert.True(action.GetWeather().Wait(TimeSpan.FromSeconds(10)));
 
             Assert.Equal(13, DatabaseHelper.Instance.Connection.Table<MatchPlayer>().Count(x => x.MatchId == match.Id));
             Assert.Equal(new[] { true, false, false, false }, new[] { action.MatchFaseOneEnabled, action.MatchFaseTwoEnabled, action.MatchFaseThreeEnabled, action.MatchFaseFourEnabled });
 
-            action.StepTwoCommand.Execute();
+            Execute(action.StepTwoCommand);
             Assert.Single(_app.Shown);
 
-            action.StepOneCommand.Execute();
+            Execute(action.StepOneCommand);
             var list = _app.Last<MatchPlayerListViewModel>();
             Assert.Equal(match.Id, list.Match.Id);
-            list.DoneCommand.Execute(null);
-            action.LoadData(action.Match.Id);
+            Tap(ActivityHost.Top, Droid.Resource.Id.doneButton);
+            Assert.True(_app.Closed(list));
             Assert.True(action.MatchFaseOneCompleted);
             Assert.True(action.MatchFaseTwoEnabled);
             Assert.False(action.MatchFaseThreeEnabled);
 
             var preparation = Prepare(action);
             Assert.Equal(match.Id, preparation.Match.Id);
-            preparation.MarkPreparationComplete();
-            action.LoadData(action.Match.Id);
+            Tap(ActivityHost.Top, Droid.Resource.Id.doneButton);
+            Assert.True(_app.Closed(preparation));
             Assert.True(action.MatchFaseTwoCompleted);
             Assert.True(action.MatchFaseThreeEnabled);
 
-            action.StepThreeCommand.Execute();
+            Execute(action.StepThreeCommand);
             var play = _app.Last<PlayMatchViewModel>();
             Assert.Equal(match.Id, play.Match.Id);
             Assert.Equal(match.Id, play.PlayMatchInputViewModel.Match.Id);
@@ -119,10 +143,12 @@ namespace VelmeRex.Tests
             var played = Stored(match);
             played.MatchStatus = MatchStatus.Finished;
             DatabaseHelper.Instance.Connection.Update(played);
-            action.LoadData(action.Match.Id);
+            InputScreen.OnBackPressed();   // back on the match's tab, before kick-off: it closes at once
+            ActivityHost.RunUntilIdle();
+            Assert.True(_app.Closed(play));
             Assert.True(action.MatchFaseFourEnabled);
             Assert.Equal("(0 - 0) Draw", action.MatchDescription);
-            action.StepFourCommand.Execute();
+            Execute(action.StepFourCommand);
             Assert.Equal(typeof(PlayedMatchViewModel), _app.LastRequest.ViewModelType);
             Assert.Equal(string.Empty + match.Id, _app.LastRequest.ParameterValues["id"]);
         }
@@ -131,8 +157,9 @@ namespace VelmeRex.Tests
         public void AttendanceStoresEachPlayersStatusAndDoneCompletesTheList()
         {
             var match = Seed();
-            OpenMatch(match).StepOneCommand.Execute();
+            Execute(OpenMatch(match).StepOneCommand);
             var list = _app.Last<MatchPlayerListViewModel>();
+            var listScreen = ActivityHost.Top;
             Assert.False(list.NoPlayers);
             Assert.Equal(Squad.Select(s => s.Item1), list.Players.Select(p => p.Player.Name));
             Assert.All(list.Players, p => Assert.Equal("Starting lineup", p.StatusAsText));
@@ -140,12 +167,11 @@ namespace VelmeRex.Tests
             var choices = new[] { ("Bram", "Not present", MatchPlayerStatus.NotPresent), ("Chris", "Injured", MatchPlayerStatus.Injured), ("Daan", "Substitute", MatchPlayerStatus.Sub) };
             foreach (var (name, option, status) in choices)
             {
-                list.ItemCommand.Execute(list.Players.Single(p => p.Player.Name == name));
+                Execute(list.ItemCommand, list.Players.Single(p => p.Player.Name == name));
                 var statusScreen = _app.Last<MatchPlayerStatusViewModel>();
                 Assert.Equal(new[] { "Starting lineup", "Not present", "Injured", "Substitute" }, statusScreen.Options.Select(o => o.Name));
-                statusScreen.ItemCommand.Execute(statusScreen.Options.Single(o => o.Name == option));
+                Execute(statusScreen.ItemCommand, statusScreen.Options.Single(o => o.Name == option));
                 Assert.True(_app.Closed(statusScreen));
-                list.LoadData();
                 var row = list.Players.Single(p => p.Player.Name == name);
                 Assert.Equal(status, row.MatchPlayerStatus);
                 Assert.Equal(option, row.StatusAsText);
@@ -153,8 +179,9 @@ namespace VelmeRex.Tests
             }
 
             Assert.False(Stored(match).PlayerListCompleted);
-            list.DoneCommand.Execute(null);
+            Tap(listScreen, Droid.Resource.Id.doneButton);
             Assert.True(Stored(match).PlayerListCompleted);
+            Assert.True(_app.Closed(list));
         }
 
         [Fact]
@@ -163,19 +190,19 @@ namespace VelmeRex.Tests
             var match = Seed(playerListCompleted: true);
             var action = OpenMatch(match);
             var preparation = Prepare(action);
+            var preparationScreen = ActivityHost.Top;
             var lineUp = preparation.MatchLineUpWidgetViewModel;
-            lineUp.RegisterForMessages();
 
             Assert.True(lineUp.EnoughPlayers);
             Assert.Equal("4-3-3 A", lineUp.SelectedFormation.Name);
             Assert.Equal(new[] { "Anna", "Bram", "Chris", "Daan", "Eva", "Gijs", "Hanna", "Ilse", "Kim", "Lars", "Mila" }, Names(lineUp.LinedUp));
             Assert.Equal(new[] { "Femke", "Joost" }, Names(lineUp.Substitutes));
 
-            lineUp.FormationCommand.Execute(null);
+            Execute(lineUp.FormationCommand);
             var select = _app.Last<MatchSelectFormationViewModel>();
             Assert.Equal(11, select.Formations.Count);
             var threeFourThree = select.Formations.Single(f => f.Name == "3-4-3");
-            select.ItemCommand.Execute(threeFourThree);
+            Execute(select.ItemCommand, threeFourThree);
             Assert.True(_app.Closed(select));
             Assert.Same(threeFourThree, lineUp.SelectedFormation);
 
@@ -185,41 +212,31 @@ namespace VelmeRex.Tests
             Assert.Equal(chosen, Names(lineUp.LinedUp));
             Assert.Equal(new[] { "Bram", "Joost" }, Names(lineUp.Substitutes));
 
-            preparation.MarkPreparationComplete();
-            lineUp.UnregisterForMessages();
+            Tap(preparationScreen, Droid.Resource.Id.doneButton);
             Assert.True(_app.Closed(preparation));
             var stored = Stored(match);
             Assert.True(stored.PreparationCompleted);
             Assert.Equal(select.Formations.IndexOf(threeFourThree), stored.FormationId);
 
-            action.LoadData(match.Id);
-            action.StepThreeCommand.Execute();
+            Execute(action.StepThreeCommand);
             var tactics = _app.Last<PlayMatchViewModel>().PlayMatchTacticsViewModel.MatchLineUpWidgetViewModel;
             Assert.Equal("3-4-3", tactics.SelectedFormation.Name);
             Assert.Equal(chosen, Names(tactics.LinedUp));
             Assert.Equal(new[] { "Bram", "Joost" }, Names(tactics.Substitutes));
         }
 
-        /// <summary>The match screen as its three tabs open it: input, tactics (line-up widget) and notes.</summary>
+        /// <summary>The match screen opened from the match's screen; it opens its three tabs: input, tactics (line-up widget) and notes.</summary>
         private PlayMatchViewModel OpenPlayMatch(MatchModel match)
         {
-            OpenMatch(match).StepThreeCommand.Execute();
-            global::Android.App.ActivityHost.RunUntilIdle();
+            Execute(OpenMatch(match).StepThreeCommand);
             return _app.Last<PlayMatchViewModel>();
         }
 
-        /// <summary>What the screen's clock button does when the clock is not running.</summary>
-        private static void ClockButton(PlayMatchInputViewModel input)
-        {
-            input.TimerText = string.Empty;
-            input.StartHalf();
-        }
+        /// <summary>The match screen's input tab.</summary>
+        private static PlayMatchInputView InputScreen => AppFixture.Tab<PlayMatchInputView>("child1");
 
-        private static void CloseScreen(PlayMatchViewModel play)
-        {
-            global::Android.App.ActivityHost.Top.Finish();
-            global::Android.App.ActivityHost.RunUntilIdle();
-        }
+        /// <summary>A tap on the input tab's clock: starts a half when the clock stands, else ends the half when it may end, else pauses or resumes.</summary>
+        private static void ClockButton() => Tap(InputScreen, Droid.Resource.Id.timeBoxIcon);
 
         [Fact]
         public void LiveInputLogsAPlayedMatchAndStoresItFinished()
@@ -227,9 +244,10 @@ namespace VelmeRex.Tests
             var match = Seed(duration: 2, playerListCompleted: true, preparationCompleted: true);
             var play = OpenPlayMatch(match);
             var input = play.PlayMatchInputViewModel;
+            var screen = InputScreen;
             var events = new Func<MatchEventType[]>(() => input.MatchEvents.Select(e => e.Type).Reverse().ToArray());
 
-            ClockButton(input);
+            ClockButton();
             Assert.Equal(MatchStatus.FirstHalf, input.Status);
             Assert.True(input.TimerIsRunning);
             Assert.True(input.InputControlsEnabled);
@@ -237,34 +255,39 @@ namespace VelmeRex.Tests
             Assert.Equal("Match started in formation 4-3-3 A. Goalkeeper: Anna. Defence: Bram, Chris, Daan, Eva. Midfield: Gijs, Hanna, Ilse. Attack: Kim, Lars, Mila.",
                 input.MatchEvents.Single(e => e.Type == MatchEventType.MatchStarted).Description);
 
-            input.HandlePauseTimeCommand();
+            ClockButton();
             Assert.True(input.TimeIsPauzed);
             var end = input.EndOffHalf;
             Thread.Sleep(300);
-            input.HandleResumeTimeCommand();
+            ClockButton();
             Assert.False(input.TimeIsPauzed);
             Assert.True(input.EndOffHalf >= end.AddMilliseconds(300));
 
-            input.LoadGoalPlayers(false);
+            // the goal tile that lists our players, then the field goal
+            Tap(screen, Droid.Resource.Id.goalOpponentClicked);
+            Tap(screen, Droid.Resource.Id.goalClicked);
             Assert.Equal(new[] { "Unknown" }.Concat(Squad.Select(s => s.Item1)), Names(input.GoalPlayers));
-            var kim = input.GoalPlayers.Single(p => p.Name == "Kim");
             RecordingUserDialogs.Answers.Enqueue(true);
-            Assert.True(input.AddGoalEvent(false, kim, 0).Result);
-            var lars = input.GoalPlayers.Single(p => p.Name == "Lars");
-            input.AddEvent(new MatchEvent { PayLoad = lars.Name, SecondaryEventId = lars.Id, Type = MatchEventType.AssistAhead }, 1);
+            Pick(screen, Droid.Resource.Id.goalPlayersList, input.GoalPlayers.Single(p => p.Name == "Kim"));
+            Pick(screen, Droid.Resource.Id.assistPlayersList, input.GoalPlayers.Single(p => p.Name == "Lars"));
             Assert.Equal(MatchEventType.GoalAhead, input.MatchEvents[0].Type);
             Assert.Equal("Assist by Lars", input.MatchEvents[1].Description);
 
-            input.LoadGoalPlayers(true);
-            Assert.False(input.AddGoalEvent(true, input.GoalPlayers[7], 0).Result);
+            // the goal tile that lists the opponent's numbers: no assist is asked for
+            Tap(screen, Droid.Resource.Id.goalOwnClicked);
+            Tap(screen, Droid.Resource.Id.goalClicked);
+            var dialogs = RecordingUserDialogs.Shown.Count;
+            Pick(screen, Droid.Resource.Id.goalPlayersList, input.GoalPlayers[7]);
+            Assert.Equal(dialogs, RecordingUserDialogs.Shown.Count);
             Assert.Equal((1, 1), (input.GoalsAhead, input.GoalsAgainst));
 
-            input.LoadCardPlayers(false);
-            input.AddCardEvent(false, input.CardPlayers.Single(p => p.Name == "Bram"), 1);
+            Tap(screen, Droid.Resource.Id.cardOpponentClicked);
+            Tap(screen, Droid.Resource.Id.secondYellowCardClicked);
+            Pick(screen, Droid.Resource.Id.cardPlayersList, input.CardPlayers.Single(p => p.Name == "Bram"));
             Assert.Equal("Yellow card Bram", input.MatchEvents[0].Description);
             foreach (var command in new[] { input.PenaltyCornerAheadCommand, input.PenaltyCornerAgainstCommand, input.PenaltyAheadCommand, input.PenaltyAgainstCommand,
                                             input.CornerAheadCommand, input.CornerAgainstCommand, input.FoulAheadCommand, input.FoulAgainstCommand })
-                command.Execute(null);
+                Execute(command);
 
             var tactics = play.PlayMatchTacticsViewModel.MatchLineUpWidgetViewModel;
             tactics.SwapPlayers(true, false, 0, 1);   // Femke comes on for Bram
@@ -273,28 +296,27 @@ namespace VelmeRex.Tests
 
             var goalAgainst = input.MatchEvents.Single(e => e.Type == MatchEventType.GoalAgainst);
             RecordingUserDialogs.Answers.Enqueue(true);
-            input.DeleteEventCommand.Execute(goalAgainst);
+            Execute(input.DeleteEventCommand, goalAgainst);
             Assert.DoesNotContain(goalAgainst, input.MatchEvents);
             Assert.Equal((1, 0), (input.GoalsAhead, input.GoalsAgainst));
 
             AppFixture.WaitFor(() => input.HalfCanBeEnded);
-            input.EndHalf();
+            ClockButton();
             Assert.Equal(MatchStatus.HalfTime, input.Status);
             Assert.False(input.TimerIsRunning);
-            ClockButton(input);
+            ClockButton();
             Assert.Equal(MatchStatus.SecondHalf, input.Status);
             AppFixture.WaitFor(() => input.HalfCanBeEnded);
-            input.EndHalf();
+            ClockButton();
             Assert.Equal(MatchStatus.Finished, input.Status);
-            AppFixture.WaitFor(() => _app.Closed(play));
-            CloseScreen(play);
+            Assert.True(_app.Closed(play));
 
             Assert.Equal(MatchStatus.Finished, Stored(match).MatchStatus);
             var stored = DatabaseHelper.Instance.Connection.Table<MatchEvent>().Where(e => e.MatchId == match.Id).ToList();
             Assert.Equal(input.MatchEvents.Select(e => e.Type).OrderBy(t => t), stored.Select(e => e.Type).OrderBy(t => t));
             Assert.Equal(new[] { MatchEventType.HalfTime, MatchEventType.SecondHalfStarted, MatchEventType.MatchEnded }, events().Skip(events().Length - 3));
 
-            var action = OpenMatch(match);
+            var action = Assert.IsType<MatchActionViewModel>(_app.Top);
             Assert.Equal("(1 - 0) Win", action.MatchDescription);
             Assert.Equal(new[] { false, false, false, true }, new[] { action.MatchFaseOneEnabled, action.MatchFaseTwoEnabled, action.MatchFaseThreeEnabled, action.MatchFaseFourEnabled });
         }
@@ -303,24 +325,28 @@ namespace VelmeRex.Tests
         public void NotesAreStoredWithTheMatchMinuteNewestFirstAndDeletedOnConfirm()
         {
             var match = Seed(duration: 1800, playerListCompleted: true, preparationCompleted: true);
-            var play = OpenPlayMatch(match);
-            var notes = play.PlayMatchNotesViewModel;
+            var notes = OpenPlayMatch(match).PlayMatchNotesViewModel;
+            var notesScreen = AppFixture.Tab<PlayMatchNotesView>("child3");
+            var newNote = notesScreen.FindViewById<EditText>(Droid.Resource.Id.newNoteText);
             Assert.True(notes.NoNotes);
 
-            ClockButton(play.PlayMatchInputViewModel);
-            notes.AddNote("Press higher");
-            notes.AddNote("Watch their number 9");
-            CloseScreen(play);
+            ClockButton();
+            foreach (var text in new[] { "Press higher", "Watch their number 9 " })
+            {
+                newNote.Text = text;
+                Tap(notesScreen, Droid.Resource.Id.addNoteButton);
+            }
+            Assert.Equal(string.Empty, newNote.Text);
             Assert.False(notes.NoNotes);
             Assert.Equal(new[] { "Watch their number 9", "Press higher" }, notes.Notes.Select(n => n.Text));
             Assert.All(notes.Notes, n => Assert.Equal(1, n.Minute));
             Assert.Equal(2, DatabaseHelper.Instance.Connection.Table<Note>().Count(n => n.MatchId == match.Id && n.Minute == 1));
 
             var first = notes.Notes.Last();
-            notes.DeleteCommand.Execute(first);
+            Execute(notes.DeleteCommand, first);
             Assert.Equal(2, notes.Notes.Count);
             RecordingUserDialogs.Answers.Enqueue(true);
-            notes.DeleteCommand.Execute(first);
+            Execute(notes.DeleteCommand, first);
             Assert.Equal(2, RecordingUserDialogs.Shown.OfType<ConfirmConfig>().Count());
             Assert.Equal(new[] { "Watch their number 9" }, notes.Notes.Select(n => n.Text));
             Assert.Equal(new[] { "Watch their number 9" }, DatabaseHelper.Instance.Connection.Table<Note>().Where(n => n.MatchId == match.Id).Select(n => n.Text));
@@ -338,7 +364,8 @@ namespace VelmeRex.Tests
             kim.IsDeleted = true;
             db.Update(kim);
 
-            OpenMatch(match).StepOneCommand.Execute();
+            Back();
+            Execute(OpenMatch(match).StepOneCommand);
             var list = _app.Last<MatchPlayerListViewModel>();
             Assert.Equal(Squad.Select(s => s.Item1).Where(n => n != "Kim"), list.Players.Select(p => p.Player.Name));
             Assert.Equal(MatchPlayerStatus.Injured, list.Players.Single(p => p.Player.Name == "Anna").MatchPlayerStatus);
@@ -361,6 +388,7 @@ namespace VelmeRex.Tests
             Assert.Empty(lineUp.Substitutes);
 
             SetStatus(match, "Daan", MatchPlayerStatus.NotPresent);
+            Back();
             lineUp = Prepare(action).MatchLineUpWidgetViewModel;
             Assert.False(lineUp.EnoughPlayers);
             Assert.Null(lineUp.LinedUp);
@@ -371,7 +399,8 @@ namespace VelmeRex.Tests
         {
             var match = Seed(playerListCompleted: true);
             var action = OpenMatch(match);
-            Prepare(action).MarkPreparationComplete();
+            Prepare(action);
+            Tap(ActivityHost.Top, Droid.Resource.Id.doneButton);
             SetStatus(match, "Chris", MatchPlayerStatus.Injured);
 
             var lineUp = Prepare(action).MatchLineUpWidgetViewModel;
@@ -387,8 +416,7 @@ namespace VelmeRex.Tests
             var match = Seed(playerListCompleted: true, preparationCompleted: true, formationId: 10);
             var play = OpenPlayMatch(match);
             Assert.Equal("3-2-3-2", play.PlayMatchTacticsViewModel.MatchLineUpWidgetViewModel.SelectedFormation.Name);
-            ClockButton(play.PlayMatchInputViewModel);
-            CloseScreen(play);
+            ClockButton();
             Assert.Equal("Match started in formation 3-2-3-2. Goalkeeper: Anna. Defence: Bram, Chris, Daan. Midfield: Gijs, Hanna, Ilse, Joost, Eva. Attack: Kim, Lars.",
                 play.PlayMatchInputViewModel.MatchEvents.Single(e => e.Type == MatchEventType.MatchStarted).Description);
         }
@@ -402,9 +430,9 @@ namespace VelmeRex.Tests
             var tactics = play.PlayMatchTacticsViewModel.MatchLineUpWidgetViewModel;
             Action<string> chooseFormation = name =>
             {
-                tactics.FormationCommand.Execute(null);
+                Execute(tactics.FormationCommand);
                 var select = _app.Last<MatchSelectFormationViewModel>();
-                select.ItemCommand.Execute(select.Formations.Single(f => f.Name == name));
+                Execute(select.ItemCommand, select.Formations.Single(f => f.Name == name));
             };
 
             tactics.SwapPlayers(true, false, 0, 1);
@@ -412,9 +440,8 @@ namespace VelmeRex.Tests
             Assert.Equal("Femke", tactics.LinedUp[1].Name);
             Assert.Empty(input.MatchEvents);
 
-            ClockButton(input);
+            ClockButton();
             chooseFormation("3-4-3");
-            CloseScreen(play);
             var change = input.MatchEvents[0];
             Assert.Equal(MatchEventType.SwitchFormation, change.Type);
             Assert.Equal("3-4-3", change.PayLoad);
@@ -427,20 +454,22 @@ namespace VelmeRex.Tests
             var match = Seed(playerListCompleted: true, preparationCompleted: true);
             var play = OpenPlayMatch(match);
             var input = play.PlayMatchInputViewModel;
-            ClockButton(input);
-            input.LoadGoalPlayers(false);
-            Assert.False(input.AddGoalEvent(false, input.GoalPlayers[0], 0).Result);
+            var screen = InputScreen;
+            ClockButton();
+            Tap(screen, Droid.Resource.Id.goalOpponentClicked);
+            Tap(screen, Droid.Resource.Id.goalClicked);
+            Pick(screen, Droid.Resource.Id.goalPlayersList, input.GoalPlayers[0]);   // no assist
             var goal = input.MatchEvents[0];
+            Assert.Equal(MatchEventType.GoalAhead, goal.Type);
 
-            input.DeleteEventCommand.Execute(goal);
+            Execute(input.DeleteEventCommand, goal);
             Assert.Contains(goal, input.MatchEvents);
             Assert.Equal(1, input.GoalsAhead);
 
             var dialogs = RecordingUserDialogs.Shown.Count;
             var start = input.MatchEvents.Single(e => e.Type == MatchEventType.FirstHalfStarted);
             RecordingUserDialogs.Answers.Enqueue(true);
-            input.DeleteEventCommand.Execute(start);
-            CloseScreen(play);
+            Execute(input.DeleteEventCommand, start);
             Assert.Contains(start, input.MatchEvents);
             Assert.Equal(dialogs, RecordingUserDialogs.Shown.Count);
         }

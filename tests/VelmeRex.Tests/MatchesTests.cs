@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
+using System.Windows.Input;
 using Acr.UserDialogs;
+using Android.App;
+using Android.Widget;
 using Cirrious.CrossCore;
 using Cirrious.MvvmCross.Plugins.Messenger;
 using VelmeRex.Core.Infrastructure;
@@ -11,8 +15,11 @@ using VelmeRex.Core.Models;
 using VelmeRex.Core.ViewModels;
 using VelmeRex.Core.ViewModels.Matches;
 using VelmeRex.Core.ViewModels.Matches.Opponents;
+using VelmeRex.Android.Views.Matches;
+using VelmeRex.Android.Views.Matches.Opponents;
 using Xunit;
 using static VelmeRex.Tests.TestData;
+using Resource = VelmeRex.Android.Resource;
 
 namespace VelmeRex.Tests
 {
@@ -25,16 +32,21 @@ namespace VelmeRex.Tests
 
         private MatchesViewModel Browse(MainViewModel main, MatchType type)
         {
-            main.MatchTypeViewModel.TypeClickCommand.Execute(main.MatchTypeViewModel.Types.Single(t => t.MatchType == type));
-            var matches = _app.Last<MatchesViewModel>();
-            matches.RegisterForMessages();
-            // The two tabs load and track on resume.
-            matches.MatchesNewViewModel.LoadData();
-            matches.MatchesNewViewModel.TrackView();
-            matches.MatchesOldViewModel.LoadData();
-            matches.MatchesOldViewModel.TrackView();
-            return matches;
+            // The type list's ItemClick binding runs TypeClickCommand; the two tabs load and track on resume.
+            AppFixture.OnMainThread(() => main.MatchTypeViewModel.TypeClickCommand.Execute(main.MatchTypeViewModel.Types.Single(t => t.MatchType == type)));
+            return _app.Last<MatchesViewModel>();
         }
+
+        /// <summary>Taps a view of the top screen, or of the given screen.</summary>
+        private static void Tap(int id, Activity screen = null)
+        {
+            (screen ?? ActivityHost.Top).FindViewById(id).PerformClick();
+            ActivityHost.RunUntilIdle();
+        }
+
+        /// <summary>Taps an opponent's row in the opponents list: its Click binding runs the command OpponentClickedValueConverter makes for the row.</summary>
+        private static void TapOpponent(Opponent opponent) =>
+            AppFixture.OnMainThread(() => ((ICommand)new OpponentClickedValueConverter().Convert(opponent, typeof(ICommand), null, CultureInfo.InvariantCulture)).Execute(null));
 
         private static void Goals(Match match, int ahead, int against)
         {
@@ -63,6 +75,7 @@ namespace VelmeRex.Tests
             Assert.False(competition.MatchesNewViewModel.NoMatches);
             Assert.Equal("(2 - 1) Win", Assert.Single(competition.MatchesOldViewModel.Matches).FormattedResultDescription);
 
+            AppFixture.OnMainThread(() => ActivityHost.Top.OnBackPressed());
             var friendly = Browse(main, MatchType.Friendly);
             Assert.True(friendly.MatchesOldViewModel.NoMatches);
             Assert.Equal("No matches yet.", friendly.MatchesOldViewModel.NoMatchesText);
@@ -108,32 +121,35 @@ namespace VelmeRex.Tests
             var list = Browse(main, MatchType.Friendly).MatchesNewViewModel;
             Assert.True(list.NoMatches);
 
-            list.AddMatch();
+            Tap(Resource.Id.fab, AppFixture.Tab<MatchesNewView>("child1"));
             var match = _app.Last<MatchViewModel>();
             Assert.Equal("-1", _app.LastRequest.ParameterValues["id"]);
-            match.RegisterForMessages();
             Assert.Equal((true, MatchType.Friendly, "30 minutes", "No opponent selected"),
                 (match.IsNewMatch, match.MatchType, match.HalfDurationValue, match.SelectedOpponentText));
 
-            Assert.False(match.Save());
+            Tap(Resource.Id.MatchView_SaveButton);
             Assert.Equal("Please select an opponent first.", Assert.IsType<RecordingUserDialogs.AlertRecord>(RecordingUserDialogs.Shown.Last()).Message);
             Assert.Empty(DatabaseHelper.Instance.Connection.Table<Match>().ToList());
+            Assert.False(_app.Closed(match));
 
-            match.NavigateToOpponents();
+            Tap(Resource.Id.MatchView_Opponent_MainLayout);
             var opponents = _app.Last<OpponentsViewModel>();
-            opponents.LoadData(opponents.CurrentOpponentId);
-            // OpponentsView hands the tapped row back under this message and closes the list.
-            Mvx.Resolve<IMvxMessenger>().Publish(new OpponentSelectedMessage(opponents.Opponents.Single()));
+            TapOpponent(opponents.Opponents.Single());
+            Assert.True(_app.Closed(opponents));
             Assert.Equal("HC Rivals H1", match.SelectedOpponentText);
 
-            match.SetMatchType(MatchType.Competition);
-            match.UpdateDate(new DateTime(2031, 6, 7));
-            match.UpdateTime(19, 45);
-            match.Match.HomeMatch = false;
+            RecordingUserDialogs.Answers.Enqueue("Competition match");
+            Tap(Resource.Id.MatchView_MatchType_MainLayout);
+            // The stand-in's date and time pickers report no pick: the test does what their callbacks do.
+            Tap(Resource.Id.MatchView_Date_MainLayout);
+            AppFixture.OnMainThread(() => match.UpdateDate(new DateTime(2031, 6, 7)));
+            Tap(Resource.Id.MatchView_Time_MainLayout);
+            AppFixture.OnMainThread(() => match.UpdateTime(19, 45));
+            ActivityHost.Top.FindViewById<RadioButton>(Resource.Id.MatchView_AwayRadio).Checked = true;
             RecordingUserDialogs.Answers.Enqueue("35 minutes");
-            match.PresentOptionsDialog();
-            Assert.True(match.Save());
-            match.UnregisterForMessages();
+            Tap(Resource.Id.MatchView_Duration_MainLayout);
+            Tap(Resource.Id.MatchView_SaveButton);
+            Assert.True(_app.Closed(match));
 
             var saved = DatabaseHelper.Instance.Connection.Table<Match>().Single();
             Assert.Equal((rivals.Id, MatchType.Competition, MatchStatus.Planned, new DateTime(2031, 6, 7, 19, 45, 0), false, 2100),
@@ -154,19 +170,17 @@ namespace VelmeRex.Tests
             var list = Browse(main, MatchType.Competition).MatchesNewViewModel;
 
             RecordingUserDialogs.Answers.Enqueue(list.EditMatchText);
-            list.ItemCommand.Execute(list.Matches.Single());
-            AppFixture.WaitFor(() => _app.Shown.LastOrDefault() is MatchViewModel);
+            AppFixture.OnMainThread(() => list.ItemCommand.Execute(list.Matches.Single()));
             var match = _app.Last<MatchViewModel>();
-            match.RegisterForMessages();
             Assert.Equal((false, "HC Rivals H1", "01-04-2030", "10:30", "35 minutes", "Competition match"),
                 (match.IsNewMatch, match.SelectedOpponentText, match.FormatttedDateText, match.FormattedTimeText, match.HalfDurationValue, match.SelectedMatchTypeText));
 
-            match.NavigateToOpponents();
+            Tap(Resource.Id.MatchView_Opponent_MainLayout);
             var opponents = _app.Last<OpponentsViewModel>();
-            opponents.LoadData(opponents.CurrentOpponentId);
             Assert.True(opponents.Opponents.Single(o => o.Id == rivals.Id).IsSelected);
-            Mvx.Resolve<IMvxMessenger>().Publish(new OpponentSelectedMessage(opponents.Opponents.Single(o => o.Id == other.Id)));
-            Assert.True(match.Save());
+            TapOpponent(opponents.Opponents.Single(o => o.Id == other.Id));
+            Tap(Resource.Id.MatchView_SaveButton);
+            Assert.True(_app.Closed(match));
 
             var saved = DatabaseHelper.Instance.Connection.Table<Match>().Single();
             Assert.Equal((planned.Id, other.Id, MatchStatus.Planned), (saved.Id, saved.OpponentId, saved.MatchStatus));
@@ -185,10 +199,11 @@ namespace VelmeRex.Tests
             var matches = Browse(main, MatchType.Competition);
             global::Android.Gms.Analytics.Tracker.Hits.Clear();
 
-            matches.MatchesNewViewModel.DeleteCommand.Execute(matches.MatchesNewViewModel.Matches[1]);
+            // The list's ItemLongClick binding runs DeleteCommand.
+            AppFixture.OnMainThread(() => matches.MatchesNewViewModel.DeleteCommand.Execute(matches.MatchesNewViewModel.Matches[1]));
             Assert.False(DatabaseHelper.Instance.Connection.Get<Match>(gone.Id).IsDeleted);
             RecordingUserDialogs.Answers.Enqueue(true);
-            matches.MatchesNewViewModel.DeleteCommand.Execute(matches.MatchesNewViewModel.Matches[1]);
+            AppFixture.OnMainThread(() => matches.MatchesNewViewModel.DeleteCommand.Execute(matches.MatchesNewViewModel.Matches[1]));
 
             Assert.Equal("Are you sure you want to delete this match?", Assert.IsType<ConfirmConfig>(RecordingUserDialogs.Shown.Last()).Message);
             Assert.Equal(kept.Id, Assert.Single(matches.MatchesNewViewModel.Matches).Id);

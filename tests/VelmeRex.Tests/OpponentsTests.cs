@@ -1,14 +1,21 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Windows.Input;
 using Acr.UserDialogs;
+using Android.App;
 using Cirrious.CrossCore;
+using Cirrious.CrossCore.Converters;
 using Cirrious.MvvmCross.Plugins.Messenger;
 using VelmeRex.Core.Infrastructure;
 using VelmeRex.Core.Messages;
 using VelmeRex.Core.Models;
 using VelmeRex.Core.ViewModels.Matches;
 using VelmeRex.Core.ViewModels.Matches.Opponents;
+using VelmeRex.Android.Views.Matches;
+using VelmeRex.Android.Views.Matches.Opponents;
 using Xunit;
+using Resource = VelmeRex.Android.Resource;
 
 namespace VelmeRex.Tests
 {
@@ -23,16 +30,23 @@ namespace VelmeRex.Tests
         private (MatchViewModel, OpponentsViewModel) OpenOpponents()
         {
             var main = _app.StartWithTeam();
-            main.MatchTypeViewModel.TypeClickCommand.Execute(main.MatchTypeViewModel.Types.First());
-            _app.Last<MatchesViewModel>().MatchesNewViewModel.AddMatch();
+            AppFixture.OnMainThread(() => main.MatchTypeViewModel.TypeClickCommand.Execute(main.MatchTypeViewModel.Types.First()));
+            Tap(Resource.Id.fab, AppFixture.Tab<MatchesNewView>("child1"));
             var match = _app.Last<MatchViewModel>();
-            match.RegisterForMessages();
-            match.NavigateToOpponents();
-            var opponents = _app.Last<OpponentsViewModel>();
-            opponents.RegisterForMessages();
-            opponents.LoadData(opponents.CurrentOpponentId);
-            return (match, opponents);
+            Tap(Resource.Id.MatchView_Opponent_MainLayout);
+            return (match, _app.Last<OpponentsViewModel>());
         }
+
+        /// <summary>Taps a view of the top screen, or of the given screen.</summary>
+        private static void Tap(int id, Activity screen = null)
+        {
+            (screen ?? ActivityHost.Top).FindViewById(id).PerformClick();
+            ActivityHost.RunUntilIdle();
+        }
+
+        /// <summary>Taps a part of an opponent's row as its binding does: it runs the command the row's converter makes for the opponent.</summary>
+        private static void Tap(IMvxValueConverter binding, Opponent opponent) =>
+            AppFixture.OnMainThread(() => ((ICommand)binding.Convert(opponent, typeof(ICommand), null, CultureInfo.InvariantCulture)).Execute(null));
 
         [Fact]
         public void ManagingOpponentsWhilePlanningAMatchAddsEditsDeletesAndChoosesOne()
@@ -42,43 +56,46 @@ namespace VelmeRex.Tests
 
             foreach (var (club, team) in new[] { ("Zwaluwen", "H1"), ("Amsterdam", "H2"), ("Amsterdam", "H1") })
             {
-                opponents.AddOpponent();
+                Tap(Resource.Id.OpponentsView_Add);
                 var added = _app.Last<OpponentViewModel>();
                 Assert.Equal(("-1", "Add"), (_app.LastRequest.ParameterValues["id"], added.ButtonText));
                 added.Opponent.ClubName = club;
                 added.Opponent.TeamName = team;
-                Assert.True(added.Save());
-                opponents.LoadData(opponents.CurrentOpponentId);
+                Tap(Resource.Id.OpponentView_Save);
+                Assert.True(_app.Closed(added));
             }
             Assert.Equal(new[] { "Amsterdam H1", "Amsterdam H2", "Zwaluwen H1" }, opponents.Opponents.Select(o => o.FormattedName));
-            AppFixture.WaitFor(() => Toasts("The opponent has been added.") == 3);
 
-            opponents.ItemClickCommand.Execute(opponents.Opponents[2]);
+            Tap(new OpponentEditClickedValueConverter(), opponents.Opponents[2]);
             var edited = _app.Last<OpponentViewModel>();
             Assert.Equal(("Zwaluwen", "Save"), (edited.Opponent.ClubName, edited.ButtonText));
             edited.Opponent.TeamName = "H3";
-            Assert.True(edited.Save());
-            opponents.LoadData(opponents.CurrentOpponentId);
-            AppFixture.WaitFor(() => Toasts("The opponent has been saved.") == 1);
+            Tap(Resource.Id.OpponentView_Save);
+            Assert.True(_app.Closed(edited));
 
-            opponents.ItemLongClickCommand.Execute(opponents.Opponents[1]);
+            Tap(new OpponentLongClickedValueConverter(), opponents.Opponents[1]);
             Assert.Equal(3, opponents.Opponents.Count);
             RecordingUserDialogs.Answers.Enqueue(true);
-            opponents.ItemLongClickCommand.Execute(opponents.Opponents[1]);
+            Tap(new OpponentLongClickedValueConverter(), opponents.Opponents[1]);
             Assert.Equal("Are you sure you want to delete this opponent?", Assert.IsType<ConfirmConfig>(RecordingUserDialogs.Shown.Last()).Message);
             Assert.Equal(new[] { "Amsterdam H1", "Zwaluwen H3" }, opponents.Opponents.Select(o => o.FormattedName));
 
-            // OpponentsView hands the tapped row back under this message and closes the list.
-            Mvx.Resolve<IMvxMessenger>().Publish(new OpponentSelectedMessage(opponents.Opponents[1]));
-            opponents.UnregisterForMessages();
+            // OpponentsView hands the tapped row back to the match and closes the list.
+            Tap(new OpponentClickedValueConverter(), opponents.Opponents[1]);
+            Assert.True(_app.Closed(opponents));
             Assert.Equal("Zwaluwen H3", match.SelectedOpponentText);
-            Assert.True(match.Save());
+
+            Tap(Resource.Id.MatchView_Opponent_MainLayout);
+            var again = _app.Last<OpponentsViewModel>();
+            Assert.Equal(new[] { false, true }, again.Opponents.Select(o => o.IsSelected));
+            AppFixture.OnMainThread(() => ActivityHost.Top.OnBackPressed());
+
+            Tap(Resource.Id.MatchView_SaveButton);
+            Assert.True(_app.Closed(match));
             Assert.Equal(opponents.Opponents[1].Id, DatabaseHelper.Instance.Connection.Table<Match>().Single().OpponentId);
 
-            match.NavigateToOpponents();
-            var again = _app.Last<OpponentsViewModel>();
-            again.LoadData(again.CurrentOpponentId);
-            Assert.Equal(new[] { false, true }, again.Opponents.Select(o => o.IsSelected));
+            // Each add and the save are announced twice: by the list screen (OpponentsView.OnAdded/OnSaved) and by its view model.
+            Assert.Equal((6, 2), (Toasts("The opponent has been added."), Toasts("The opponent has been saved.")));
         }
 
         [Fact]
@@ -88,16 +105,17 @@ namespace VelmeRex.Tests
             var messages = new List<MvxMessage>();
             var messenger = Mvx.Resolve<IMvxMessenger>();
             var token = messenger.Subscribe<OpponentAddedMessage>(messages.Add);
-            opponents.AddOpponent();
+            Tap(Resource.Id.OpponentsView_Add);
             var opponent = _app.Last<OpponentViewModel>();
 
             opponent.Opponent.TeamName = "H1";
-            Assert.False(opponent.Save());
+            Tap(Resource.Id.OpponentView_Save);
             Assert.Equal(("Please enter the club name.", "Club name"), Alert());
             opponent.Opponent.ClubName = "Zwaluwen";
             opponent.Opponent.TeamName = "";
-            Assert.False(opponent.Save());
+            Tap(Resource.Id.OpponentView_Save);
             Assert.Equal(("Please enter the team name.", "Team name"), Alert());
+            Assert.False(_app.Closed(opponent));
 
             Assert.Empty(DatabaseHelper.Instance.Connection.Table<Opponent>().ToList());
             Assert.Empty(messages);

@@ -1,12 +1,17 @@
 using System;
 using System.Linq;
+using Android.App;
+using Android.Content;
+using Android.Text;
 using VelmeRex.Core.Models;
 using VelmeRex.Core.ViewModels;
 using VelmeRex.Core.ViewModels.Matches;
 using VelmeRex.Core.ViewModels.Matches.PlayMatch;
 using VelmeRex.Core.ViewModels.Matches.PlayedMatch;
+using VelmeRex.Android.Views.Matches.PlayedMatch;
 using Xunit;
 using static VelmeRex.Tests.TestData;
+using Resource = VelmeRex.Android.Resource;
 
 namespace VelmeRex.Tests
 {
@@ -21,14 +26,24 @@ namespace VelmeRex.Tests
         private PlayedMatchViewModel OpenPlayedMatch(MatchType type)
         {
             var main = Assert.IsType<MainViewModel>(_app.Start());
-            main.MatchTypeViewModel.TypeClickCommand.Execute(main.MatchTypeViewModel.Types.Single(t => t.MatchType == type));
+            // The type list, the played list and the results step run these commands through their bindings.
+            AppFixture.OnMainThread(() => main.MatchTypeViewModel.TypeClickCommand.Execute(main.MatchTypeViewModel.Types.Single(t => t.MatchType == type)));
             var played = _app.Last<MatchesViewModel>().MatchesOldViewModel;
-            played.LoadData();
-            played.ItemClickCommand.Execute(played.Matches.Single());
+            AppFixture.OnMainThread(() => played.ItemClickCommand.Execute(played.Matches.Single()));
             var action = _app.Last<MatchActionViewModel>();
             Assert.True(action.MatchFaseFourEnabled);
-            action.StepFourCommand.Execute();
+            AppFixture.OnMainThread(() => action.StepFourCommand.Execute());
             return _app.Last<PlayedMatchViewModel>();
+        }
+
+        /// <summary>Taps the mail button of the summary tab; returns the subject and text of the mail the mail app took.</summary>
+        private static (string Subject, string Body) MailReport()
+        {
+            AppFixture.Tab<PlayedMatchSummaryView>("child1").FindViewById(Resource.Id.fab).PerformClick();
+            ActivityHost.RunUntilIdle();
+            var (app, mail) = ActivityHost.OtherApps.Last();
+            Assert.Equal(("mail", Intent.ActionSend), (app, mail.Action));
+            return ((string)mail.Extras.Get(Intent.ExtraSubject), ((ISpanned)mail.Extras.Get(Intent.ExtraText)).Text);
         }
 
         [Fact]
@@ -54,9 +69,8 @@ namespace VelmeRex.Tests
             Assert.Equal("Played match", played.Title);
             Assert.Equal(new[] { "Summary", "Match log", "Notes" }, new[] { played.PlayedMatchSummaryViewModel.Title, played.PlayedMatchEventsViewModel.Title, played.PlayedMatchNotesViewModel.Title });
 
-            // The summary tab (OnStart loads it).
+            // The summary tab.
             var summary = played.PlayedMatchSummaryViewModel;
-            summary.LoadData();
             Assert.Equal((2, 1), (summary.ScoreAhead, summary.ScoreAgainst));
             Assert.Equal((1, 1), (summary.CornersAhead, summary.CornersAgainst));
             Assert.Equal((0, 1), (summary.PenaltiesAhead, summary.PenaltiesAgainst));
@@ -67,19 +81,16 @@ namespace VelmeRex.Tests
             Assert.Equal("Oranje Zwart H4 (competition)" + Environment.NewLine + "05-03 14:30" + Environment.NewLine + " 2 - 1 Win", summary.MatchDescription);
 
             // The match log and notes tabs.
-            played.PlayedMatchEventsViewModel.LoadData();
             Assert.Equal("01' First half started (14:31)", played.PlayedMatchEventsViewModel.MatchEvents[0].FormattedMinute + " " + played.PlayedMatchEventsViewModel.MatchEvents[0].Description);
             Assert.Contains("Penalty stroke against", played.PlayedMatchEventsViewModel.MatchEvents.Select(e => e.Description));
             Assert.All(played.PlayedMatchEventsViewModel.MatchEvents, e => Assert.True(e.RenderLargeSize));
-            played.PlayedMatchNotesViewModel.LoadData();
             Assert.False(played.PlayedMatchNotesViewModel.NoNotes);
             Assert.Equal("12th minute Press higher", played.PlayedMatchNotesViewModel.Notes.Select(n => n.FormattedMinute + " " + n.Text).Single());
 
             // The mail button of the summary: subject and HTML body.
-            summary.TrackEmailMatch();
+            var (subject, body) = MailReport();
             Assert.Equal("EmailMatch", global::Android.Gms.Analytics.Tracker.Hits.Last()["&ea"]);
-            Assert.Equal("Match: Hurricanes - Oranje Zwart H4", summary.GetmMailSubject());
-            var body = summary.GetMailBody();
+            Assert.Equal("Match: Hurricanes - Oranje Zwart H4", subject);
             Assert.StartsWith("<b>Hurricanes - Oranje Zwart H4</b><br/>\nResult: (2 - 1) Win<br/>", body.Replace("\r\n", "\n"));
             Assert.Contains("10' Goal for us: (penalty corner) Jan<br/>", body);
             Assert.Contains(string.Concat(Enumerable.Repeat("&nbsp;", 20)) + "Goal against:  30'<br/>", body);
@@ -99,22 +110,20 @@ namespace VelmeRex.Tests
             Match(opponent, true, MatchType.Competition, MatchStatus.Finished, new DateTime(2024, 4, 13, 11, 0, 0));
 
             var summary = OpenPlayedMatch(MatchType.Friendly).PlayedMatchSummaryViewModel;
-            summary.LoadData();
             Assert.EndsWith("(friendly)" + Environment.NewLine + "06-04 11:00" + Environment.NewLine + " 1 - 2 Loss", summary.MatchDescription);
-            Assert.Equal("Match: Basko H3 - Hurricanes", summary.GetmMailSubject());
-            Assert.Contains("Result: (1 - 2) Loss", summary.GetMailBody());
+            var (subject, body) = MailReport();
+            Assert.Equal("Match: Basko H3 - Hurricanes", subject);
+            Assert.Contains("Result: (1 - 2) Loss", body);
 
             var played = OpenPlayedMatch(MatchType.Competition);
             summary = played.PlayedMatchSummaryViewModel;
-            summary.LoadData();
             Assert.True(summary.NoGoals && summary.NoCards);
             Assert.Empty(summary.SummaryOverview);
             Assert.Equal(("No goals were scored.", "No cards were given."), (summary.NoGoalsText, summary.NoCardsText));
             Assert.EndsWith("(competition)" + Environment.NewLine + "13-04 11:00" + Environment.NewLine + " 0 - 0 Draw", summary.MatchDescription);
-            played.PlayedMatchNotesViewModel.LoadData();
             Assert.True(played.PlayedMatchNotesViewModel.NoNotes);
             Assert.Equal("No notes were saved.", played.PlayedMatchNotesViewModel.NoNotesText);
-            var body = summary.GetMailBody();
+            body = MailReport().Body;
             Assert.Contains("Result: (0 - 0) Draw", body);
             Assert.EndsWith("No notes were saved.", body);
         }
@@ -139,7 +148,6 @@ namespace VelmeRex.Tests
             Event(match, MatchEventType.AssistAhead, 43, payload: "Kees");
 
             var events = OpenPlayedMatch(MatchType.Competition).PlayedMatchEventsViewModel;
-            events.LoadData();
             Assert.Equal(new[] {
                 "Goal for us: (penalty stroke) Jan", "Goal", "Red card NR 12", "Green card ", "Half time", "Second half started (15:06)",
                 "Match started in formation 4-3-3. Goalkeeper: Alex. Defence: Ben, Carl. Midfield: Dirk, Emil. Attack: Finn.",

@@ -1,7 +1,8 @@
 using System;
 using System.Linq;
-using System.Threading.Tasks;
 using Acr.UserDialogs;
+using Android.App;
+using Android.Widget;
 using VelmeRex.Core.Infrastructure;
 using VelmeRex.Core.Models;
 using VelmeRex.Core.ViewModels;
@@ -19,61 +20,74 @@ namespace VelmeRex.Tests
 
         public SettingsTests(AppFixture app) { _app = app; }
 
-        /// <summary>A saved team, the app started, and the toolbar's settings item tapped (MainView).</summary>
+        /// <summary>
+        /// A saved team, the app started, and the toolbar's settings item tapped: MainView's menu
+        /// handler shows the settings (the stand-in's toolbar has no menu item to tap, so the test
+        /// does what that handler does).
+        /// </summary>
         private SettingsDetailViewModel OpenSettings(Team team)
         {
             AppFixture.EmptyDatabase();
             DatabaseHelper.Instance.Connection.Insert(team);
             var main = (MainViewModel)_app.Start();
-            main.NavigateToSettingsView(false);
+            AppFixture.OnMainThread(() => main.NavigateToSettingsView(false));
             return Assert.IsType<SettingsViewModel>(_app.Shown.Single()).SettingsDetailViewModel;
         }
 
-        /// <summary>The async void tools go on on another thread; wait for the alert that ends them.</summary>
-        private static RecordingUserDialogs.AlertRecord WaitForAlert()
+        /// <summary>A tap on a view of the settings screen (its fragments' views are in it), then the main thread runs until idle.</summary>
+        private static void Tap(int id)
         {
-            RecordingUserDialogs.AlertRecord alert = null;
-            AppFixture.WaitFor(() => { lock (RecordingUserDialogs.Shown) return (alert = RecordingUserDialogs.Shown.OfType<RecordingUserDialogs.AlertRecord>().FirstOrDefault()) != null; });
-            return alert;
+            ActivityHost.Top.FindViewById(id).PerformClick();
+            ActivityHost.RunUntilIdle();
         }
+
+        private static Spinner Spinner(int id) => ActivityHost.Top.FindViewById<Spinner>(id);
+
+        private static RecordingUserDialogs.AlertRecord Alert() => RecordingUserDialogs.Shown.OfType<RecordingUserDialogs.AlertRecord>().Single();
 
         private static int Count<T>() where T : class, new() => DatabaseHelper.Instance.Connection.Table<T>().Count();
 
         [Fact]
-        public async Task CoachChangesTheTeamSettings()
+        public void CoachChangesTheTeamSettings()
         {
             var details = OpenSettings(new Team { Name = "Hurricanes", NrOfPlayers = 11, DefaultHalfDurationInSeconds = 2100, TemperatureUnit = TemperatureUnit.Celcius });
             global::Android.Support.Design.Widget.Snackbar.Shown.Clear();
 
             // The team row: SettingsDetailsFragment.LoadSection(0).
-            details.SectionIndex = 0;
-            await details.LoadData();
+            Tap(VelmeRex.Android.Resource.Id.SettingsPerformanceLayout);
             Assert.Equal("Hurricanes", details.Team.Name);
             Assert.Equal("35 minutes", details.HalfDurationValue);
             Assert.Equal("Celcius", details.ForecastValueText);
 
-            // The spinners: number of players, half length (minutes * 60), temperature; the name field.
-            details.Team.NrOfPlayers = details.NrOfPlayerValues[2];
-            details.Team.DefaultHalfDurationInSeconds = details.HalfDurationValues[0] * 60;
-            details.Team.TemperatureUnit = TemperatureUnit.Fahrenheit;
+            // The spinners: number of players, half length (minutes * 60), temperature; the name field (its binding).
+            Spinner(VelmeRex.Android.Resource.Id.settingsDetailsMatchSpinner).SetSelection(2);
+            Spinner(VelmeRex.Android.Resource.Id.settingsDetailsHalfDurationSpinner).SetSelection(0);
+            Spinner(VelmeRex.Android.Resource.Id.settingsDetailsTemperatureSpinner).SetSelection(1);
             details.Team.Name = " Storm ";
-            details.SaveData();
+            Tap(VelmeRex.Android.Resource.Id.settingsDetailsSave);
 
             var saved = DatabaseHelper.Instance.Connection.Table<Team>().Single();
             Assert.Equal(("Storm", 7, 45 * 60, TemperatureUnit.Fahrenheit), (saved.Name, saved.NrOfPlayers, saved.DefaultHalfDurationInSeconds, saved.TemperatureUnit));
             Assert.Equal(TemperatureUnit.Fahrenheit, Session.Instance.TemperatureUnit);
             Assert.Equal("Storm", Session.Instance.TeamName);
             Assert.Equal("<b>Saved</b>\n<br /><i>Your settings have been saved.</i>", global::Android.Support.Design.Widget.Snackbar.Shown.Single());
+
+            // The info row, then its website row: the browser opens the site.
+            lock (ActivityHost.OtherApps) ActivityHost.OtherApps.Clear();
+            Tap(VelmeRex.Android.Resource.Id.SettingsAlertsLayout);
+            Tap(VelmeRex.Android.Resource.Id.settingsDetailsWebsiteLayout);
+            var browser = Assert.Single(ActivityHost.OtherApps);
+            Assert.Equal(("browser", "http://www.teamstats.example"), (browser.App, browser.Intent.Data.ToString()));
         }
 
         [Fact]
         public void TesterFillsTheDatabaseWithDummyDataThenWipesIt()
         {
-            var details = OpenSettings(new Team { Name = "Hurricanes", NrOfPlayers = 11, DefaultHalfDurationInSeconds = 2100 });
+            OpenSettings(new Team { Name = "Hurricanes", NrOfPlayers = 11, DefaultHalfDurationInSeconds = 2100 });
 
             RecordingUserDialogs.Answers.Enqueue(true);
-            details.FillDatabaseWithDummyData();
-            Assert.Equal("Database filled", WaitForAlert().Title);
+            Tap(VelmeRex.Android.Resource.Id.settingsDetailsBtnFillDb);
+            Assert.Equal("Database filled", Alert().Title);
             Assert.Equal(12, Count<Player>());
             Assert.Equal(4, Count<Opponent>());
             var matches = DatabaseHelper.Instance.Connection.Table<Match>().ToList();
@@ -84,22 +98,22 @@ namespace VelmeRex.Tests
 
             RecordingUserDialogs.Shown.Clear();
             RecordingUserDialogs.Answers.Enqueue(true);
-            details.WipeDatabase();
-            WaitForAlert();
+            Tap(VelmeRex.Android.Resource.Id.settingsDetailsBtnDBWipe);
+            Alert();
             Assert.Equal(0, Count<Team>() + Count<Player>() + Count<Opponent>() + Count<Match>() + Count<MatchPlayer>() + Count<MatchEvent>() + Count<Note>());
             Assert.IsType<FirstRunStep1ViewModel>(_app.Start());
         }
 
         [Fact]
-        public async Task ATeamWithoutANameIsSavedUnderTheFallbackNameAndFahrenheitLoadsAsSuch()
+        public void ATeamWithoutANameIsSavedUnderTheFallbackNameAndFahrenheitLoadsAsSuch()
         {
             var details = OpenSettings(new Team { Name = "", NrOfPlayers = 9, DefaultHalfDurationInSeconds = 1500, TemperatureUnit = TemperatureUnit.Fahrenheit });
 
-            details.SectionIndex = 0;
-            await details.LoadData();
+            Tap(VelmeRex.Android.Resource.Id.SettingsPerformanceLayout);
             Assert.Equal(("Fahrenheit", "25 minutes"), (details.ForecastValueText, details.HalfDurationValue));
+            Assert.Equal(1, Spinner(VelmeRex.Android.Resource.Id.settingsDetailsTemperatureSpinner).SelectedItemPosition);
 
-            details.SaveData();
+            Tap(VelmeRex.Android.Resource.Id.settingsDetailsSave);
             Assert.Equal("My team", DatabaseHelper.Instance.Connection.Table<Team>().Single().Name);
             Assert.Equal("My team", Session.Instance.TeamName);
         }
@@ -107,18 +121,18 @@ namespace VelmeRex.Tests
         [Fact]
         public void FillingAsksFirstThenReplacesWhatWasThereAndEachCardNamesItsPlayer()
         {
-            var details = OpenSettings(new Team { Name = "Hurricanes", NrOfPlayers = 11, DefaultHalfDurationInSeconds = 2100 });
+            OpenSettings(new Team { Name = "Hurricanes", NrOfPlayers = 11, DefaultHalfDurationInSeconds = 2100 });
             DatabaseHelper.Instance.Connection.Insert(new Player { Name = "Zoe", Number = 1 });
             DatabaseHelper.Instance.Connection.Insert(new MatchEvent { MatchId = 1, Type = MatchEventType.GoalAhead, PayLoad = "0|1|Zoe" });
             DatabaseHelper.Instance.Connection.Insert(new Note { MatchId = 1, Text = "Own note" });
             DatabaseHelper.Instance.Connection.Insert(new LinedUpPlayer { MatchId = 5 });
 
-            details.FillDatabaseWithDummyData();
+            Tap(VelmeRex.Android.Resource.Id.settingsDetailsBtnFillDb);
             Assert.Equal("Zoe", DatabaseHelper.Instance.Connection.Table<Player>().Single().Name);
 
             RecordingUserDialogs.Answers.Enqueue(true);
-            details.FillDatabaseWithDummyData();
-            WaitForAlert();
+            Tap(VelmeRex.Android.Resource.Id.settingsDetailsBtnFillDb);
+            Alert();
             Assert.DoesNotContain("Zoe", DatabaseHelper.Instance.Connection.Table<Player>().ToList().Select(p => p.Name));
             Assert.Equal(9, DatabaseHelper.Instance.Connection.Table<MatchEvent>().Count(e => e.MatchId == 1));
             Assert.DoesNotContain("Own note", DatabaseHelper.Instance.Connection.Table<Note>().ToList().Select(n => n.Text));

@@ -1,9 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
-using System.Threading.Tasks;
+using Android.App;
+using Android.Widget;
 using Cirrious.CrossCore;
 using OxyPlot.Axes;
 using OxyPlot.Series;
+using OxyPlot.Xamarin.Android;
+using VelmeRex.Android.Views.Fragments.Statistics;
+using VelmeRex.Android.Views.Statistics;
 using VelmeRex.Core;
 using VelmeRex.Core.Models;
 using VelmeRex.Core.Models.Statistics;
@@ -13,6 +18,7 @@ using VelmeRex.Core.ViewModels.Statistics;
 using VelmeRex.Core.ViewModels.Statistics.Widgets;
 using Xunit;
 using static VelmeRex.Tests.TestData;
+using Droid = VelmeRex.Android;
 
 namespace VelmeRex.Tests
 {
@@ -23,14 +29,41 @@ namespace VelmeRex.Tests
 
         public StatisticsTests(AppFixture app) { _app = app; }
 
-        /// <summary>The details screen's spinner: the option's position in MatchTypeOptions picks the filter.</summary>
-        private static readonly MatchType?[] FilterOfOption = { null, MatchType.Competition, MatchType.Friendly };
-
         private static string[] Columns(OxyPlot.PlotModel model)
             => ((CategoryAxis)model.Axes[0]).Labels.Select((label, i) => label + "=" + string.Join("/", model.Series.Cast<ColumnSeries>().Select(s => s.Items[i].Value))).ToArray();
 
+        /// <summary>The widget fragments of the statistics tab (the main screen on top), in the order of its widgets.</summary>
+        private static List<StatisticsWidgetFragment> WidgetFragments()
+            => AppFixture.Tab<StatisticsView>("child4").SupportFragmentManager.Fragments.Cast<StatisticsWidgetFragment>().ToList();
+
+        /// <summary>The plot a widget fragment shows.</summary>
+        private static OxyPlot.PlotModel Plot(StatisticsWidgetFragment fragment)
+            => fragment.View.FindViewById<PlotView>(Droid.Resource.Id.statisticsPlotView).Model;
+
+        /// <summary>Taps the details button of a widget; returns the view model of the details screen it opened.</summary>
+        private StatisticsDetailsViewModel ShowDetails(StatisticsWidgetFragment fragment)
+        {
+            fragment.View.FindViewById<Button>(Droid.Resource.Id.DetailsButton).PerformClick();
+            ActivityHost.RunUntilIdle();
+            return _app.Last<StatisticsDetailsViewModel>();
+        }
+
+        /// <summary>Picks the option at that position in the details screen's match type spinner; returns the plot the screen shows.</summary>
+        private static OxyPlot.PlotModel Pick(int option)
+        {
+            ActivityHost.Top.FindViewById<Spinner>(Droid.Resource.Id.spinner).SetSelection(option);
+            ActivityHost.RunUntilIdle();
+            return ActivityHost.Top.FindViewById<PlotView>(Droid.Resource.Id.plotView).Model;
+        }
+
+        private static void Back()
+        {
+            ActivityHost.Top.OnBackPressed();
+            ActivityHost.RunUntilIdle();
+        }
+
         [Fact]
-        public async Task TheStatisticsTabShowsFiveChartsAndTheirDetailsFilterByMatchType()
+        public void TheStatisticsTabShowsFiveChartsAndTheirDetailsFilterByMatchType()
         {
             AppFixture.EmptyDatabase();
             Team();
@@ -57,66 +90,57 @@ namespace VelmeRex.Tests
             matchPlayService.UpdateMatchPlayer(absent);
 
             var main = Assert.IsType<MainViewModel>(_app.Start());
-            var widgets = main.StatisticsViewModel.Widgets.Cast<StatisticsWidgetViewModel>().ToList();
+            var fragments = WidgetFragments();
+            var widgets = fragments.Select(f => (StatisticsWidgetViewModel)f.ViewModel).ToList();
+            Assert.Equal(main.StatisticsViewModel.Widgets.Cast<StatisticsWidgetViewModel>(), widgets);
             Assert.Equal(new[] { "Match results", "Top scorers", "Assists", "Cards", "Attendance" }, widgets.Select(w => w.Title));
-            foreach (var widget in widgets)
-            {
-                await widget.LoadData();
-                Assert.False(widget.NoData);
-            }
+            Assert.All(widgets, widget => Assert.False(widget.NoData));
             Assert.Equal(new[] { "Wins=1", "Draws=1", "Losses=0" }, widgets[0].Statistics.Select(s => s.Label + "=" + s.Count));
-            Assert.Equal(new[] { 1.0, 1.0 }, ((PieSeries)widgets[0].PlotModel.Series.Single()).Slices.Select(s => s.Value));
-            Assert.Equal(new[] { "Jan=2", "Piet=1" }, Columns(widgets[1].PlotModel));
-            Assert.Equal(new[] { "Kees=1" }, Columns(widgets[2].PlotModel));
-            Assert.Equal(new[] { "Piet=0/0/1", "Kees=1/1/0" }, Columns(widgets[3].PlotModel));
-            Assert.Equal(new[] { "Jan=100", "Kees=100", "Piet=50" }, Columns(widgets[4].PlotModel));
-            Assert.Equal("{0}%", ((ColumnSeries)widgets[4].PlotModel.Series.Single()).LabelFormatString);
+            Assert.Equal(new[] { 1.0, 1.0 }, ((PieSeries)Plot(fragments[0]).Series.Single()).Slices.Select(s => s.Value));
+            Assert.Equal(new[] { "Jan=2", "Piet=1" }, Columns(Plot(fragments[1])));
+            Assert.Equal(new[] { "Kees=1" }, Columns(Plot(fragments[2])));
+            Assert.Equal(new[] { "Piet=0/0/1", "Kees=1/1/0" }, Columns(Plot(fragments[3])));
+            Assert.Equal(new[] { "Jan=100", "Kees=100", "Piet=50" }, Columns(Plot(fragments[4])));
+            Assert.Equal("{0}%", ((ColumnSeries)Plot(fragments[4]).Series.Single()).LabelFormatString);
 
             // Details of the cards chart, then each option of its match type spinner.
-            widgets[3].GoToDetails();
-            var details = _app.Last<StatisticsDetailsViewModel>();
+            var details = ShowDetails(fragments[3]);
             Assert.Equal(("Cards", PlotModelType.ColumnStack), (details.Title, details.PlotModelType));
             Assert.Equal(new[] { "All", "Competition", "Friendly" }, details.MatchTypeOptions);
-            var cards = FilterOfOption.Select(filter => { details.MatchType = filter; details.LoadData(); return Columns(details.DetailPlotModel); }).ToList();
+            var cards = new[] { 0, 1, 2 }.Select(option => Columns(Pick(option))).ToList();
             Assert.Equal(new[] { "Piet=0/0/1", "Kees=1/1/0" }, cards[0]);
             Assert.Equal(new[] { "Kees=0/1/0" }, cards[1]);
             Assert.Equal(new[] { "Piet=0/0/1", "Kees=1/0/0" }, cards[2]);
+            Back();
 
-            widgets[0].GoToDetails();
-            details = _app.Last<StatisticsDetailsViewModel>();
+            details = ShowDetails(fragments[0]);
             Assert.Equal(("Match results", PlotModelType.PieChart), (details.Title, details.PlotModelType));
-            details.MatchType = MatchType.Friendly;
-            details.LoadData();
+            Pick(2);
             Assert.Equal(new[] { "Wins=0", "Draws=1", "Losses=0" }, details.DetailStatistics.Select(s => s.Label + "=" + s.Count));
+            Back();
 
-            widgets[1].GoToDetails();
-            details = _app.Last<StatisticsDetailsViewModel>();
-            details.MatchType = MatchType.Competition;
-            details.LoadData();
-            Assert.Equal(new[] { "Jan=2" }, Columns(details.DetailPlotModel));
+            ShowDetails(fragments[1]);
+            Assert.Equal(new[] { "Jan=2" }, Columns(Pick(1)));
         }
 
         [Fact]
-        public async Task WithoutPlayedMatchesEveryChartShowsItsNoDataText()
+        public void WithoutPlayedMatchesEveryChartShowsItsNoDataText()
         {
             AppFixture.EmptyDatabase();
             Team();
             Player("Jan", 9);
             Match(Opponent("Basko", "H3"), true, MatchType.Competition, MatchStatus.Planned, DateTime.Now.AddDays(30));
 
-            var main = Assert.IsType<MainViewModel>(_app.Start());
-            var widgets = main.StatisticsViewModel.Widgets.Cast<StatisticsWidgetViewModel>().ToList();
-            foreach (var widget in widgets)
-            {
-                await widget.LoadData();
-                Assert.True(widget.NoData);
-                Assert.Empty(widget.PlotModel.Series.Cast<object>().Where(s => !(s is PieSeries pie) || pie.Slices.Count > 0));
-            }
+            _app.Start();
+            var fragments = WidgetFragments();
+            var widgets = fragments.Select(f => (StatisticsWidgetViewModel)f.ViewModel).ToList();
+            Assert.All(widgets, widget => Assert.True(widget.NoData));
+            Assert.All(fragments, fragment => Assert.DoesNotContain(Plot(fragment).Series.Cast<object>(), s => !(s is PieSeries pie) || pie.Slices.Count > 0));
             Assert.Equal(new[] { "No matches played yet.", "No goals scored yet.", "No assists recorded yet.", "No cards recorded yet.", "No data available yet." }, widgets.Select(w => w.NoDataText));
         }
 
         [Fact]
-        public async Task TheScorerListsLeaveOutUnknownScorersAndDeletedMatchesWhileTheDetailsCountThemAsUnknown()
+        public void TheScorerListsLeaveOutUnknownScorersAndDeletedMatchesWhileTheDetailsCountThemAsUnknown()
         {
             AppFixture.EmptyDatabase();
             Team();
@@ -138,20 +162,16 @@ namespace VelmeRex.Tests
 
             var main = Assert.IsType<MainViewModel>(_app.Start());
             var widget = (TopScorersWidgetViewModel)main.DashboardViewModel.Widgets[3];
-            await widget.LoadData();
             Assert.Equal(new[] { "Dex 4  goals", "Cas 3  goals" }, widget.TopScorers.Select(t => t.Name + " " + t.Count));
             Assert.Equal(2, widget.Nr);
-            widget.ShowAllCommand.Execute(null);
+            // The tile's button is bound to the command.
+            AppFixture.OnMainThread(() => widget.ShowAllCommand.Execute(null));
             var all = _app.Last<TopScorersViewModel>();
             Assert.Equal(("Top scorers", "Done"), (all.Title, all.DoneText));
-            all.LoadData();
-            for (var wait = 0; wait < 100 && (all.TopScorers == null || all.TopScorers.Count < 4); wait++)
-                await Task.Delay(20);
             Assert.Equal(new[] { "Dex 4  goals", "Cas 3  goals", "Bo 2  goals", "Ann 1  goals" }, all.TopScorers.Select(t => t.Name + " " + t.Count));
+            Back();
 
-            var statistics = main.StatisticsViewModel.Widgets.Cast<StatisticsWidgetViewModel>().Single(w => w.StatisticsType == StatisticsType.TopScorers);
-            statistics.GoToDetails();
-            var details = _app.Last<StatisticsDetailsViewModel>();
+            var details = ShowDetails(WidgetFragments().Single(f => ((StatisticsWidgetViewModel)f.ViewModel).StatisticsType == StatisticsType.TopScorers));
             Assert.Equal(new[] { "Unknown=5", "Dex=4", "Cas=3", "Bo=2", "Ann=1" }, details.DetailStatistics.Select(s => s.Label + "=" + s.Count));
         }
     }

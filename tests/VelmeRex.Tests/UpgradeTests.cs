@@ -1,17 +1,14 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Threading.Tasks;
 using Acr.UserDialogs;
-using Android.App;
 using Android.Gms.Analytics;
 using Cirrious.CrossCore;
 using SQLite.Net.Interop;
-using VelmeRex.Android.Views.FirstRun;
 using VelmeRex.Core.Infrastructure;
 using VelmeRex.Core.Models;
 using VelmeRex.Core.Models.Legacy;
+using VelmeRex.Core.ViewModels.FirstRun;
 using Xunit;
 
 namespace VelmeRex.Tests
@@ -23,18 +20,16 @@ namespace VelmeRex.Tests
 
         public UpgradeTests(AppFixture app) { _app = app; }
 
+        /// <summary>The start shows the wizard; FirstRunStep1View.OnStart upgrades the legacy file, and the start runs until that is done.</summary>
         [Fact]
-        public async Task TheFirstScreenCopiesTheLegacyFileIntoTheNewTables()
+        public void TheFirstScreenCopiesTheLegacyFileIntoTheNewTables()
         {
             AppFixture.EmptyDatabase();
             ClearRecords();
             var legacy = WriteLegacyFile();
-            _app.Start();
+            Assert.IsType<FirstRunStep1ViewModel>(_app.Start());
 
-            typeof(FirstRunStep1View).GetMethod("OnStart", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ActivityHost.Top, null);
-            for (var waited = 0; File.Exists(legacy) && waited < 150; waited++)
-                await Task.Delay(100);
-
+            Assert.False(File.Exists(legacy));
             Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(legacy), "databu.sql")));
             var db = DatabaseHelper.Instance.Connection;
             Assert.Equal(new[] { "2 5 12 Good press", "7 6 40 Tired" }, db.Table<Note>().ToList().Select(n => $"{n.Id} {n.MatchId} {n.Minute} {n.Text}"));
@@ -53,14 +48,16 @@ namespace VelmeRex.Tests
         {
             AppFixture.EmptyDatabase();
             ClearRecords();
-            var path = Path.Combine(Path.GetDirectoryName(DatabaseHelper.Instance.Connection.DatabasePath), "broken");
-            File.WriteAllText(path, new string('x', 4096));
+            File.WriteAllText(LegacyPath, new string('x', 4096));
 
-            DatabaseHelper.Instance.TryUpgrade(path);
+            Assert.IsType<FirstRunStep1ViewModel>(_app.Start());
 
             Assert.Equal(new[] { "UpgradeFailed" }, Tracker.Hits.Where(h => h["&t"] == "event").Select(h => h["&ea"]));
             Assert.Equal(Xamarin.Insights.Severity.Error, Assert.Single(Xamarin.Insights.Reports).Value);
         }
+
+        /// <summary>The legacy file "data" beside the database.</summary>
+        private static string LegacyPath => Path.Combine(Path.GetDirectoryName(DatabaseHelper.Instance.Connection.DatabasePath), "data");
 
         private static void ClearRecords()
         {
@@ -71,7 +68,7 @@ namespace VelmeRex.Tests
         /// <summary>The legacy file "data" beside the database: two rows of each legacy table, one absent presence.</summary>
         private static string WriteLegacyFile()
         {
-            var path = Path.Combine(Path.GetDirectoryName(DatabaseHelper.Instance.Connection.DatabasePath), "data");
+            var path = LegacyPath;
             using (var legacy = new SQLite.Net.SQLiteConnection(Mvx.Resolve<ISQLitePlatform>(), path))
             {
                 legacy.CreateTable<LegacyMatchRemark>();

@@ -6,16 +6,22 @@ using System.Net.Http;
 using System.Text.Json;
 using System.Threading.Tasks;
 using System.Xml.Linq;
+using Android.App;
+using Android.Views;
+using Android.Widget;
 using Cirrious.CrossCore;
 using Microsoft.AspNetCore.Builder;
+using VelmeRex.Android.Views.Matches.PlayMatch;
 using VelmeRex.Core.Converters;
 using VelmeRex.Core.Models;
 using VelmeRex.Core.Services.MatchPlayService;
+using VelmeRex.Core.ViewModels;
 using VelmeRex.Core.ViewModels.Dashboard.Widgets;
 using VelmeRex.Core.ViewModels.Matches.PlayedMatch;
 using VelmeRex.Core.ViewModels.Matches.PlayMatch;
 using VelmeRex.Core.ViewModels.Matches.PlayMatch.Match;
 using Xunit;
+using Droid = VelmeRex.Android;
 
 namespace VelmeRex.Tests
 {
@@ -57,17 +63,16 @@ namespace VelmeRex.Tests
         {
             var match = Plan("Utrecht", "NL", "Antwerpen", "BE", DateTime.Today.AddDays(3).AddHours(14.5), home: true);
 
-            var action = _app.Show<MatchActionViewModel>(match.Id);
-            await action.GetWeather();
-            Assert.Equal(Shown(await Forecast("Utrecht,NL", match.Scheduled)), action.FormattedWeather);
+            _app.Show<MatchActionViewModel>(match.Id);
+            Assert.Equal(Shown(await Forecast("Utrecht,NL", match.Scheduled)), WeatherInfo());
 
             var play = _app.Show<PlayMatchViewModel>(match.Id);
-            play.PlayMatchInputViewModel.StartHalf();
-            await Wait(() => play.PlayMatchInputViewModel.MatchEvents.FirstOrDefault(e => e.Type == MatchEventType.Weather));
+            KickOff();
+            Assert.Single(play.PlayMatchInputViewModel.MatchEvents, e => e.Type == MatchEventType.Weather);
+            // The log as the live input saves it when the match ends.
             Mvx.Resolve<IMatchPlayService>().SaveMatchEvents(match, play.PlayMatchInputViewModel.MatchEvents);
 
             var played = _app.Show<PlayedMatchViewModel>(match.Id);
-            played.PlayedMatchEventsViewModel.LoadData();
             Assert.Equal(Shown(await Current("Utrecht,NL")),
                 played.PlayedMatchEventsViewModel.MatchEvents.Single(e => e.Type == MatchEventType.Weather).Description);
         }
@@ -91,35 +96,32 @@ namespace VelmeRex.Tests
             var match = Plan("Utrecht", "NL", "Antwerpen", "Belgium", DateTime.Today.AddDays(2).AddSeconds(1), home: false);
             var expected = Shown(await Forecast("Antwerpen,BE", match.Scheduled));
 
-            var action = _app.Show<MatchActionViewModel>(match.Id);
-            await action.GetWeather();
-            Assert.Equal(expected, action.FormattedWeather);
+            _app.Show<MatchActionViewModel>(match.Id);
+            Assert.Equal(expected, WeatherInfo());
 
-            var widget = new NextMatchWidgetViewModel();
-            await widget.LoadData();
-            widget.CancelCountDown();
+            Back();
+            var widget = NextMatchWidget();
+            Assert.Equal(match.Id, widget.NextMatch.Id);
             Assert.Equal(expected, MatchEventConverter.Instance.FormattedWeather(((int)widget.Weather.Type).ToString(), widget.Weather.TempKelvin.ToString(CultureInfo.InvariantCulture)));
         }
 
         [Fact]
-        public async Task AnUnknownCityShowsNoWeatherAndKickOffGoesOnWithoutIt()
+        public void AnUnknownCityShowsNoWeatherAndKickOffGoesOnWithoutIt()
         {
             var match = Plan("Utrecht", "NL", "Atlantis", "XX", DateTime.Today.AddDays(1).AddHours(15), home: false);
 
             var action = _app.Show<MatchActionViewModel>(match.Id);
-            await action.GetWeather();
             Assert.Null(action.Weather);
-            Assert.Null(action.FormattedWeather);
+            Assert.Null(WeatherInfo());
 
-            var widget = new NextMatchWidgetViewModel();
-            await widget.LoadData();
-            widget.CancelCountDown();
+            Back();
+            var widget = NextMatchWidget();
+            Assert.Equal(match.Id, widget.NextMatch.Id);
             Assert.Null(widget.Weather);
             Assert.True(widget.IsLoaded);
 
             var play = _app.Show<PlayMatchViewModel>(match.Id);
-            play.PlayMatchInputViewModel.StartHalf();
-            await Task.Delay(1000);
+            KickOff();
             Assert.Equal(MatchStatus.FirstHalf, play.PlayMatchInputViewModel.Status);
             Assert.DoesNotContain(play.PlayMatchInputViewModel.MatchEvents, e => e.Type == MatchEventType.Weather);
         }
@@ -133,12 +135,30 @@ namespace VelmeRex.Tests
             return TestData.Match(TestData.Opponent("Rovers", "H1", opponentCity, opponentCountry), home, MatchType.Competition, MatchStatus.Planned, scheduled);
         }
 
-        private static async Task<T> Wait<T>(Func<T> found) where T : class
+        /// <summary>The text of the match screen's weather line, or null while the line is hidden.</summary>
+        private static string WeatherInfo()
         {
-            for (var i = 0; i < 100 && found() == null; i++)
-                await Task.Delay(100);
-            return found() ?? throw new TimeoutException();
+            var screen = Assert.IsType<MatchActionView>(ActivityHost.Top);
+            return screen.FindViewById(Droid.Resource.Id.MatchActionView_WeatherLayout).Visibility == ViewStates.Visible
+                ? screen.FindViewById<TextView>(Droid.Resource.Id.MatchActionView_WeatherInfo).Text
+                : null;
         }
+
+        /// <summary>Taps the live input's clock, which kicks off the first half.</summary>
+        private static void KickOff()
+        {
+            AppFixture.Tab<PlayMatchInputView>("child1").FindViewById(Droid.Resource.Id.timeBoxIcon).PerformClick();
+            ActivityHost.RunUntilIdle();
+        }
+
+        /// <summary>Back from the top screen to the main screen, whose dashboard tab loads its widgets again.</summary>
+        private static void Back()
+        {
+            ActivityHost.Top.OnBackPressed();
+            ActivityHost.RunUntilIdle();
+        }
+
+        private NextMatchWidgetViewModel NextMatchWidget() => Assert.IsType<NextMatchWidgetViewModel>(Assert.IsType<MainViewModel>(_app.Top).DashboardViewModel.Widgets[0]);
 
         /// <summary>What the text reads for an icon code and a Kelvin text in Celsius (the app parses it as a float).</summary>
         private static string Shown((string Icon, string Kelvin) weather) =>

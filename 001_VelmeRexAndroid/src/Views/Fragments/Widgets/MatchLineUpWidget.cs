@@ -141,9 +141,10 @@ namespace VelmeRex.Android.Views.Fragments.Widgets
         {
             base.OnStart();
 
-            // Messages are only subscribed to when there are enough players. OnDestroy
-            // unsubscribes only if a token exists, so both sides follow this condition.
-            if(MatchLineUpWidgetViewModel.EnoughPlayers)
+            // Messages are only subscribed to when there are enough players, and once: OnStart
+            // runs again after every stop. OnDestroy unsubscribes only if a token exists, so both
+            // sides follow this condition.
+            if(MatchLineUpWidgetViewModel.EnoughPlayers && _matchFormationToken == null)
             {
                 MatchLineUpWidgetViewModel.RegisterForMessages();
                 _messenger = Mvx.Resolve<IMvxMessenger>();
