@@ -189,13 +189,12 @@ namespace VelmeRex.Tests
         }
 
         [Fact]
-        public async Task DeletingAMatchAsksThenHidesItTracksItAndReloadsTheList()
+        public void DeletingAMatchAsksThenHidesItTracksItAndReloadsTheList()
         {
             var main = _app.StartWithTeam();
             var rivals = Opponent("HC Rivals", "H1");
             var kept = Match(rivals, true, MatchType.Competition, MatchStatus.Planned, new DateTime(2030, 4, 1));
             var gone = Match(rivals, true, MatchType.Competition, MatchStatus.Planned, new DateTime(2030, 5, 1));
-            var played = Match(rivals, true, MatchType.Competition, MatchStatus.Finished, new DateTime(2020, 5, 1));
             var matches = Browse(main, MatchType.Competition);
             global::Android.Gms.Analytics.Tracker.Hits.Clear();
 
@@ -210,10 +209,27 @@ namespace VelmeRex.Tests
             Assert.True(DatabaseHelper.Instance.Connection.Get<Match>(gone.Id).IsDeleted);
             Assert.Contains(global::Android.Gms.Analytics.Tracker.Hits, h => h.TryGetValue("&ea", out var a) && a == "DeleteMatch");
             Assert.Contains(global::Android.Support.Design.Widget.Snackbar.Shown, t => t.Contains("The match has been deleted."));
+        }
+
+        [Fact]
+        public void DeletingAPlayedMatchFromThePlayedTabAsksFirst()
+        {
+            var main = _app.StartWithTeam();
+            var played = Match(Opponent("HC Rivals", "H1"), true, MatchType.Competition, MatchStatus.Finished, new DateTime(2020, 5, 1));
+            Browse(main, MatchType.Competition);
+            var playedTab = (MatchesOldViewModel)AppFixture.Tab<MatchesOldView>("child2").ViewModel;
+
+            // The played list's ItemLongClick binding runs DeleteCommand: answered no, then yes.
+            RecordingUserDialogs.Answers.Enqueue(false);
+            AppFixture.OnMainThread(() => playedTab.DeleteCommand.Execute(playedTab.Matches.Single()));
+            Assert.Equal("Are you sure you want to delete this played match?", Assert.IsType<ConfirmConfig>(RecordingUserDialogs.Shown.Last()).Message);
+            Assert.Equal(played.Id, playedTab.Matches.Single().Id);
+            Assert.False(DatabaseHelper.Instance.Connection.Get<Match>(played.Id).IsDeleted);
 
             RecordingUserDialogs.Answers.Enqueue(true);
-            await matches.MatchesOldViewModel.HandleDeleteCommand(matches.MatchesOldViewModel.Matches.Single());
-            Assert.True(matches.MatchesOldViewModel.NoMatches);
+            AppFixture.OnMainThread(() => playedTab.DeleteCommand.Execute(playedTab.Matches.Single()));
+            Assert.Empty(playedTab.Matches);
+            Assert.True(playedTab.NoMatches);
             Assert.True(DatabaseHelper.Instance.Connection.Get<Match>(played.Id).IsDeleted);
         }
     }

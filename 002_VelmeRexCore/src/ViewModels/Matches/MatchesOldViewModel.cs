@@ -26,6 +26,7 @@ namespace VelmeRex.Core.ViewModels.Matches
         private bool _noMatches;
         private string _noMatchesText;
         private MvxCommand<Match> _itemClickCommand;
+        private MvxCommand<Match> _deleteCommand;
         private MatchType _matchType;
         private string _matchDeletedText;
         private string _confirmDeleteText;
@@ -37,6 +38,7 @@ namespace VelmeRex.Core.ViewModels.Matches
             LoadText();
 
             ItemClickCommand = new MvxCommand<Match>(OnItemClick);
+            DeleteCommand = new MvxCommand<Match>(OnDeleteCommand);
         }
 
         #region MVVM Members
@@ -82,6 +84,17 @@ namespace VelmeRex.Core.ViewModels.Matches
                 if (_itemClickCommand == value) return;
                 _itemClickCommand = value;
                 RaisePropertyChanged("ItemClickCommand");
+            }
+        }
+
+        public MvxCommand<Match> DeleteCommand
+        {
+            get { return _deleteCommand; }
+            set
+            {
+                if (_deleteCommand == value) return;
+                _deleteCommand = value;
+                RaisePropertyChanged("DeleteCommand");
             }
         }
 
@@ -196,6 +209,11 @@ namespace VelmeRex.Core.ViewModels.Matches
             bundle.Data.Add("id", string.Empty + match.Id);
             
             ShowViewModel<MatchActionViewModel>(bundle);
+        }
+
+        private async void OnDeleteCommand(Match match)
+        {
+            await HandleDeleteCommand(match);
         }
 
         public async Task HandleDeleteCommand(Match match)
