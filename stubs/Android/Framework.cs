@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Xml.Linq;
 
@@ -369,9 +368,8 @@ namespace Android.Views
         /// <summary>With a root the tree is added to it and the root is returned, else the tree.</summary>
         public View Inflate(int resource, ViewGroup root)
         {
-            var assembly = _context.GetType().Assembly;
-            var name = "layout/" + ResourceName(assembly, "Layout", resource).ToLowerInvariant() + ".xml";
-            using (var stream = assembly.GetManifestResourceStream(name) ?? throw new FileNotFoundException(name))
+            var name = "layout/" + AppResource("Layout").GetFields().First(f => (int)f.GetValue(null) == resource).Name.ToLowerInvariant() + ".xml";
+            using (var stream = _context.GetType().Assembly.GetManifestResourceStream(name) ?? throw new FileNotFoundException(name))
             {
                 var view = Build(XDocument.Load(stream).Root, root);
                 if (root == null)
@@ -381,11 +379,8 @@ namespace Android.Views
             }
         }
 
-        private static string ResourceName(Assembly assembly, string kind, int id)
-        {
-            var fields = assembly.GetTypes().First(t => t.Name == "Resource" && t.GetNestedType(kind) != null).GetNestedType(kind).GetFields();
-            return fields.First(f => (int)f.GetValue(null) == id).Name;
-        }
+        /// <summary>A class of the app's Resource (Layout, Id), in the assembly of the context's class.</summary>
+        private Type AppResource(string kind) => _context.GetType().Assembly.GetTypes().First(t => t.Name == "Resource" && t.GetNestedType(kind) != null).GetNestedType(kind);
 
         private View Build(XElement element, ViewGroup parent)
         {
@@ -433,7 +428,7 @@ namespace Android.Views
         private int IdOf(string value)
         {
             var name = value.Substring(value.IndexOf('/') + 1);
-            var ids = value.StartsWith("@android:") ? typeof(Android.Resource.Id) : _context.GetType().Assembly.GetTypes().First(t => t.Name == "Resource" && t.GetNestedType("Id") != null).GetNestedType("Id");
+            var ids = value.StartsWith("@android:") ? typeof(Android.Resource.Id) : AppResource("Id");
             var field = ids.GetField(name) ?? ids.GetFields().FirstOrDefault(f => string.Equals(f.Name, name, StringComparison.OrdinalIgnoreCase));
             return field == null ? 0 : (int)field.GetValue(null);
         }
