@@ -87,6 +87,20 @@ namespace VelmeRex.Tests
         /// <summary>The tab activity of the top screen with that tag ("child1" is the first tab), as its tab host started it.</summary>
         public static T Tab<T>(string tag) where T : Activity => Assert.IsType<T>(((Cirrious.MvvmCross.Droid.Views.MvxTabActivity)ActivityHost.Top).LocalActivityManager.GetActivity(tag));
 
+        /// <summary>A tap on a view of the top screen, or of the screen given, whose click handler the screen wires in code; then the main thread runs until idle.</summary>
+        public static void Tap(int id, Activity screen = null)
+        {
+            Assert.True((screen ?? ActivityHost.Top).FindViewById(id).PerformClick());
+            ActivityHost.RunUntilIdle();
+        }
+
+        /// <summary>The back key on the top screen, then the main thread runs until idle.</summary>
+        public static void Back()
+        {
+            ActivityHost.Top.OnBackPressed();
+            ActivityHost.RunUntilIdle();
+        }
+
         /// <summary>Does on the main thread what a tap or a binding does, then runs the main thread until it is idle.</summary>
         public static void OnMainThread(Action action)
         {

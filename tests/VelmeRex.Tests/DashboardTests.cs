@@ -35,12 +35,6 @@ namespace VelmeRex.Tests
             ActivityHost.RunUntilIdle();
         }
 
-        private static void Back()
-        {
-            ActivityHost.Top.OnBackPressed();
-            ActivityHost.RunUntilIdle();
-        }
-
         [Fact]
         public void TheDashboardShowsTheNextAndPreviousMatchTheTopScorersAndTheFeedbackCard()
         {
@@ -72,21 +66,21 @@ namespace VelmeRex.Tests
             Assert.Matches(@"^Starts in 5:00:[0-3]\d$", nextMatch.NextMatchCountDown);
             Tap<NextMatchWidgetFragment>(Droid.Resource.Id.NextMatchWidget_Button);
             Assert.Equal(next.Id, _app.Last<MatchActionViewModel>().Match.Id);
-            Back();
+            AppFixture.Back();
 
             Assert.True(previousMatch.IsLoaded && !previousMatch.NoMatch);
             Assert.Equal("Previous match", previousMatch.PreviousMatchText);
             Assert.Equal(("Hurricanes - Oranje Zwart H4", "9 - 1"), (previousMatch.FormattedMatch, previousMatch.ResultText));
             Tap<PreviousMatchWidgetFragment>(Droid.Resource.Id.PreviousMatchWidget_Button);
             Assert.Equal(playedLast.Id, _app.Last<MatchActionViewModel>().Match.Id);
-            Back();
+            AppFixture.Back();
 
             Assert.Equal(("Top scorers", "Show all"), (topScorers.TitleText, topScorers.ButtonText));
             Assert.Equal(new[] { "Dex 4  goals", "Cas 3  goals", "Bo 2  goals" }, topScorers.TopScorers.Select(t => t.Name + " " + t.Count));
             // The tile's button is bound to the command.
             AppFixture.OnMainThread(() => topScorers.ShowAllCommand.Execute(null));
             _app.Last<TopScorersViewModel>();
-            Back();
+            AppFixture.Back();
 
             Assert.Equal(("Feedback", "Give feedback"), (feedback.Title, feedback.ButtonText));
             Assert.Equal("Do you enjoy using Hockey Insights, or do you have an idea to make it better? Let us know!", feedback.ContentText);

@@ -18,13 +18,6 @@ namespace VelmeRex.Tests
 
         public FeedbackTests(AppFixture app) { _app = app; }
 
-        /// <summary>A tap on a view of the activity, then the main thread runs until idle.</summary>
-        private static void Tap(Activity activity, int id)
-        {
-            activity.FindViewById(id).PerformClick();
-            ActivityHost.RunUntilIdle();
-        }
-
         [Fact]
         public void CoachOpensFeedbackAndEachChannelIsTracked()
         {
@@ -36,7 +29,7 @@ namespace VelmeRex.Tests
             var widget = Assert.IsType<FeedbackWidgetViewModel>(main.DashboardViewModel.Widgets[2]);
             var appName = Session.Instance.AppName;
             Assert.Contains(appName, widget.ContentText);
-            Tap(AppFixture.Tab<DashboardView>("child1"), VelmeRex.Android.Resource.Id.FeedbackWidgetViewButton);
+            AppFixture.Tap(VelmeRex.Android.Resource.Id.FeedbackWidgetViewButton, AppFixture.Tab<DashboardView>("child1"));
 
             var feedback = Assert.IsType<FeedbackViewModel>(_app.Shown.Single());
             Assert.Equal("Feedback  " + appName, feedback.EmailSubject);
@@ -47,7 +40,7 @@ namespace VelmeRex.Tests
             foreach (var button in new[] { VelmeRex.Android.Resource.Id.FeedbackMailButton, VelmeRex.Android.Resource.Id.FeedbackRatingButton,
                 VelmeRex.Android.Resource.Id.FeedbackFacebookButton, VelmeRex.Android.Resource.Id.FeedbackTwitterButton, VelmeRex.Android.Resource.Id.FeedbackPhoneButton,
                 VelmeRex.Android.Resource.Id.FeedbackOCSPhoneButton, VelmeRex.Android.Resource.Id.FeedbackOCSWebsiteButton })
-                Tap(view, button);
+                AppFixture.Tap(button, view);
 
             List<IDictionary<string, string>> hits;
             lock (Tracker.Hits) hits = Tracker.Hits.ToList();

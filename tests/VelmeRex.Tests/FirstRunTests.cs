@@ -39,12 +39,12 @@ namespace VelmeRex.Tests
 
                 var step3 = _app.Last<FirstRunStep3ViewModel>();
                 RecordingUserDialogs.Answers.Enqueue(step3.NrOfPlayersOptions[1]);
-                Tap(VelmeRex.Android.Resource.Id.UsageDataLayout);
+                AppFixture.Tap(VelmeRex.Android.Resource.Id.UsageDataLayout);
                 Next(step3.GoToNextStepCommand);
 
                 var step4 = _app.Last<FirstRunStep4ViewModel>();
                 RecordingUserDialogs.Answers.Enqueue(step4.HalfDurationOptions[2]);
-                Tap(VelmeRex.Android.Resource.Id.ConsentLayout);
+                AppFixture.Tap(VelmeRex.Android.Resource.Id.ConsentLayout);
                 Next(step4.GoToNextStepCommand);
 
                 var team = Assert.Single(DatabaseHelper.Instance.Connection.Table<Team>().ToList());
@@ -101,13 +101,6 @@ namespace VelmeRex.Tests
 
         /// <summary>The Next button: its layout binding executes the step's GoToNextStepCommand.</summary>
         private static void Next(ICommand goToNextStep) => AppFixture.OnMainThread(() => goToNextStep.Execute(null));
-
-        /// <summary>A tap on a view of the top screen (the step wires its options row in code), then the main thread runs until idle.</summary>
-        private static void Tap(int id)
-        {
-            ActivityHost.Top.FindViewById(id).PerformClick();
-            ActivityHost.RunUntilIdle();
-        }
 
         /// <summary>An empty database and a session as a new process has it; starts the app.</summary>
         private void StartWizard()

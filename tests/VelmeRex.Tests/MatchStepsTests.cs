@@ -85,23 +85,9 @@ namespace VelmeRex.Tests
         /// <summary>What a binding does on a tap: the command runs on the main thread.</summary>
         private static void Execute(ICommand command, object parameter = null) => AppFixture.OnMainThread(() => command.Execute(parameter));
 
-        /// <summary>A tap on a view whose click handler the screen wires in code.</summary>
-        private static void Tap(Activity screen, int id)
-        {
-            Assert.True(screen.FindViewById(id).PerformClick());
-            ActivityHost.RunUntilIdle();
-        }
-
         /// <summary>A tap on an item of a list whose ItemClick the screen sets in code.</summary>
         private static void Pick(Activity screen, int listId, object item)
             => AppFixture.OnMainThread(() => screen.FindViewById<MvxListView>(listId).ItemClick.Execute(item));
-
-        /// <summary>The back key on the top screen.</summary>
-        private static void Back()
-        {
-            ActivityHost.Top.OnBackPressed();
-            ActivityHost.RunUntilIdle();
-        }
 
         private static MatchModel Stored(MatchModel match) => DatabaseHelper.Instance.Connection.Get<MatchModel>(match.Id);
 
@@ -122,7 +108,7 @@ namespace VelmeRex.Tests
             Execute(action.StepOneCommand);
             var list = _app.Last<MatchPlayerListViewModel>();
             Assert.Equal(match.Id, list.Match.Id);
-            Tap(ActivityHost.Top, Droid.Resource.Id.doneButton);
+            AppFixture.Tap(Droid.Resource.Id.doneButton);
             Assert.True(_app.Closed(list));
             Assert.True(action.MatchFaseOneCompleted);
             Assert.True(action.MatchFaseTwoEnabled);
@@ -130,7 +116,7 @@ namespace VelmeRex.Tests
 
             var preparation = Prepare(action);
             Assert.Equal(match.Id, preparation.Match.Id);
-            Tap(ActivityHost.Top, Droid.Resource.Id.doneButton);
+            AppFixture.Tap(Droid.Resource.Id.doneButton);
             Assert.True(_app.Closed(preparation));
             Assert.True(action.MatchFaseTwoCompleted);
             Assert.True(action.MatchFaseThreeEnabled);
@@ -179,7 +165,7 @@ namespace VelmeRex.Tests
             }
 
             Assert.False(Stored(match).PlayerListCompleted);
-            Tap(listScreen, Droid.Resource.Id.doneButton);
+            AppFixture.Tap(Droid.Resource.Id.doneButton, listScreen);
             Assert.True(Stored(match).PlayerListCompleted);
             Assert.True(_app.Closed(list));
         }
@@ -212,7 +198,7 @@ namespace VelmeRex.Tests
             Assert.Equal(chosen, Names(lineUp.LinedUp));
             Assert.Equal(new[] { "Bram", "Joost" }, Names(lineUp.Substitutes));
 
-            Tap(preparationScreen, Droid.Resource.Id.doneButton);
+            AppFixture.Tap(Droid.Resource.Id.doneButton, preparationScreen);
             Assert.True(_app.Closed(preparation));
             var stored = Stored(match);
             Assert.True(stored.PreparationCompleted);
@@ -236,7 +222,7 @@ namespace VelmeRex.Tests
         private static PlayMatchInputView InputScreen => AppFixture.Tab<PlayMatchInputView>("child1");
 
         /// <summary>A tap on the input tab's clock: starts a half when the clock stands, else ends the half when it may end, else pauses or resumes.</summary>
-        private static void ClockButton() => Tap(InputScreen, Droid.Resource.Id.timeBoxIcon);
+        private static void ClockButton() => AppFixture.Tap(Droid.Resource.Id.timeBoxIcon, InputScreen);
 
         [Fact]
         public void LiveInputLogsAPlayedMatchAndStoresItFinished()
@@ -264,8 +250,8 @@ namespace VelmeRex.Tests
             Assert.True(input.EndOffHalf >= end.AddMilliseconds(300));
 
             // the goal tile that lists our players, then the field goal
-            Tap(screen, Droid.Resource.Id.goalOpponentClicked);
-            Tap(screen, Droid.Resource.Id.goalClicked);
+            AppFixture.Tap(Droid.Resource.Id.goalOpponentClicked, screen);
+            AppFixture.Tap(Droid.Resource.Id.goalClicked, screen);
             Assert.Equal(new[] { "Unknown" }.Concat(Squad.Select(s => s.Item1)), Names(input.GoalPlayers));
             RecordingUserDialogs.Answers.Enqueue(true);
             Pick(screen, Droid.Resource.Id.goalPlayersList, input.GoalPlayers.Single(p => p.Name == "Kim"));
@@ -274,15 +260,15 @@ namespace VelmeRex.Tests
             Assert.Equal("Assist by Lars", input.MatchEvents[1].Description);
 
             // the goal tile that lists the opponent's numbers: no assist is asked for
-            Tap(screen, Droid.Resource.Id.goalOwnClicked);
-            Tap(screen, Droid.Resource.Id.goalClicked);
+            AppFixture.Tap(Droid.Resource.Id.goalOwnClicked, screen);
+            AppFixture.Tap(Droid.Resource.Id.goalClicked, screen);
             var dialogs = RecordingUserDialogs.Shown.Count;
             Pick(screen, Droid.Resource.Id.goalPlayersList, input.GoalPlayers[7]);
             Assert.Equal(dialogs, RecordingUserDialogs.Shown.Count);
             Assert.Equal((1, 1), (input.GoalsAhead, input.GoalsAgainst));
 
-            Tap(screen, Droid.Resource.Id.cardOpponentClicked);
-            Tap(screen, Droid.Resource.Id.secondYellowCardClicked);
+            AppFixture.Tap(Droid.Resource.Id.cardOpponentClicked, screen);
+            AppFixture.Tap(Droid.Resource.Id.secondYellowCardClicked, screen);
             Pick(screen, Droid.Resource.Id.cardPlayersList, input.CardPlayers.Single(p => p.Name == "Bram"));
             Assert.Equal("Yellow card Bram", input.MatchEvents[0].Description);
             foreach (var command in new[] { input.PenaltyCornerAheadCommand, input.PenaltyCornerAgainstCommand, input.PenaltyAheadCommand, input.PenaltyAgainstCommand,
@@ -334,7 +320,7 @@ namespace VelmeRex.Tests
             foreach (var text in new[] { "Press higher", "Watch their number 9 " })
             {
                 newNote.Text = text;
-                Tap(notesScreen, Droid.Resource.Id.addNoteButton);
+                AppFixture.Tap(Droid.Resource.Id.addNoteButton, notesScreen);
             }
             Assert.Equal(string.Empty, newNote.Text);
             Assert.False(notes.NoNotes);
@@ -364,7 +350,7 @@ namespace VelmeRex.Tests
             kim.IsDeleted = true;
             db.Update(kim);
 
-            Back();
+            AppFixture.Back();
             Execute(OpenMatch(match).StepOneCommand);
             var list = _app.Last<MatchPlayerListViewModel>();
             Assert.Equal(Squad.Select(s => s.Item1).Where(n => n != "Kim"), list.Players.Select(p => p.Player.Name));
@@ -388,7 +374,7 @@ namespace VelmeRex.Tests
             Assert.Empty(lineUp.Substitutes);
 
             SetStatus(match, "Daan", MatchPlayerStatus.NotPresent);
-            Back();
+            AppFixture.Back();
             lineUp = Prepare(action).MatchLineUpWidgetViewModel;
             Assert.False(lineUp.EnoughPlayers);
             Assert.Null(lineUp.LinedUp);
@@ -400,7 +386,7 @@ namespace VelmeRex.Tests
             var match = Seed(playerListCompleted: true);
             var action = OpenMatch(match);
             Prepare(action);
-            Tap(ActivityHost.Top, Droid.Resource.Id.doneButton);
+            AppFixture.Tap(Droid.Resource.Id.doneButton);
             SetStatus(match, "Chris", MatchPlayerStatus.Injured);
 
             var lineUp = Prepare(action).MatchLineUpWidgetViewModel;
@@ -456,8 +442,8 @@ namespace VelmeRex.Tests
             var input = play.PlayMatchInputViewModel;
             var screen = InputScreen;
             ClockButton();
-            Tap(screen, Droid.Resource.Id.goalOpponentClicked);
-            Tap(screen, Droid.Resource.Id.goalClicked);
+            AppFixture.Tap(Droid.Resource.Id.goalOpponentClicked, screen);
+            AppFixture.Tap(Droid.Resource.Id.goalClicked, screen);
             Pick(screen, Droid.Resource.Id.goalPlayersList, input.GoalPlayers[0]);   // no assist
             var goal = input.MatchEvents[0];
             Assert.Equal(MatchEventType.GoalAhead, goal.Type);

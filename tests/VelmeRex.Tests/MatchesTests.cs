@@ -37,13 +37,6 @@ namespace VelmeRex.Tests
             return _app.Last<MatchesViewModel>();
         }
 
-        /// <summary>Taps a view of the top screen, or of the given screen.</summary>
-        private static void Tap(int id, Activity screen = null)
-        {
-            (screen ?? ActivityHost.Top).FindViewById(id).PerformClick();
-            ActivityHost.RunUntilIdle();
-        }
-
         /// <summary>Taps an opponent's row in the opponents list: its Click binding runs the command OpponentClickedValueConverter makes for the row.</summary>
         private static void TapOpponent(Opponent opponent) =>
             AppFixture.OnMainThread(() => ((ICommand)new OpponentClickedValueConverter().Convert(opponent, typeof(ICommand), null, CultureInfo.InvariantCulture)).Execute(null));
@@ -121,34 +114,34 @@ namespace VelmeRex.Tests
             var list = Browse(main, MatchType.Friendly).MatchesNewViewModel;
             Assert.True(list.NoMatches);
 
-            Tap(Resource.Id.fab, AppFixture.Tab<MatchesNewView>("child1"));
+            AppFixture.Tap(Resource.Id.fab, AppFixture.Tab<MatchesNewView>("child1"));
             var match = _app.Last<MatchViewModel>();
             Assert.Equal("-1", _app.LastRequest.ParameterValues["id"]);
             Assert.Equal((true, MatchType.Friendly, "30 minutes", "No opponent selected"),
                 (match.IsNewMatch, match.MatchType, match.HalfDurationValue, match.SelectedOpponentText));
 
-            Tap(Resource.Id.MatchView_SaveButton);
+            AppFixture.Tap(Resource.Id.MatchView_SaveButton);
             Assert.Equal("Please select an opponent first.", Assert.IsType<RecordingUserDialogs.AlertRecord>(RecordingUserDialogs.Shown.Last()).Message);
             Assert.Empty(DatabaseHelper.Instance.Connection.Table<Match>().ToList());
             Assert.False(_app.Closed(match));
 
-            Tap(Resource.Id.MatchView_Opponent_MainLayout);
+            AppFixture.Tap(Resource.Id.MatchView_Opponent_MainLayout);
             var opponents = _app.Last<OpponentsViewModel>();
             TapOpponent(opponents.Opponents.Single());
             Assert.True(_app.Closed(opponents));
             Assert.Equal("HC Rivals H1", match.SelectedOpponentText);
 
             RecordingUserDialogs.Answers.Enqueue("Competition match");
-            Tap(Resource.Id.MatchView_MatchType_MainLayout);
+            AppFixture.Tap(Resource.Id.MatchView_MatchType_MainLayout);
             // The stand-in's date and time pickers report no pick: the test does what their callbacks do.
-            Tap(Resource.Id.MatchView_Date_MainLayout);
+            AppFixture.Tap(Resource.Id.MatchView_Date_MainLayout);
             AppFixture.OnMainThread(() => match.UpdateDate(new DateTime(2031, 6, 7)));
-            Tap(Resource.Id.MatchView_Time_MainLayout);
+            AppFixture.Tap(Resource.Id.MatchView_Time_MainLayout);
             AppFixture.OnMainThread(() => match.UpdateTime(19, 45));
             ActivityHost.Top.FindViewById<RadioButton>(Resource.Id.MatchView_AwayRadio).Checked = true;
             RecordingUserDialogs.Answers.Enqueue("35 minutes");
-            Tap(Resource.Id.MatchView_Duration_MainLayout);
-            Tap(Resource.Id.MatchView_SaveButton);
+            AppFixture.Tap(Resource.Id.MatchView_Duration_MainLayout);
+            AppFixture.Tap(Resource.Id.MatchView_SaveButton);
             Assert.True(_app.Closed(match));
 
             var saved = DatabaseHelper.Instance.Connection.Table<Match>().Single();
@@ -175,11 +168,11 @@ namespace VelmeRex.Tests
             Assert.Equal((false, "HC Rivals H1", "01-04-2030", "10:30", "35 minutes", "Competition match"),
                 (match.IsNewMatch, match.SelectedOpponentText, match.FormatttedDateText, match.FormattedTimeText, match.HalfDurationValue, match.SelectedMatchTypeText));
 
-            Tap(Resource.Id.MatchView_Opponent_MainLayout);
+            AppFixture.Tap(Resource.Id.MatchView_Opponent_MainLayout);
             var opponents = _app.Last<OpponentsViewModel>();
             Assert.True(opponents.Opponents.Single(o => o.Id == rivals.Id).IsSelected);
             TapOpponent(opponents.Opponents.Single(o => o.Id == other.Id));
-            Tap(Resource.Id.MatchView_SaveButton);
+            AppFixture.Tap(Resource.Id.MatchView_SaveButton);
             Assert.True(_app.Closed(match));
 
             var saved = DatabaseHelper.Instance.Connection.Table<Match>().Single();

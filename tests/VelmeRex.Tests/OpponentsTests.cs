@@ -31,17 +31,10 @@ namespace VelmeRex.Tests
         {
             var main = _app.StartWithTeam();
             AppFixture.OnMainThread(() => main.MatchTypeViewModel.TypeClickCommand.Execute(main.MatchTypeViewModel.Types.First()));
-            Tap(Resource.Id.fab, AppFixture.Tab<MatchesNewView>("child1"));
+            AppFixture.Tap(Resource.Id.fab, AppFixture.Tab<MatchesNewView>("child1"));
             var match = _app.Last<MatchViewModel>();
-            Tap(Resource.Id.MatchView_Opponent_MainLayout);
+            AppFixture.Tap(Resource.Id.MatchView_Opponent_MainLayout);
             return (match, _app.Last<OpponentsViewModel>());
-        }
-
-        /// <summary>Taps a view of the top screen, or of the given screen.</summary>
-        private static void Tap(int id, Activity screen = null)
-        {
-            (screen ?? ActivityHost.Top).FindViewById(id).PerformClick();
-            ActivityHost.RunUntilIdle();
         }
 
         /// <summary>Taps a part of an opponent's row as its binding does: it runs the command the row's converter makes for the opponent.</summary>
@@ -56,12 +49,12 @@ namespace VelmeRex.Tests
 
             foreach (var (club, team) in new[] { ("Zwaluwen", "H1"), ("Amsterdam", "H2"), ("Amsterdam", "H1") })
             {
-                Tap(Resource.Id.OpponentsView_Add);
+                AppFixture.Tap(Resource.Id.OpponentsView_Add);
                 var added = _app.Last<OpponentViewModel>();
                 Assert.Equal(("-1", "Add"), (_app.LastRequest.ParameterValues["id"], added.ButtonText));
                 added.Opponent.ClubName = club;
                 added.Opponent.TeamName = team;
-                Tap(Resource.Id.OpponentView_Save);
+                AppFixture.Tap(Resource.Id.OpponentView_Save);
                 Assert.True(_app.Closed(added));
             }
             Assert.Equal(new[] { "Amsterdam H1", "Amsterdam H2", "Zwaluwen H1" }, opponents.Opponents.Select(o => o.FormattedName));
@@ -70,7 +63,7 @@ namespace VelmeRex.Tests
             var edited = _app.Last<OpponentViewModel>();
             Assert.Equal(("Zwaluwen", "Save"), (edited.Opponent.ClubName, edited.ButtonText));
             edited.Opponent.TeamName = "H3";
-            Tap(Resource.Id.OpponentView_Save);
+            AppFixture.Tap(Resource.Id.OpponentView_Save);
             Assert.True(_app.Closed(edited));
 
             Tap(new OpponentLongClickedValueConverter(), opponents.Opponents[1]);
@@ -85,12 +78,12 @@ namespace VelmeRex.Tests
             Assert.True(_app.Closed(opponents));
             Assert.Equal("Zwaluwen H3", match.SelectedOpponentText);
 
-            Tap(Resource.Id.MatchView_Opponent_MainLayout);
+            AppFixture.Tap(Resource.Id.MatchView_Opponent_MainLayout);
             var again = _app.Last<OpponentsViewModel>();
             Assert.Equal(new[] { false, true }, again.Opponents.Select(o => o.IsSelected));
             AppFixture.OnMainThread(() => ActivityHost.Top.OnBackPressed());
 
-            Tap(Resource.Id.MatchView_SaveButton);
+            AppFixture.Tap(Resource.Id.MatchView_SaveButton);
             Assert.True(_app.Closed(match));
             Assert.Equal(opponents.Opponents[1].Id, DatabaseHelper.Instance.Connection.Table<Match>().Single().OpponentId);
 
@@ -105,15 +98,15 @@ namespace VelmeRex.Tests
             var messages = new List<MvxMessage>();
             var messenger = Mvx.Resolve<IMvxMessenger>();
             var token = messenger.Subscribe<OpponentAddedMessage>(messages.Add);
-            Tap(Resource.Id.OpponentsView_Add);
+            AppFixture.Tap(Resource.Id.OpponentsView_Add);
             var opponent = _app.Last<OpponentViewModel>();
 
             opponent.Opponent.TeamName = "H1";
-            Tap(Resource.Id.OpponentView_Save);
+            AppFixture.Tap(Resource.Id.OpponentView_Save);
             Assert.Equal(("Please enter the club name.", "Club name"), Alert());
             opponent.Opponent.ClubName = "Zwaluwen";
             opponent.Opponent.TeamName = "";
-            Tap(Resource.Id.OpponentView_Save);
+            AppFixture.Tap(Resource.Id.OpponentView_Save);
             Assert.Equal(("Please enter the team name.", "Team name"), Alert());
             Assert.False(_app.Closed(opponent));
 

@@ -34,13 +34,6 @@ namespace VelmeRex.Tests
             return Assert.IsType<SettingsViewModel>(_app.Shown.Single()).SettingsDetailViewModel;
         }
 
-        /// <summary>A tap on a view of the settings screen (its fragments' views are in it), then the main thread runs until idle.</summary>
-        private static void Tap(int id)
-        {
-            ActivityHost.Top.FindViewById(id).PerformClick();
-            ActivityHost.RunUntilIdle();
-        }
-
         private static Spinner Spinner(int id) => ActivityHost.Top.FindViewById<Spinner>(id);
 
         private static RecordingUserDialogs.AlertRecord Alert() => RecordingUserDialogs.Shown.OfType<RecordingUserDialogs.AlertRecord>().Single();
@@ -54,7 +47,7 @@ namespace VelmeRex.Tests
             global::Android.Support.Design.Widget.Snackbar.Shown.Clear();
 
             // The team row: SettingsDetailsFragment.LoadSection(0).
-            Tap(VelmeRex.Android.Resource.Id.SettingsPerformanceLayout);
+            AppFixture.Tap(VelmeRex.Android.Resource.Id.SettingsPerformanceLayout);
             Assert.Equal("Hurricanes", details.Team.Name);
             Assert.Equal("35 minutes", details.HalfDurationValue);
             Assert.Equal("Celcius", details.ForecastValueText);
@@ -64,7 +57,7 @@ namespace VelmeRex.Tests
             Spinner(VelmeRex.Android.Resource.Id.settingsDetailsHalfDurationSpinner).SetSelection(0);
             Spinner(VelmeRex.Android.Resource.Id.settingsDetailsTemperatureSpinner).SetSelection(1);
             details.Team.Name = " Storm ";
-            Tap(VelmeRex.Android.Resource.Id.settingsDetailsSave);
+            AppFixture.Tap(VelmeRex.Android.Resource.Id.settingsDetailsSave);
 
             var saved = DatabaseHelper.Instance.Connection.Table<Team>().Single();
             Assert.Equal(("Storm", 7, 45 * 60, TemperatureUnit.Fahrenheit), (saved.Name, saved.NrOfPlayers, saved.DefaultHalfDurationInSeconds, saved.TemperatureUnit));
@@ -74,8 +67,8 @@ namespace VelmeRex.Tests
 
             // The info row, then its website row: the browser opens the site.
             lock (ActivityHost.OtherApps) ActivityHost.OtherApps.Clear();
-            Tap(VelmeRex.Android.Resource.Id.SettingsAlertsLayout);
-            Tap(VelmeRex.Android.Resource.Id.settingsDetailsWebsiteLayout);
+            AppFixture.Tap(VelmeRex.Android.Resource.Id.SettingsAlertsLayout);
+            AppFixture.Tap(VelmeRex.Android.Resource.Id.settingsDetailsWebsiteLayout);
             var browser = Assert.Single(ActivityHost.OtherApps);
             Assert.Equal(("browser", "http://www.teamstats.example"), (browser.App, browser.Intent.Data.ToString()));
         }
@@ -86,7 +79,7 @@ namespace VelmeRex.Tests
             OpenSettings(new Team { Name = "Hurricanes", NrOfPlayers = 11, DefaultHalfDurationInSeconds = 2100 });
 
             RecordingUserDialogs.Answers.Enqueue(true);
-            Tap(VelmeRex.Android.Resource.Id.settingsDetailsBtnFillDb);
+            AppFixture.Tap(VelmeRex.Android.Resource.Id.settingsDetailsBtnFillDb);
             Assert.Equal("Database filled", Alert().Title);
             Assert.Equal(12, Count<Player>());
             Assert.Equal(4, Count<Opponent>());
@@ -98,7 +91,7 @@ namespace VelmeRex.Tests
 
             RecordingUserDialogs.Shown.Clear();
             RecordingUserDialogs.Answers.Enqueue(true);
-            Tap(VelmeRex.Android.Resource.Id.settingsDetailsBtnDBWipe);
+            AppFixture.Tap(VelmeRex.Android.Resource.Id.settingsDetailsBtnDBWipe);
             Alert();
             Assert.Equal(0, Count<Team>() + Count<Player>() + Count<Opponent>() + Count<Match>() + Count<MatchPlayer>() + Count<MatchEvent>() + Count<Note>());
             Assert.IsType<FirstRunStep1ViewModel>(_app.Start());
@@ -109,11 +102,11 @@ namespace VelmeRex.Tests
         {
             var details = OpenSettings(new Team { Name = "", NrOfPlayers = 9, DefaultHalfDurationInSeconds = 1500, TemperatureUnit = TemperatureUnit.Fahrenheit });
 
-            Tap(VelmeRex.Android.Resource.Id.SettingsPerformanceLayout);
+            AppFixture.Tap(VelmeRex.Android.Resource.Id.SettingsPerformanceLayout);
             Assert.Equal(("Fahrenheit", "25 minutes"), (details.ForecastValueText, details.HalfDurationValue));
             Assert.Equal(1, Spinner(VelmeRex.Android.Resource.Id.settingsDetailsTemperatureSpinner).SelectedItemPosition);
 
-            Tap(VelmeRex.Android.Resource.Id.settingsDetailsSave);
+            AppFixture.Tap(VelmeRex.Android.Resource.Id.settingsDetailsSave);
             Assert.Equal("My team", DatabaseHelper.Instance.Connection.Table<Team>().Single().Name);
             Assert.Equal("My team", Session.Instance.TeamName);
         }
@@ -127,11 +120,11 @@ namespace VelmeRex.Tests
             DatabaseHelper.Instance.Connection.Insert(new Note { MatchId = 1, Text = "Own note" });
             DatabaseHelper.Instance.Connection.Insert(new LinedUpPlayer { MatchId = 5 });
 
-            Tap(VelmeRex.Android.Resource.Id.settingsDetailsBtnFillDb);
+            AppFixture.Tap(VelmeRex.Android.Resource.Id.settingsDetailsBtnFillDb);
             Assert.Equal("Zoe", DatabaseHelper.Instance.Connection.Table<Player>().Single().Name);
 
             RecordingUserDialogs.Answers.Enqueue(true);
-            Tap(VelmeRex.Android.Resource.Id.settingsDetailsBtnFillDb);
+            AppFixture.Tap(VelmeRex.Android.Resource.Id.settingsDetailsBtnFillDb);
             Alert();
             Assert.DoesNotContain("Zoe", DatabaseHelper.Instance.Connection.Table<Player>().ToList().Select(p => p.Name));
             Assert.Equal(9, DatabaseHelper.Instance.Connection.Table<MatchEvent>().Count(e => e.MatchId == 1));

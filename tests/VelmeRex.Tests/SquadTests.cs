@@ -37,11 +37,7 @@ namespace VelmeRex.Tests
         }
 
         /// <summary>A tap on a view of the team tab (its fragments' views are in it), then the main thread runs until idle.</summary>
-        private static void Tap(int id)
-        {
-            AppFixture.Tab<TeamView>("child2").FindViewById(id).PerformClick();
-            ActivityHost.RunUntilIdle();
-        }
+        private static void Tap(int id) => AppFixture.Tap(id, AppFixture.Tab<TeamView>("child2"));
 
         /// <summary>A tap on the player in the list (TeamsMainFragment sets the list's ItemClick).</summary>
         private static void TapPlayer(Player player)

@@ -56,12 +56,6 @@ namespace VelmeRex.Tests
             return ActivityHost.Top.FindViewById<PlotView>(Droid.Resource.Id.plotView).Model;
         }
 
-        private static void Back()
-        {
-            ActivityHost.Top.OnBackPressed();
-            ActivityHost.RunUntilIdle();
-        }
-
         [Fact]
         public void TheStatisticsTabShowsFiveChartsAndTheirDetailsFilterByMatchType()
         {
@@ -111,13 +105,13 @@ namespace VelmeRex.Tests
             Assert.Equal(new[] { "Piet=0/0/1", "Kees=1/1/0" }, cards[0]);
             Assert.Equal(new[] { "Kees=0/1/0" }, cards[1]);
             Assert.Equal(new[] { "Piet=0/0/1", "Kees=1/0/0" }, cards[2]);
-            Back();
+            AppFixture.Back();
 
             details = ShowDetails(fragments[0]);
             Assert.Equal(("Match results", PlotModelType.PieChart), (details.Title, details.PlotModelType));
             Pick(2);
             Assert.Equal(new[] { "Wins=0", "Draws=1", "Losses=0" }, details.DetailStatistics.Select(s => s.Label + "=" + s.Count));
-            Back();
+            AppFixture.Back();
 
             ShowDetails(fragments[1]);
             Assert.Equal(new[] { "Jan=2" }, Columns(Pick(1)));
@@ -169,7 +163,7 @@ namespace VelmeRex.Tests
             var all = _app.Last<TopScorersViewModel>();
             Assert.Equal(("Top scorers", "Done"), (all.Title, all.DoneText));
             Assert.Equal(new[] { "Dex 4  goals", "Cas 3  goals", "Bo 2  goals", "Ann 1  goals" }, all.TopScorers.Select(t => t.Name + " " + t.Count));
-            Back();
+            AppFixture.Back();
 
             var details = ShowDetails(WidgetFragments().Single(f => ((StatisticsWidgetViewModel)f.ViewModel).StatisticsType == StatisticsType.TopScorers));
             Assert.Equal(new[] { "Unknown=5", "Dex=4", "Cas=3", "Bo=2", "Ann=1" }, details.DetailStatistics.Select(s => s.Label + "=" + s.Count));

@@ -99,7 +99,7 @@ namespace VelmeRex.Tests
             _app.Show<MatchActionViewModel>(match.Id);
             Assert.Equal(expected, WeatherInfo());
 
-            Back();
+            AppFixture.Back();
             var widget = NextMatchWidget();
             Assert.Equal(match.Id, widget.NextMatch.Id);
             Assert.Equal(expected, MatchEventConverter.Instance.FormattedWeather(((int)widget.Weather.Type).ToString(), widget.Weather.TempKelvin.ToString(CultureInfo.InvariantCulture)));
@@ -114,7 +114,7 @@ namespace VelmeRex.Tests
             Assert.Null(action.Weather);
             Assert.Null(WeatherInfo());
 
-            Back();
+            AppFixture.Back();
             var widget = NextMatchWidget();
             Assert.Equal(match.Id, widget.NextMatch.Id);
             Assert.Null(widget.Weather);
@@ -148,13 +148,6 @@ namespace VelmeRex.Tests
         private static void KickOff()
         {
             AppFixture.Tab<PlayMatchInputView>("child1").FindViewById(Droid.Resource.Id.timeBoxIcon).PerformClick();
-            ActivityHost.RunUntilIdle();
-        }
-
-        /// <summary>Back from the top screen to the main screen, whose dashboard tab loads its widgets again.</summary>
-        private static void Back()
-        {
-            ActivityHost.Top.OnBackPressed();
             ActivityHost.RunUntilIdle();
         }
 
