@@ -368,18 +368,22 @@ namespace Android.Views
         /// <summary>With a root the tree is added to it and the root is returned, else the tree.</summary>
         public View Inflate(int resource, ViewGroup root)
         {
-            var name = "layout/" + AppResource("Layout").GetFields().First(f => (int)f.GetValue(null) == resource).Name.ToLowerInvariant() + ".xml";
-            using (var stream = _context.GetType().Assembly.GetManifestResourceStream(name) ?? throw new FileNotFoundException(name))
-            {
-                var view = Build(XDocument.Load(stream).Root, root);
-                if (root == null)
-                    return view;
-                root.AddView(view);
-                return root;
-            }
+            var view = Build(Load("Layout", resource).Root, root);
+            if (root == null)
+                return view;
+            root.AddView(view);
+            return root;
         }
 
-        /// <summary>A class of the app's Resource (Layout, Id), in the assembly of the context's class.</summary>
+        /// <summary>The app's resource file of that kind (Layout, Menu), embedded as &lt;kind&gt;/&lt;name&gt;.xml.</summary>
+        internal XDocument Load(string kind, int resource)
+        {
+            var name = kind.ToLowerInvariant() + "/" + AppResource(kind).GetFields().First(f => (int)f.GetValue(null) == resource).Name.ToLowerInvariant() + ".xml";
+            using (var stream = _context.GetType().Assembly.GetManifestResourceStream(name) ?? throw new FileNotFoundException(name))
+                return XDocument.Load(stream);
+        }
+
+        /// <summary>A class of the app's Resource (Layout, Menu, Id), in the assembly of the context's class.</summary>
         private Type AppResource(string kind) => _context.GetType().Assembly.GetTypes().First(t => t.Name == "Resource" && t.GetNestedType(kind) != null).GetNestedType(kind);
 
         private View Build(XElement element, ViewGroup parent)
@@ -463,7 +467,7 @@ namespace Android.Views
         public event EventHandler Click;
 
         /// <summary>A tap: runs the view's click handler on the main thread.</summary>
-        public bool PerformClick()
+        public virtual bool PerformClick()
         {
             if (Click == null)
                 return false;
@@ -517,7 +521,17 @@ namespace Android.Views
 
         public void SetBackgroundResource(int resid) { }
 
-        public void SetOnTouchListener(IOnTouchListener l) { }
+        private IOnTouchListener _touchListener;
+
+        public void SetOnTouchListener(IOnTouchListener l) => _touchListener = l;
+
+        /// <summary>A touch (down, move, up): the view's touch listener gets it on the main thread.</summary>
+        public bool DispatchTouchEvent(MotionEvent e)
+        {
+            var handled = false;
+            App.ActivityHost.RunOnMainThread(() => handled = _touchListener?.OnTouch(this, e) == true);
+            return handled;
+        }
 
         public object LayoutParameters { get; set; }
 
@@ -630,6 +644,7 @@ namespace Android
         public static class Id
         {
             public const int Content = 16908290;
+            public const int Home = 16908332;
             public const int Tabcontent = 16908305;
             public const int Tabhost = 16908306;
             public const int Tabs = 16908307;
@@ -788,13 +803,37 @@ namespace Android.Widget
                     return;
                 _checked = value;
                 CheckedChange?.Invoke(this, new CheckedChangeEventArgs(value));
+                if (value)
+                    (Parent as RadioGroup)?.Check(this);
             }
         }
+
+        /// <summary>A tap toggles the button, then runs its click handler.</summary>
+        public override bool PerformClick()
+        {
+            App.ActivityHost.RunOnMainThread(Toggle);
+            return base.PerformClick();
+        }
+
+        public virtual void Toggle() => Checked = !Checked;
     }
 
-    public class RadioButton : CompoundButton { }
+    /// <summary>A tap checks it; only its group unchecks it.</summary>
+    public class RadioButton : CompoundButton
+    {
+        public override void Toggle() => Checked = true;
+    }
 
-    public class RadioGroup : LinearLayout { }
+    public class RadioGroup : LinearLayout
+    {
+        /// <summary>Checking one of its radio buttons unchecks the one checked before.</summary>
+        internal void Check(CompoundButton button)
+        {
+            for (var i = 0; i < ChildCount; i++)
+                if (GetChildAt(i) is RadioButton other && other != button)
+                    other.Checked = false;
+        }
+    }
 
     public class ImageButton : ImageView { }
 
@@ -1105,7 +1144,7 @@ namespace Android.App
 
         public static readonly List<Activity> BackStack = new List<Activity>();
 
-        /// <summary>The intents other apps took, with the app that took each ("browser", "mail").</summary>
+        /// <summary>The intents other apps took, with the app that took each ("browser", "mail", "dialer").</summary>
         public static readonly List<(string App, Intent Intent)> OtherApps = new List<(string App, Intent Intent)>();
 
         /// <summary>Runs for each activity the host creates, before its create step.</summary>
@@ -1171,7 +1210,8 @@ namespace Android.App
         {
             var scheme = intent.Data?.Scheme;
             var app = intent.Action == Intent.ActionView && (scheme == "http" || scheme == "https") ? "browser"
-                : intent.Action == Intent.ActionSend || scheme == "mailto" ? "mail" : null;
+                : intent.Action == Intent.ActionSend || scheme == "mailto" ? "mail"
+                : intent.Action == Intent.ActionDial && scheme == "tel" ? "dialer" : null;
             if (app == null)
                 throw new ActivityNotFoundException("No Activity found to handle " + intent.Action + " " + intent.Data);
             lock (OtherApps) OtherApps.Add((app, intent));
@@ -1298,24 +1338,50 @@ namespace Android.App
         }
     }
 
-    /// <summary>No dialog is shown here; the picked date is never set.</summary>
+    /// <summary>
+    /// No dialog is drawn here: each one shown is recorded with the date it opened at, and reports the
+    /// date a caller queued in Picks; none queued means the user cancelled, and nothing is reported.
+    /// </summary>
     public class DatePickerDialog
     {
+        public static readonly List<DateTime> Shown = new List<DateTime>();
+        public static readonly Queue<DateTime> Picks = new Queue<DateTime>();
+
         public class DateSetEventArgs : EventArgs
         {
-            public DateSetEventArgs(DateTime date) { Date = date; }
+            public DateSetEventArgs(int year, int monthOfYear, int dayOfMonth) { Date = new DateTime(year, monthOfYear + 1, dayOfMonth); }
 
             public DateTime Date { get; }
         }
 
-        public DatePickerDialog(Context context, EventHandler<DateSetEventArgs> callBack, int year, int monthOfYear, int dayOfMonth) { }
+        private readonly EventHandler<DateSetEventArgs> _callBack;
+        private readonly int _year, _monthOfYear, _dayOfMonth;
 
-        public void Show() { }
+        public DatePickerDialog(Context context, EventHandler<DateSetEventArgs> callBack, int year, int monthOfYear, int dayOfMonth)
+        {
+            _callBack = callBack;
+            (_year, _monthOfYear, _dayOfMonth) = (year, monthOfYear, dayOfMonth);
+        }
+
+        public void Show()
+        {
+            lock (Shown) Shown.Add(new DateTime(_year, _monthOfYear + 1, _dayOfMonth));
+            DateTime? pick;
+            lock (Picks) pick = Picks.Count > 0 ? Picks.Dequeue() : (DateTime?)null;
+            if (pick is DateTime date)
+                _callBack(this, new DateSetEventArgs(date.Year, date.Month - 1, date.Day));
+        }
     }
 
-    /// <summary>No dialog is shown here; the picked time is never set.</summary>
+    /// <summary>
+    /// No dialog is drawn here: each one shown is recorded with the time it opened at, and reports the
+    /// time a caller queued in Picks; none queued means the user cancelled, and nothing is reported.
+    /// </summary>
     public class TimePickerDialog
     {
+        public static readonly List<(int HourOfDay, int Minute)> Shown = new List<(int HourOfDay, int Minute)>();
+        public static readonly Queue<(int HourOfDay, int Minute)> Picks = new Queue<(int HourOfDay, int Minute)>();
+
         public class TimeSetEventArgs : EventArgs
         {
             public TimeSetEventArgs(int hourOfDay, int minute) { HourOfDay = hourOfDay; Minute = minute; }
@@ -1324,9 +1390,23 @@ namespace Android.App
             public int Minute { get; }
         }
 
-        public TimePickerDialog(Context context, EventHandler<TimeSetEventArgs> callBack, int hourOfDay, int minute, bool is24HourView) { }
+        private readonly EventHandler<TimeSetEventArgs> _callBack;
+        private readonly (int HourOfDay, int Minute) _time;
 
-        public void Show() { }
+        public TimePickerDialog(Context context, EventHandler<TimeSetEventArgs> callBack, int hourOfDay, int minute, bool is24HourView)
+        {
+            _callBack = callBack;
+            _time = (hourOfDay, minute);
+        }
+
+        public void Show()
+        {
+            lock (Shown) Shown.Add(_time);
+            (int HourOfDay, int Minute)? pick;
+            lock (Picks) pick = Picks.Count > 0 ? Picks.Dequeue() : ((int, int)?)null;
+            if (pick is (int hourOfDay, int minute))
+                _callBack(this, new TimeSetEventArgs(hourOfDay, minute));
+        }
     }
 }
 
@@ -1394,11 +1474,31 @@ namespace Android.Support.Design.Widget
 
 namespace Android.Support.V7.Widget
 {
+    using Android.Content;
     using Android.Graphics.Drawables;
+
+    /// <summary>A menu item that a toolbar shows: a tap on it raises the toolbar's MenuItemClick for it.</summary>
+    public class ActionMenuItemView : Android.Views.View, Android.Views.IMenuItem
+    {
+        public int ItemId => Id;
+    }
 
     public class Toolbar : Android.Views.ViewGroup
     {
-        public class MenuItemClickEventArgs : EventArgs { }
+        public class MenuItemClickEventArgs : EventArgs
+        {
+            public MenuItemClickEventArgs(Android.Views.IMenuItem item) { Item = item; }
+
+            public Android.Views.IMenuItem Item { get; }
+        }
+
+        private readonly Context _context;
+        private Android.Widget.ImageButton _navigationButton;
+        private Action _navigationClick;
+
+        public Toolbar() { }
+
+        public Toolbar(Context context) : base(context) { _context = context; }
 
         public string Title { get; set; }
 
@@ -1406,9 +1506,30 @@ namespace Android.Support.V7.Widget
 
         public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
 
-        public void InflateMenu(int resId) { }
+        /// <summary>Puts a view on the toolbar for each item of the app's menu file (menu/&lt;name&gt;.xml).</summary>
+        public void InflateMenu(int resId)
+        {
+            foreach (var element in new Android.Views.LayoutInflater(_context).Load("Menu", resId).Root.Elements())
+            {
+                var item = new ActionMenuItemView();
+                item.Click += (sender, e) => MenuItemClick?.Invoke(this, new MenuItemClickEventArgs(item));
+                AddView(item);
+            }
+        }
 
-        public void SetNavigationOnClickListener(IOnClickListener listener) { }
+        public void SetNavigationOnClickListener(IOnClickListener listener) => SetNavigationClick(() => listener.OnClick(_navigationButton));
+
+        /// <summary>What a tap on the navigation button does; the button is put at the toolbar's start the first time.</summary>
+        internal void SetNavigationClick(Action click)
+        {
+            if (_navigationButton == null)
+            {
+                _navigationButton = new Android.Widget.ImageButton();
+                _navigationButton.Click += (sender, e) => _navigationClick();
+                AddView(_navigationButton);
+            }
+            _navigationClick = click;
+        }
     }
 }
 

@@ -164,8 +164,9 @@ namespace Android.Support.V7.App
     public class ActionBar
     {
         private readonly Widget.Toolbar _toolbar;
+        private readonly Android.App.Activity _activity;
 
-        internal ActionBar(Widget.Toolbar toolbar) { _toolbar = toolbar; }
+        internal ActionBar(Widget.Toolbar toolbar, Android.App.Activity activity) { _toolbar = toolbar; _activity = activity; }
 
         public string Title
         {
@@ -173,7 +174,12 @@ namespace Android.Support.V7.App
             set { _toolbar.Title = value; }
         }
 
-        public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) { }
+        /// <summary>With up shown, a tap on the toolbar's navigation button is the activity's Home item.</summary>
+        public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp)
+        {
+            if (showHomeAsUp)
+                _toolbar.SetNavigationClick(() => _activity.OnOptionsItemSelected(new Widget.ActionMenuItemView { Id = Android.Resource.Id.Home }));
+        }
 
         public void SetDisplayShowHomeEnabled(bool showHomeEnabled) { }
 
@@ -185,7 +191,7 @@ namespace Android.Support.V7.App
         /// <summary>Null until a toolbar is set as the action bar (the app's themes have none).</summary>
         public ActionBar SupportActionBar { get; private set; }
 
-        public void SetSupportActionBar(Widget.Toolbar toolbar) => SupportActionBar = toolbar == null ? null : new ActionBar(toolbar);
+        public void SetSupportActionBar(Widget.Toolbar toolbar) => SupportActionBar = toolbar == null ? null : new ActionBar(toolbar, this);
     }
 }
 

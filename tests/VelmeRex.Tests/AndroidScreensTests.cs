@@ -169,9 +169,8 @@ namespace VelmeRex.Tests
             var bound = new List<object>();
             foreach (MvxFragment fragment in dashboard.SupportFragmentManager.Fragments)
                 fragment.BindingContext = new RecordingBindingContext(fragment.DataContext, bound);
-            main.NavigateToSettingsView(false);
-            global::Android.App.ActivityHost.Top.OnBackPressed();
-            global::Android.App.ActivityHost.RunUntilIdle();
+            AppFixture.TapToolbarItem();
+            AppFixture.Back();
 
             var widgets = main.DashboardViewModel.Widgets;
             Assert.Equal(new[] { widgets[0], widgets[1], widgets[3] }, bound.Distinct());

@@ -7,6 +7,7 @@ using Acr.UserDialogs;
 using Android.App;
 using Android.Content;
 using Android.Support.Design.Widget;
+using Android.Support.V7.Widget;
 using Cirrious.CrossCore;
 using Cirrious.MvvmCross.ViewModels;
 using Cirrious.MvvmCross.Views;
@@ -91,6 +92,14 @@ namespace VelmeRex.Tests
         public static void Tap(int id, Activity screen = null)
         {
             Assert.True((screen ?? ActivityHost.Top).FindViewById(id).PerformClick());
+            ActivityHost.RunUntilIdle();
+        }
+
+        /// <summary>A tap on the first item that the top screen's menu put on its toolbar, then the main thread runs until idle.</summary>
+        public static void TapToolbarItem()
+        {
+            var toolbar = ActivityHost.Top.FindViewById<Toolbar>(VelmeRex.Android.Resource.Id.toolbar);
+            Assert.True(Enumerable.Range(0, toolbar.ChildCount).Select(toolbar.GetChildAt).OfType<ActionMenuItemView>().First().PerformClick());
             ActivityHost.RunUntilIdle();
         }
 

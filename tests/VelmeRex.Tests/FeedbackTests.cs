@@ -48,9 +48,10 @@ namespace VelmeRex.Tests
             Assert.Equal(new[] { "FeedbackMail", "FeedbackRating", "FeedbackFacebook", "FeedbackTwitter", "FeedbackPhone", "FeedbackOCSPhone", "FeedbackOCSWebsite" },
                 hits.Where(h => h["&t"] == "event").Select(h => h["&ea"]));
 
-            // No store, Facebook, Twitter or dialer app here: the mail app takes the mail, the browser the web pages; the calls go nowhere.
+            // No store, Facebook or Twitter app here: the mail app takes the mail, the browser the web pages, the dialer the numbers.
             Assert.Equal(new[] { "mail ", "browser https://play.google.com/store/apps/details?id=com.example.hockeyapp", "browser https://www.facebook.com/examplepage",
-                "browser https://twitter.com/exampleuser", "browser http://www.vendor.example" }, ActivityHost.OtherApps.Select(a => a.App + " " + a.Intent.Data));
+                "browser https://twitter.com/exampleuser", "dialer tel:+31000000001", "dialer tel:+31000000002", "browser http://www.vendor.example" },
+                ActivityHost.OtherApps.Select(a => a.App + " " + a.Intent.Data));
             var mail = ActivityHost.OtherApps[0].Intent;
             Assert.Equal((Intent.ActionSend, "Feedback  " + appName), (mail.Action, (string)mail.Extras.Get(Intent.ExtraSubject)));
         }

@@ -5,6 +5,7 @@ using System.Threading;
 using System.Windows.Input;
 using Acr.UserDialogs;
 using Android.App;
+using Android.Views;
 using Android.Widget;
 using Cirrious.CrossCore;
 using Cirrious.MvvmCross.Binding.Droid.Views;
@@ -88,6 +89,23 @@ namespace VelmeRex.Tests
         /// <summary>A tap on an item of a list whose ItemClick the screen sets in code.</summary>
         private static void Pick(Activity screen, int listId, object item)
             => AppFixture.OnMainThread(() => screen.FindViewById<MvxListView>(listId).ItemClick.Execute(item));
+
+        /// <summary>
+        /// A drag on the line-up widget of the screen: a finger down on the icon tagged "from" ("l1" the
+        /// second on the pitch, "s0" the first on the bench), moved until it lies over the top middle of
+        /// the icon tagged "to" (its parent is at the screen's origin here), then up.
+        /// </summary>
+        private static void Drag(Activity screen, string from, string to)
+        {
+            var icons = screen.FindViewById<FrameLayout>(Droid.Resource.Id.substituteBackground);
+            View Icon(string tag) => Enumerable.Range(0, icons.ChildCount).Select(icons.GetChildAt).Single(v => v.Tag as string == tag);
+            var (icon, slot) = (Icon(from), (FrameLayout.LayoutParams)Icon(to).LayoutParameters);
+            foreach (var e in new[] { new MotionEvent { Action = MotionEventActions.Down },
+                new MotionEvent { Action = MotionEventActions.Move, RawX = slot.LeftMargin + slot.Width / 2, RawY = slot.TopMargin },
+                new MotionEvent { Action = MotionEventActions.Up } })
+                Assert.True(icon.DispatchTouchEvent(e));
+            ActivityHost.RunUntilIdle();
+        }
 
         private static MatchModel Stored(MatchModel match) => DatabaseHelper.Instance.Connection.Get<MatchModel>(match.Id);
 
@@ -192,8 +210,8 @@ namespace VelmeRex.Tests
             Assert.True(_app.Closed(select));
             Assert.Same(threeFourThree, lineUp.SelectedFormation);
 
-            lineUp.SwapPlayers(false, true, 1, 0);   // Bram to the bench, Femke on
-            lineUp.SwapPlayers(false, false, 4, 8);  // Eva and Kim change places
+            Drag(preparationScreen, "s0", "l1");   // Femke on for Bram
+            Drag(preparationScreen, "l4", "l8");   // Eva and Kim change places
             var chosen = new[] { "Anna", "Femke", "Chris", "Daan", "Kim", "Gijs", "Hanna", "Ilse", "Eva", "Lars", "Mila" };
             Assert.Equal(chosen, Names(lineUp.LinedUp));
             Assert.Equal(new[] { "Bram", "Joost" }, Names(lineUp.Substitutes));

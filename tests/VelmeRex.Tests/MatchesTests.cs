@@ -133,19 +133,29 @@ namespace VelmeRex.Tests
 
             RecordingUserDialogs.Answers.Enqueue("Competition match");
             AppFixture.Tap(Resource.Id.MatchView_MatchType_MainLayout);
-            // The stand-in's date and time pickers report no pick: the test does what their callbacks do.
+            // The pickers open at the match's date and time and report the pick queued; with none queued the user cancelled.
+            DatePickerDialog.Picks.Enqueue(new DateTime(2031, 6, 7));
             AppFixture.Tap(Resource.Id.MatchView_Date_MainLayout);
-            AppFixture.OnMainThread(() => match.UpdateDate(new DateTime(2031, 6, 7)));
+            TimePickerDialog.Picks.Enqueue((19, 45));
             AppFixture.Tap(Resource.Id.MatchView_Time_MainLayout);
-            AppFixture.OnMainThread(() => match.UpdateTime(19, 45));
-            ActivityHost.Top.FindViewById<RadioButton>(Resource.Id.MatchView_AwayRadio).Checked = true;
+            AppFixture.Tap(Resource.Id.MatchView_Date_MainLayout);
+            AppFixture.Tap(Resource.Id.MatchView_Time_MainLayout);
+            Assert.Equal(new DateTime(2031, 6, 7), DatePickerDialog.Shown.Last());
+            Assert.Equal((19, 45), TimePickerDialog.Shown.Last());
+            // Home or away: a tap checks a radio button and the group unchecks the other.
+            var away = ActivityHost.Top.FindViewById<RadioButton>(Resource.Id.MatchView_AwayRadio);
+            var home = ActivityHost.Top.FindViewById<RadioButton>(Resource.Id.MatchView_HomeRadio);
+            AppFixture.OnMainThread(() => away.PerformClick());
+            Assert.False(match.Match.HomeMatch);
+            AppFixture.OnMainThread(() => home.PerformClick());
+            Assert.Equal((true, false, true), (home.Checked, away.Checked, match.Match.HomeMatch));
             RecordingUserDialogs.Answers.Enqueue("35 minutes");
             AppFixture.Tap(Resource.Id.MatchView_Duration_MainLayout);
             AppFixture.Tap(Resource.Id.MatchView_SaveButton);
             Assert.True(_app.Closed(match));
 
             var saved = DatabaseHelper.Instance.Connection.Table<Match>().Single();
-            Assert.Equal((rivals.Id, MatchType.Competition, MatchStatus.Planned, new DateTime(2031, 6, 7, 19, 45, 0), false, 2100),
+            Assert.Equal((rivals.Id, MatchType.Competition, MatchStatus.Planned, new DateTime(2031, 6, 7, 19, 45, 0), true, 2100),
                 (saved.OpponentId, saved.MatchType, saved.MatchStatus, saved.Scheduled, saved.HomeMatch, saved.Duration));
             Assert.Equal("Added|The match has been added.", statuses.Single());
             token.Dispose();

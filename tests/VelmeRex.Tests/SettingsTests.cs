@@ -20,17 +20,13 @@ namespace VelmeRex.Tests
 
         public SettingsTests(AppFixture app) { _app = app; }
 
-        /// <summary>
-        /// A saved team, the app started, and the toolbar's settings item tapped: MainView's menu
-        /// handler shows the settings (the stand-in's toolbar has no menu item to tap, so the test
-        /// does what that handler does).
-        /// </summary>
+        /// <summary>A saved team, the app started, and the settings item on MainView's toolbar tapped.</summary>
         private SettingsDetailViewModel OpenSettings(Team team)
         {
             AppFixture.EmptyDatabase();
             DatabaseHelper.Instance.Connection.Insert(team);
-            var main = (MainViewModel)_app.Start();
-            AppFixture.OnMainThread(() => main.NavigateToSettingsView(false));
+            Assert.IsType<MainViewModel>(_app.Start());
+            AppFixture.TapToolbarItem();
             return Assert.IsType<SettingsViewModel>(_app.Shown.Single()).SettingsDetailViewModel;
         }
 
