@@ -1355,21 +1355,22 @@ namespace Android.App
         }
 
         private readonly EventHandler<DateSetEventArgs> _callBack;
-        private readonly int _year, _monthOfYear, _dayOfMonth;
+        private readonly DateTime _date;
 
         public DatePickerDialog(Context context, EventHandler<DateSetEventArgs> callBack, int year, int monthOfYear, int dayOfMonth)
         {
             _callBack = callBack;
-            (_year, _monthOfYear, _dayOfMonth) = (year, monthOfYear, dayOfMonth);
+            _date = new DateSetEventArgs(year, monthOfYear, dayOfMonth).Date;
         }
 
         public void Show()
         {
-            lock (Shown) Shown.Add(new DateTime(_year, _monthOfYear + 1, _dayOfMonth));
-            DateTime? pick;
-            lock (Picks) pick = Picks.Count > 0 ? Picks.Dequeue() : (DateTime?)null;
-            if (pick is DateTime date)
-                _callBack(this, new DateSetEventArgs(date.Year, date.Month - 1, date.Day));
+            lock (Shown) Shown.Add(_date);
+            bool picked;
+            DateTime pick;
+            lock (Picks) picked = Picks.TryDequeue(out pick);
+            if (picked)
+                _callBack(this, new DateSetEventArgs(pick.Year, pick.Month - 1, pick.Day));
         }
     }
 
@@ -1402,10 +1403,11 @@ namespace Android.App
         public void Show()
         {
             lock (Shown) Shown.Add(_time);
-            (int HourOfDay, int Minute)? pick;
-            lock (Picks) pick = Picks.Count > 0 ? Picks.Dequeue() : ((int, int)?)null;
-            if (pick is (int hourOfDay, int minute))
-                _callBack(this, new TimeSetEventArgs(hourOfDay, minute));
+            bool picked;
+            (int HourOfDay, int Minute) pick;
+            lock (Picks) picked = Picks.TryDequeue(out pick);
+            if (picked)
+                _callBack(this, new TimeSetEventArgs(pick.HourOfDay, pick.Minute));
         }
     }
 }
@@ -1509,7 +1511,7 @@ namespace Android.Support.V7.Widget
         /// <summary>Puts a view on the toolbar for each item of the app's menu file (menu/&lt;name&gt;.xml).</summary>
         public void InflateMenu(int resId)
         {
-            foreach (var element in new Android.Views.LayoutInflater(_context).Load("Menu", resId).Root.Elements())
+            foreach (var _ in new Android.Views.LayoutInflater(_context).Load("Menu", resId).Root.Elements("item"))
             {
                 var item = new ActionMenuItemView();
                 item.Click += (sender, e) => MenuItemClick?.Invoke(this, new MenuItemClickEventArgs(item));
