@@ -1508,6 +1508,21 @@ namespace Android.Support.V7.Widget
 
         public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
 
+        public class NavigationClickEventArgs : EventArgs { }
+
+        private EventHandler<NavigationClickEventArgs> _navigationClickHandlers;
+
+        /// <summary>Raised by a tap on the navigation button.</summary>
+        public event EventHandler<NavigationClickEventArgs> NavigationClick
+        {
+            add
+            {
+                _navigationClickHandlers += value;
+                SetNavigationClick(() => _navigationClickHandlers?.Invoke(this, new NavigationClickEventArgs()));
+            }
+            remove { _navigationClickHandlers -= value; }
+        }
+
         /// <summary>Puts a view on the toolbar for each item of the app's menu file (menu/&lt;name&gt;.xml).</summary>
         public void InflateMenu(int resId)
         {

@@ -20,7 +20,7 @@ namespace Android.Support.V4.App
 
         public FragmentActivity Activity { get; internal set; }
 
-        /// <summary>The fragment's view, made by OnCreateView when the fragment is created.</summary>
+        /// <summary>The fragment's view, made by OnCreateView when the fragment is created; null again once it is destroyed.</summary>
         public View View { get; internal set; }
 
         public Resources Resources => Activity?.Resources;
@@ -60,6 +60,7 @@ namespace Android.Support.V4.App
                     else if (State == Android.App.Activity.Created)
                     {
                         container?.RemoveView(View);
+                        View = null;
                         OnDestroy();
                     }
                     State = State == Android.App.Activity.Created ? Android.App.Activity.Destroyed : State - 1;

@@ -103,6 +103,14 @@ namespace VelmeRex.Tests
             ActivityHost.RunUntilIdle();
         }
 
+        /// <summary>A tap on the navigation button (back or close icon) of the top screen's toolbar, then the main thread runs until idle.</summary>
+        public static void TapNavigation()
+        {
+            var toolbar = ActivityHost.Top.FindViewById<Toolbar>(VelmeRex.Android.Resource.Id.toolbar);
+            Assert.True(Enumerable.Range(0, toolbar.ChildCount).Select(toolbar.GetChildAt).OfType<global::Android.Widget.ImageButton>().Single().PerformClick());
+            ActivityHost.RunUntilIdle();
+        }
+
         /// <summary>The back key on the top screen, then the main thread runs until idle.</summary>
         public static void Back()
         {

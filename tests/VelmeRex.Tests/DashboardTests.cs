@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Android.App;
+using Android.Content;
 using Android.Widget;
 using Cirrious.MvvmCross.Droid.Fragging.Fragments;
 using VelmeRex.Android.Views;
@@ -133,6 +134,19 @@ namespace VelmeRex.Tests
             var newMatch = _app.Last<MatchViewModel>();
             Assert.True(newMatch.IsNewMatch);
             Assert.Equal(MatchType.Competition, newMatch.Match.MatchType);
+        }
+
+        [Fact]
+        public void LeavingTheAppBeforeTheNextMatchTileFadesInClosesItQuietly()
+        {
+            AppFixture.EmptyDatabase();
+            Team();
+            var context = Application.Context;
+            ActivityHost.Start(context, new Intent(context, typeof(Droid.SplashScreen)).SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask));
+            var main = Assert.IsType<MainView>(ActivityHost.Top);
+            // Back within the second the tile waits before it fades in; the main thread then runs until idle.
+            AppFixture.Back();
+            Assert.True(main.IsDestroyed);
         }
 
         [Fact]

@@ -229,6 +229,22 @@ namespace VelmeRex.Tests
             Assert.Equal(new[] { "Bram", "Joost" }, Names(tactics.Substitutes));
         }
 
+        [Fact]
+        public void LeavingThePreparationRightAfterAFormationChangeClosesItQuietly()
+        {
+            var preparation = Prepare(OpenMatch(Seed(playerListCompleted: true)));
+            var preparationScreen = ActivityHost.Top;
+            Execute(preparation.MatchLineUpWidgetViewModel.FormationCommand);
+            var select = _app.Last<MatchSelectFormationViewModel>();
+            // Back on the preparation within the 500 ms the line-up waits before it is drawn again.
+            AppFixture.OnMainThread(() =>
+            {
+                select.ItemCommand.Execute(select.Formations.Single(f => f.Name == "3-4-3"));
+                preparationScreen.OnBackPressed();
+            });
+            Assert.True(_app.Closed(preparation));
+        }
+
         /// <summary>The match screen opened from the match's screen; it opens its three tabs: input, tactics (line-up widget) and notes.</summary>
         private PlayMatchViewModel OpenPlayMatch(MatchModel match)
         {

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Acr.UserDialogs;
 using Android.App;
+using Android.Support.Design.Widget;
 using Android.Widget;
 using Cirrious.CrossCore;
 using Cirrious.MvvmCross.Plugins.Messenger;
@@ -170,7 +171,11 @@ namespace VelmeRex.Tests
             var planned = Match(rivals, true, MatchType.Competition, MatchStatus.Planned, new DateTime(2030, 4, 1, 10, 30, 0));
             var statuses = new List<string>();
             var token = Mvx.Resolve<IMvxMessenger>().Subscribe<MatchStatusMessage>(m => statuses.Add((string)m.Sender));
-            var list = Browse(main, MatchType.Competition).MatchesNewViewModel;
+            var matches = Browse(main, MatchType.Competition);
+            var list = matches.MatchesNewViewModel;
+            // The list is left for a new match and shown again (stopped and started) before the edit.
+            AppFixture.Tap(Resource.Id.fab, AppFixture.Tab<MatchesNewView>("child1"));
+            AppFixture.Back();
 
             RecordingUserDialogs.Answers.Enqueue(list.EditMatchText);
             AppFixture.OnMainThread(() => list.ItemCommand.Execute(list.Matches.Single()));
@@ -188,7 +193,12 @@ namespace VelmeRex.Tests
             var saved = DatabaseHelper.Instance.Connection.Table<Match>().Single();
             Assert.Equal((planned.Id, other.Id, MatchStatus.Planned), (saved.Id, saved.OpponentId, saved.MatchStatus));
             Assert.Equal("Saved|The match has been saved.", statuses.Single());
+            Assert.Single(Snackbar.Shown, text => text.Contains("The match has been saved."));
             token.Dispose();
+
+            // The close icon closes the list.
+            AppFixture.TapNavigation();
+            Assert.True(_app.Closed(matches));
         }
 
         [Fact]

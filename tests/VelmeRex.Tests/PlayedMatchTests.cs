@@ -95,6 +95,10 @@ namespace VelmeRex.Tests
             Assert.Contains("10' Goal for us: (penalty corner) Jan<br/>", body);
             Assert.Contains(string.Concat(Enumerable.Repeat("&nbsp;", 20)) + "Goal against:  30'<br/>", body);
             Assert.EndsWith("<b>Remarks</b><br/>\n12' Press higher<br/>", body.Replace("\r\n", "\n"));
+
+            // The back icon leaves the played match.
+            AppFixture.TapNavigation();
+            Assert.True(_app.Closed(played));
         }
 
         [Fact]

@@ -108,6 +108,21 @@ namespace VelmeRex.Tests
         }
 
         [Fact]
+        public void LeavingTheSettingsWhileTheTeamRowLoadsClosesThemQuietly()
+        {
+            OpenSettings(new Team { Name = "Hurricanes", NrOfPlayers = 11, DefaultHalfDurationInSeconds = 2100 });
+            var settings = ActivityHost.Top;
+            // The team row is tapped and the settings left (back to the list, back again) before its team has loaded.
+            AppFixture.OnMainThread(() =>
+            {
+                settings.FindViewById(VelmeRex.Android.Resource.Id.SettingsPerformanceLayout).PerformClick();
+                settings.OnBackPressed();
+                settings.OnBackPressed();
+            });
+            Assert.True(settings.IsDestroyed);
+        }
+
+        [Fact]
         public void FillingAsksFirstThenReplacesWhatWasThereAndEachCardNamesItsPlayer()
         {
             OpenSettings(new Team { Name = "Hurricanes", NrOfPlayers = 11, DefaultHalfDurationInSeconds = 2100 });

@@ -21,7 +21,7 @@ namespace VelmeRex.Android.Converters
                 case WeatherType.Rain:
                     return Resource.Drawable.heavyrain;
                 case WeatherType.BrokenClouds:
-                    return Resource.Drawable.heavyrain;
+                    return Resource.Drawable.cloudy;
                 case WeatherType.FewClouds:
                     return Resource.Drawable.partlycloudy;
                 case WeatherType.Clear:

@@ -50,8 +50,8 @@ namespace VelmeRex.Android.Views
             var buttonIcon = this.Resources.GetDrawable(Resource.Drawable.ic_clear);
             buttonIcon.SetColorFilter(Color.White, PorterDuff.Mode.SrcAtop);
             toolbar.NavigationIcon = buttonIcon;
-            // Any tap on the toolbar, not just the close icon, acts as Back.
-            toolbar.Click += delegate { 
+            // A tap on the close icon acts as Back.
+            toolbar.NavigationClick += delegate { 
                 OnBackPressed();
             };
 
@@ -72,10 +72,13 @@ namespace VelmeRex.Android.Views
         {
             base.OnStart();
 
-            // Subscribes in OnStart but unsubscribes only in OnDestroy, so a stop and restart
-            // subscribes again without releasing the earlier token.
-            this.MatchesViewModel.RegisterForMessages();
-            _matchActionToken = _messenger.SubscribeOnMainThread<MatchStatusMessage>(OnMatchAction);
+            // Subscribes once, on the first start: OnStart runs again after every stop, and
+            // OnDestroy releases the subscriptions.
+            if (_matchActionToken == null)
+            {
+                this.MatchesViewModel.RegisterForMessages();
+                _matchActionToken = _messenger.SubscribeOnMainThread<MatchStatusMessage>(OnMatchAction);
+            }
         }
 
         protected override void OnDestroy()

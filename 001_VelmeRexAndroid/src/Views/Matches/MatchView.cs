@@ -64,10 +64,12 @@ namespace VelmeRex.Android.Views.Matches
         {
             base.OnStart();
 
-            // Done in OnStart rather than OnCreate, so the handlers are added again on every
-            // start.
+            // Done in OnStart rather than OnCreate, so the handlers added on an earlier start are
+            // removed first.
             FindViewById<RadioButton>(Resource.Id.MatchView_HomeRadio).Text = MatchViewModel.HomeMatchText;
             FindViewById<RadioButton>(Resource.Id.MatchView_AwayRadio).Text = MatchViewModel.AwayMatchText;
+            FindViewById<RadioButton>(Resource.Id.MatchView_HomeRadio).CheckedChange -= HomeCheckChanged;
+            FindViewById<RadioButton>(Resource.Id.MatchView_AwayRadio).CheckedChange -= AwayCheckChanged;
             FindViewById<RadioButton>(Resource.Id.MatchView_HomeRadio).CheckedChange += HomeCheckChanged;
             FindViewById<RadioButton>(Resource.Id.MatchView_AwayRadio).CheckedChange += AwayCheckChanged;
 

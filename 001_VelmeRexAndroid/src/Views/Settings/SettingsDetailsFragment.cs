@@ -153,13 +153,16 @@ namespace VelmeRex.Android.Views.Settings
         #region Methods
 
         /// <summary>
-        /// async void: exceptions from LoadData are not returned to the caller, and View may be
-        /// gone by the time the await resumes.
+        /// async void: exceptions from LoadData are not returned to the caller; when View is gone
+        /// by the time the await resumes, nothing is shown.
         /// </summary>
         public async void LoadSection(int section)
         {
             SettingsDetailViewModel.SectionIndex = section;
             await SettingsDetailViewModel.LoadData();
+            // The screen may have been left while the data loaded.
+            if (View == null)
+                return;
 
             switch (section)
             {

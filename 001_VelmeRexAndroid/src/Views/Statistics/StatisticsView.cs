@@ -95,7 +95,7 @@ namespace VelmeRex.Android.Views.Statistics
             if (_widgets == null) return;
         }
 
-        private async void LoadWidgets()
+        private async Task LoadWidgets()
         {
             foreach (var widget in StatisticsViewModel.Widgets)
                 await ((IWidgetViewModel)widget).LoadData();
@@ -123,7 +123,7 @@ namespace VelmeRex.Android.Views.Statistics
                 try
                 {
                     //Reload widgets
-                    LoadWidgets();
+                    await LoadWidgets();
                 }
                 catch (Exception)
                 {

@@ -133,8 +133,9 @@ namespace VelmeRex.Android.Views.Team
         {
             base.OnDestroy();
 
-            _mvxMessenger.Unsubscribe<PlayerUpdatedMessage>(_playerImageToken);
-            _playerImageToken.Dispose();
+            // Nothing was subscribed if the view was never created.
+            _mvxMessenger?.Unsubscribe<PlayerUpdatedMessage>(_playerImageToken);
+            _playerImageToken?.Dispose();
         }
 
         private void HandlePhotoUpdated()

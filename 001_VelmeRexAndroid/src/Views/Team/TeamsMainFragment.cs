@@ -117,7 +117,7 @@ namespace VelmeRex.Android.Views.Team
 
             if (Session.Instance.IsTablet)
             {
-                TeamView teamView;
+                TeamView teamView = null;
                 if (!((TeamsMainViewModel)this.ViewModel).NoPlayers)
                 {
                     // First load on a tablet selects the first player so the detail pane is never
@@ -145,7 +145,7 @@ namespace VelmeRex.Android.Views.Team
                 {
                     // With no players the detail pane is hidden rather than left showing a stale
                     // player.
-                    TeamsView.TryGetTarget(out teamView);
+                    TeamsView?.TryGetTarget(out teamView);
 
                     if (teamView != null)
                     {
@@ -160,9 +160,9 @@ namespace VelmeRex.Android.Views.Team
 
         private void LoadPlayer(Player player)
         {
-            TeamView teamView;
-            // Does nothing if the host activity has already been collected.
-            TeamsView.TryGetTarget(out teamView);
+            TeamView teamView = null;
+            // Does nothing if the host activity has already been collected or has cleared the reference.
+            TeamsView?.TryGetTarget(out teamView);
             if (teamView != null)
             {
                 teamView.LoadPlayer(player);
@@ -179,8 +179,9 @@ namespace VelmeRex.Android.Views.Team
         {
             base.OnDestroy();
 
-            _mvxMessenger.Unsubscribe<PlayerUpdatedMessage>(_playerImageToken);
-            _playerImageToken.Dispose();
+            // Nothing was subscribed if the view was never created.
+            _mvxMessenger?.Unsubscribe<PlayerUpdatedMessage>(_playerImageToken);
+            _playerImageToken?.Dispose();
             _playerImageToken = null;
         }
     }

@@ -57,10 +57,11 @@ namespace VelmeRex.Android.Views.Fragments.Settings
 
             // Performance
             view.FindViewById<LinearLayout> (Resource.Id.SettingsPerformanceLayout).Click += (object sender, EventArgs args) => {
-                // Exactly one row keeps the shade: the tapped row gets it and the other two are
-                // cleared.
+                // Exactly one row keeps the shade: the tapped row gets it, and the list's shade and
+                // the other two rows are cleared.
                 if (Session.Instance.IsTablet)
                 {
+                    view.FindViewById<LinearLayout>(Resource.Id.SettingsLayout).Background = null;
                     Drawable d = new ColorDrawable (Resources.GetColor (Resource.Color.lightShade));
                     view.FindViewById<LinearLayout> (Resource.Id.SettingsPerformanceLayout).Background = d;
                     view.FindViewById<LinearLayout> (Resource.Id.SettingsAlertsLayout).Background = null;
@@ -75,6 +76,7 @@ namespace VelmeRex.Android.Views.Fragments.Settings
             view.FindViewById<LinearLayout> (Resource.Id.SettingsAlertsLayout).Click += (object sender, EventArgs args) => {
                 if (Session.Instance.IsTablet)
                 {
+                    view.FindViewById<LinearLayout>(Resource.Id.SettingsLayout).Background = null;
                     view.FindViewById<LinearLayout>(Resource.Id.SettingsPerformanceLayout).Background = null;
                     Drawable d = new ColorDrawable(Resources.GetColor(Resource.Color.lightShade));
                     view.FindViewById<LinearLayout>(Resource.Id.SettingsAlertsLayout).Background = d;
@@ -87,6 +89,7 @@ namespace VelmeRex.Android.Views.Fragments.Settings
             view.FindViewById<LinearLayout> (Resource.Id.SettingsUpgradeLayout).Click += (object sender, EventArgs args) => {
                 if (Session.Instance.IsTablet)
                 {
+                    view.FindViewById<LinearLayout>(Resource.Id.SettingsLayout).Background = null;
                     view.FindViewById<LinearLayout>(Resource.Id.SettingsPerformanceLayout).Background = null;
                     view.FindViewById<LinearLayout>(Resource.Id.SettingsAlertsLayout).Background = null;
                     Drawable d = new ColorDrawable(Resources.GetColor(Resource.Color.lightShade));

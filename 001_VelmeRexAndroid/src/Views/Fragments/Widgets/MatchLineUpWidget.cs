@@ -63,9 +63,10 @@ namespace VelmeRex.Android.Views.Fragments.Widgets
         }
 
         /// <summary>
-        /// Width of the substitutes bar in dp; doubled once in OnCreateView on tablets.
+        /// Width of the substitutes bar in dp; doubled in OnCreateView on tablets.
         /// </summary>
-        private int _leftBarWidth = 80;
+        private const int LeftBarWidthDp = 80;
+        private int _leftBarWidth = LeftBarWidthDp;
 
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -73,11 +74,10 @@ namespace VelmeRex.Android.Views.Fragments.Widgets
             base.OnCreateView(inflater, container, savedInstanceState);
             var view = this.BindingInflate(VelmeRex.Android.Resource.Layout.fragment_match_lineup_splash, null);
 
-            // This doubles the field itself, so if OnCreateView ran again on the same instance the
-            // width would double a second time.
+            // Doubled from the phone width, so a view created again on the same instance keeps it.
             if (Session.Instance.IsTablet)
             {
-                _leftBarWidth = _leftBarWidth*2;
+                _leftBarWidth = LeftBarWidthDp*2;
             }
 
             var leftBarBackground = view.FindViewById<LinearLayout>(VelmeRex.Android.Resource.Id.leftBarBackground);
@@ -196,8 +196,10 @@ namespace VelmeRex.Android.Views.Fragments.Widgets
         async void OnFormationChanged (MatchFormationChangesMessage message)
         {
             // This waits 500ms before redrawing; the delay is applied on every formation change
-            // message.
+            // message. A view destroyed meanwhile is not redrawn.
             await Task.Delay(500);
+            if (View == null)
+                return;
             ClearPlayerIcons();
             RenderLineUp();
         }

@@ -66,6 +66,10 @@ namespace VelmeRex.Android.Views.Matches.PlayMatch
             matchLineUpWidget.LoadData(pitchHeight, displayMetrics.WidthPixels);
 
             var fragTransaction = SupportFragmentManager.BeginTransaction();
+            // A line-up restored after recreation has no view model; the new one takes its place.
+            if (SupportFragmentManager.Fragments != null)
+                foreach (var restored in SupportFragmentManager.Fragments)
+                    fragTransaction.Remove(restored);
             fragTransaction.Add(Resource.Id.prepContainer, matchLineUpWidget, "prepFrag");
             fragTransaction.Commit();
         }

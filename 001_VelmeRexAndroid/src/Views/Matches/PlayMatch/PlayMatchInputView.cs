@@ -352,8 +352,8 @@ namespace VelmeRex.Android.Views.Matches.PlayMatch
 
         private void StartBlinkingAnimation()
         {
-            // The animation is created and attached to the view only once. Later calls restart the
-            // same instance.
+            // The animation is created only once. Later calls attach the same instance again, as
+            // a cancelled animation is cleared from the view.
             if (_animation == null)
             {
                 var timeView = (TextView)FindViewById(Resource.Id.timeBox);
@@ -364,7 +364,7 @@ namespace VelmeRex.Android.Views.Matches.PlayMatch
             }
             else
             {
-                _animation.Start();
+                FindViewById(Resource.Id.timeBox).StartAnimation(_animation);
             }
         }
 
@@ -373,7 +373,7 @@ namespace VelmeRex.Android.Views.Matches.PlayMatch
             if (_animation != null)
             {
                 // Reset followed by Cancel stops the blink, and the instance is kept so
-                // StartBlinkingAnimation can restart it.
+                // StartBlinkingAnimation can attach it again.
                 _animation.Reset();
                 _animation.Cancel();
             }
@@ -535,12 +535,17 @@ namespace VelmeRex.Android.Views.Matches.PlayMatch
                     // Undoes the left slide from a successful goal, so the next open starts on the
                     // goal half.
                     FindViewById<LinearLayout>(Resource.Id.rootGoalView).TranslationX = 0;
-                    _isAnimating = false;
                 };
 
                 moverTop2.AnimationEnd += (sender, args) =>
                 {
                     moverTop.Start();
+                };
+
+                // The busy flag clears when the list, the last in the chain, is back.
+                moverTop.AnimationEnd += (sender, args) =>
+                {
+                    _isAnimating = false;
                 };
 
                 moverLeft.Start();

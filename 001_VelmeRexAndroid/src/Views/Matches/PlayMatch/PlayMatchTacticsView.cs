@@ -76,10 +76,10 @@ namespace VelmeRex.Android.Views.Matches.PlayMatch
         /// </summary>
         public void HandleConfigurationChanged()
         {
-            MatchLineUpWidget matchLineUpWidget;
-            // If OnCreate has not finished its awaited load, the reference is still unset and this
-            // call would throw.
-            this.MatchLineUpWidget.TryGetTarget(out matchLineUpWidget);
+            MatchLineUpWidget matchLineUpWidget = null;
+            // If OnCreate has not finished its awaited load, the reference is still unset and
+            // there is nothing to lay out yet.
+            this.MatchLineUpWidget?.TryGetTarget(out matchLineUpWidget);
 
             if (matchLineUpWidget != null)
             {

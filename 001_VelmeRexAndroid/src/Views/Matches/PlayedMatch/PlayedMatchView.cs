@@ -42,7 +42,7 @@ namespace VelmeRex.Android.Views.Matches.PlayedMatch
 
             //Set toolbar back button click event - use back pressed as single activity approach uses 'child viewmodels' and will
             //display prior screen
-            toolbar.Click += (sender, args) => { OnBackPressed(); };
+            toolbar.NavigationClick += (sender, args) => { OnBackPressed(); };
 
             AddTab("child1", PlayedMatchViewModel.PlayedMatchSummaryViewModel.Title, PlayedMatchViewModel.PlayedMatchSummaryViewModel, 0);
             AddTab("child2", PlayedMatchViewModel.PlayedMatchEventsViewModel.Title, PlayedMatchViewModel.PlayedMatchEventsViewModel, 1);
