@@ -61,7 +61,7 @@ namespace VelmeRex.Core
 		private void TrackView()
 		{
 			
-			Cirrious.CrossCore.Mvx.Resolve<INativeResolverService>().TrackView("Feedback");
+			Cirrious.CrossCore.Mvx.Resolve<INativeResolverService>().TrackView("TopScorers");
 		}
 
 
@@ -78,9 +78,9 @@ namespace VelmeRex.Core
 						// -1 is passed as the amount, where the home-screen card passes 3 or 5.
 						var list = statistics.GetTopScorers(null, -1, true);
 						var playerService = Mvx.Resolve<IPlayerService>();
-						// The list is filled after it is assigned, so the one change notification
-						// announces an empty list.
-						TopScorers = new List<TopScorer>();
+						// The list is filled first and then assigned, so the one change notification
+						// announces the whole list.
+						var topScorers = new List<TopScorer>();
 						foreach (var match in list)
 						{
 							if (match.Label != null)
@@ -90,7 +90,7 @@ namespace VelmeRex.Core
 								var player = playerService.GetPlayer(System.Convert.ToInt32(match.Label));
 								if (player != null)
 								{
-									TopScorers.Add(new TopScorer {
+									topScorers.Add(new TopScorer {
 										Id = player.Id, 
 										Count = match.Count + "  " + stats,
 										Name = player.Name
@@ -98,6 +98,7 @@ namespace VelmeRex.Core
 								}
 							}
 						}
+						TopScorers = topScorers;
 				}
 				);
 		}

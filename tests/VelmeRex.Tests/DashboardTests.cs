@@ -100,6 +100,8 @@ namespace VelmeRex.Tests
             Event(match, MatchEventType.GoalAgainst, 30, Unknown);
             Event(match, MatchEventType.GoalAgainst, 40, Unknown);
             Event(match, MatchEventType.MatchEnded, 70);
+            // A match played later but deleted is not the previous match.
+            Event(Match(Opponent("Rood Wit", "H1"), true, MatchType.Competition, MatchStatus.Finished, DateTime.Now.AddDays(-1), deleted: true), MatchEventType.MatchEnded, 70);
 
             var previousMatch = (PreviousMatchWidgetViewModel)StartDashboard().Widgets[1];
             Assert.Equal(match.Id, previousMatch.PreviousMatch.Id);

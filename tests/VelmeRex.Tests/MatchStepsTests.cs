@@ -230,6 +230,21 @@ namespace VelmeRex.Tests
         }
 
         [Fact]
+        public void AfterTheTeamSizeIsReducedTheSavedLineUpGivesWayToTheSmallerFormation()
+        {
+            var action = OpenMatch(Seed(playerListCompleted: true));
+            Prepare(action);
+            AppFixture.Tap(Droid.Resource.Id.doneButton);   // the line-up of eleven is saved
+            var team = DatabaseHelper.Instance.Connection.Table<Team>().Single();
+            team.NrOfPlayers = 9;
+            DatabaseHelper.Instance.Connection.Update(team);
+
+            var lineUp = Prepare(action).MatchLineUpWidgetViewModel;
+            Assert.Equal(9, lineUp.LinedUp.Count);
+            Assert.Equal(4, lineUp.Substitutes.Count);
+        }
+
+        [Fact]
         public void LeavingThePreparationRightAfterAFormationChangeClosesItQuietly()
         {
             var preparation = Prepare(OpenMatch(Seed(playerListCompleted: true)));

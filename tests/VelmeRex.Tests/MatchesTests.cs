@@ -72,7 +72,7 @@ namespace VelmeRex.Tests
             AppFixture.OnMainThread(() => ActivityHost.Top.OnBackPressed());
             var friendly = Browse(main, MatchType.Friendly);
             Assert.True(friendly.MatchesOldViewModel.NoMatches);
-            Assert.Equal("No matches yet.", friendly.MatchesOldViewModel.NoMatchesText);
+            Assert.Equal("No matches have been played yet.", friendly.MatchesOldViewModel.NoMatchesText);
         }
 
         [Fact]

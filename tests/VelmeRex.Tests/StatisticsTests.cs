@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Android.App;
+using Android.Content;
 using Android.Widget;
 using Cirrious.CrossCore;
 using OxyPlot.Axes;
@@ -158,8 +159,17 @@ namespace VelmeRex.Tests
             var widget = (TopScorersWidgetViewModel)main.DashboardViewModel.Widgets[3];
             Assert.Equal(new[] { "Dex 4  goals", "Cas 3  goals" }, widget.TopScorers.Select(t => t.Name + " " + t.Count));
             Assert.Equal(2, widget.Nr);
-            // The tile's button is bound to the command.
+            // The tile's button is bound to the command. The list binding reads the scorers when they are announced.
+            var announced = new List<int>();
+            void Watch(Activity screen, Intent intent)
+            {
+                if (((Cirrious.MvvmCross.Views.IMvxView)screen).ViewModel is TopScorersViewModel scorers)
+                    scorers.PropertyChanged += (sender, e) => { if (e.PropertyName == "TopScorers") announced.Add(scorers.TopScorers.Count); };
+            }
+            ActivityHost.Created += Watch;
             AppFixture.OnMainThread(() => widget.ShowAllCommand.Execute(null));
+            ActivityHost.Created -= Watch;
+            Assert.Equal(new[] { 4 }, announced);
             var all = _app.Last<TopScorersViewModel>();
             Assert.Equal(("Top scorers", "Done"), (all.Title, all.DoneText));
             Assert.Equal(new[] { "Dex 4  goals", "Cas 3  goals", "Bo 2  goals", "Ann 1  goals" }, all.TopScorers.Select(t => t.Name + " " + t.Count));

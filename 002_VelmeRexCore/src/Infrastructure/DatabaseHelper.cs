@@ -197,6 +197,7 @@ namespace VelmeRex.Core.Infrastructure
       }
       catch (Exception x)
       {
+        oldConnection.Close();
         Mvx.Resolve<INativeResolverService>().TrackEvent("UpgradeFailed", string.Empty);
         Insights.Report(x, Xamarin.Insights.Severity.Error);
       }

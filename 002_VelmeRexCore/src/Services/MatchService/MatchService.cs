@@ -140,9 +140,11 @@ namespace VelmeRex.Core.Services.MatchService
 		{
 			Match retMatch = null;
 			// Event type 15 is compared as a bare number; the previous match is the one owning the
-			// last such event in table order, not by schedule.
+			// last such event in table order, not by schedule, among the matches not deleted.
+			var deletedMatchIds = DatabaseHelper.Instance.Connection.Table<Match> ()
+				.Where(x => x.IsDeleted == true).ToList().Select(x => x.Id).ToList();
 			var matchEvents = DatabaseHelper.Instance.Connection.Table<MatchEvent> ()
-				.Where(x => (int)x.Type == 15);
+				.Where(x => (int)x.Type == 15 && !deletedMatchIds.Contains(x.MatchId));
 			if (matchEvents.Any()) 
 			{
 				// GetMatch returns null when the opponent is missing; the assignment below then

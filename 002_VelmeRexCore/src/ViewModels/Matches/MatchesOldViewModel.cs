@@ -155,9 +155,6 @@ namespace VelmeRex.Core.ViewModels.Matches
             ConfirmDeleteText = _textService.GetLocalizedText("ConfirmDeletePlayedMatch");
             MatchDeletedText = _textService.GetLocalizedText("MatchDelete");
             DeleteText = _textService.GetLocalizedText("Delete");
-            // NoMatchesText was already set above; this second assignment wins, so the empty-list
-            // message is "NoMatchesAvailable", not "NoMatchesPlayed".
-            NoMatchesText = _textService.GetLocalizedText("NoMatchesAvailable");
         }
 
         /// <summary>

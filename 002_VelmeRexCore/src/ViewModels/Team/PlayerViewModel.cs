@@ -392,8 +392,9 @@ namespace VelmeRex.Core.ViewModels.Team
             actionSheetConfig.Options.Add(new ActionSheetOption(TakePhotoText, TakePicture));
             actionSheetConfig.Options.Add(new ActionSheetOption(SelectPhotoText, SelectPicture));
 
-            // Delete is offered only when a photo file existed at load time. HasPlayerPhoto is not
-            // refreshed after a photo is taken, chosen or deleted.
+            // Delete is offered only when the player has a photo file. The player screen refreshes
+            // HasPlayerPhoto on the PlayerUpdatedMessage sent after a photo is taken, chosen or
+            // deleted.
             if (HasPlayerPhoto)
             {
                 actionSheetConfig.Options.Add(new ActionSheetOption(DeletePhotoText, DeletePhoto));
@@ -408,10 +409,12 @@ namespace VelmeRex.Core.ViewModels.Team
             // The arguments are the maximum pixel dimension and the JPEG quality percentage. The
             // picture chooser returns null when the user cancels, which is why the null check
             // follows.
-            var bitmapStream = await _mvxPictureChooserTask.TakePicture(1000, 70);
-            if (bitmapStream != null)
+            using (var bitmapStream = await _mvxPictureChooserTask.TakePicture(1000, 70))
             {
-                SaveStream(bitmapStream);
+                if (bitmapStream != null)
+                {
+                    SaveStream(bitmapStream);
+                }
             }
         }
 

@@ -319,7 +319,7 @@ namespace VelmeRex.Core.Services.Statistics.Data
             query += "from MatchEvent "
                 + "left join Match on Match.id = MatchEvent.matchId "
                 + "left join Player on Player.id = MatchEvent.secondaryEventId "
-                + "where MatchEvent.Type = 8 or MatchEvent.Type = 10  or MatchEvent.Type = 12 "
+                + "where (MatchEvent.Type = 8 or MatchEvent.Type = 10  or MatchEvent.Type = 12) "
                 + "and Match.IsDeleted = 0 ";
 
             if (matchType.HasValue)

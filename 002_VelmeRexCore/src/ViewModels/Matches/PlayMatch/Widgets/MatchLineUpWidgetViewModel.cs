@@ -291,9 +291,10 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch.Widgets
             }
 
             var matchLinedUpPlayers = _matchPlayService.GetLinedUpPlayers(Match);
-            // Reuses a saved line-up only when it has at least NrOfPlayers entries. A shorter or
-            // empty saved list falls through and the line-up is rebuilt from the formation.
-            if (matchLinedUpPlayers.Count >= Team.NrOfPlayers)
+            // Reuses a saved line-up only when it has exactly NrOfPlayers entries. A shorter, longer
+            // (the team size was reduced) or empty saved list falls through and the line-up is
+            // rebuilt from the formation.
+            if (matchLinedUpPlayers.Count == Team.NrOfPlayers)
             {
                 var linedUpIds = new List<int>();
                 foreach (var player in matchLinedUpPlayers)
