@@ -95,19 +95,24 @@ namespace VelmeRex.Tests
             ActivityHost.RunUntilIdle();
         }
 
+        /// <summary>The views of a type that the top screen's toolbar holds.</summary>
+        private static IEnumerable<T> ToolbarViews<T>()
+        {
+            var toolbar = ActivityHost.Top.FindViewById<Toolbar>(VelmeRex.Android.Resource.Id.toolbar);
+            return Enumerable.Range(0, toolbar.ChildCount).Select(toolbar.GetChildAt).OfType<T>();
+        }
+
         /// <summary>A tap on the first item that the top screen's menu put on its toolbar, then the main thread runs until idle.</summary>
         public static void TapToolbarItem()
         {
-            var toolbar = ActivityHost.Top.FindViewById<Toolbar>(VelmeRex.Android.Resource.Id.toolbar);
-            Assert.True(Enumerable.Range(0, toolbar.ChildCount).Select(toolbar.GetChildAt).OfType<ActionMenuItemView>().First().PerformClick());
+            Assert.True(ToolbarViews<ActionMenuItemView>().First().PerformClick());
             ActivityHost.RunUntilIdle();
         }
 
         /// <summary>A tap on the navigation button (back or close icon) of the top screen's toolbar, then the main thread runs until idle.</summary>
         public static void TapNavigation()
         {
-            var toolbar = ActivityHost.Top.FindViewById<Toolbar>(VelmeRex.Android.Resource.Id.toolbar);
-            Assert.True(Enumerable.Range(0, toolbar.ChildCount).Select(toolbar.GetChildAt).OfType<global::Android.Widget.ImageButton>().Single().PerformClick());
+            Assert.True(ToolbarViews<global::Android.Widget.ImageButton>().Single().PerformClick());
             ActivityHost.RunUntilIdle();
         }
 

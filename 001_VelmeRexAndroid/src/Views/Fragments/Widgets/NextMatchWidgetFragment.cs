@@ -79,11 +79,11 @@ namespace VelmeRex.Android.Views.Fragments.Widgets
         private async void FadeIn()
 		{
             await Task.Delay(1000);
-            var animation = new AlphaAnimation(0.00f, 1.00f);
-            animation.Duration = 1000;
             // View is read after the delay; a view destroyed meanwhile is not faded in.
             if (View == null)
                 return;
+            var animation = new AlphaAnimation(0.00f, 1.00f);
+            animation.Duration = 1000;
             View.FindViewById<LinearLayout>(Resource.Id.NextMatchWidget_MainLayout).StartAnimation(animation);
             View.FindViewById<LinearLayout>(Resource.Id.NextMatchWidget_MainLayout).Visibility = ViewStates.Visible;
             // Set only after the animation starts, so a second OnStart inside the delay starts
