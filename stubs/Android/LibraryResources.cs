@@ -1,5 +1,5 @@
 // Stand-in for the Resource classes of the Android libraries that the app's
-// Resource.UpdateIdValues (001_VelmeRexAndroid/src/Resource.Designer.cs) writes into: Acr.UserDialogs,
+// Resource.UpdateIdValues (VelmeRex.Android/src/Resource.Designer.cs) writes into: Acr.UserDialogs,
 // AndroidHUD, com.refractored.fab, SQLite.Net.Platform.XamarinAndroid and Splat. They hold only
 // the fields UpdateIdValues assigns, which a library reads to find its resources in the app's
 // package.

@@ -11,13 +11,13 @@ using Xunit;
 namespace VelmeRex.Tests
 {
     /// <summary>
-    /// The Android resources (001_VelmeRexAndroid/Resources and Properties/AndroidManifest.xml) as
-    /// Debian's aapt builds them, against what the code of 001_VelmeRexAndroid/src names.
+    /// The Android resources (VelmeRex.Android/Resources and Properties/AndroidManifest.xml) as
+    /// Debian's aapt builds them, against what the code of VelmeRex.Android/src names.
     /// </summary>
     [Collection("App")]
     public class AndroidResourcesTests
     {
-        private static readonly string Project = Path.Combine(Root(), "001_VelmeRexAndroid");
+        private static readonly string Project = Path.Combine(Root(), "VelmeRex.Android");
         private static readonly Lazy<Dictionary<string, HashSet<string>>> R = new(MakeR);
         private static readonly XNamespace AndroidNs = "http://schemas.android.com/apk/res/android";
 
