@@ -43,7 +43,7 @@ namespace VelmeRex.Android.Views.Fragments.Widgets
         Vibrator _vibrator;
         IList<LinearLayout> _playerIcons;
         IList<LinearLayout> _substituteIcons;
-        IList<LinearLayout> _seperators;
+        IList<LinearLayout> _separators;
         private int _goalieTop;
         private int _firstLineTop;
         private int _secondLineTop;
@@ -295,11 +295,11 @@ namespace VelmeRex.Android.Views.Fragments.Widgets
                 // 10dp is taken off the pitch width and the rest is split evenly. With 3 players
                 // on a 900px pitch at 3x density, (900 - 30) / 3 = 290px per slot.
                 var playerWidth = _pitchWidth - (int)(TypedValue.ApplyDimension(ComplexUnitType.Dip, 10, Resources.DisplayMetrics));
-                var incrementWith = playerWidth / players;
+                var incrementWidth = playerWidth / players;
                 for (idx = 0; idx < players; idx++)
                 {
                     var ll =
-                        LineUp.SubViews.GetPlayerView(Activity, this, MatchLineUpWidgetViewModel.LinedUp[playerIndex], incrementWith, _iconHeight, _iconWidth, lineTop, idx, _pitchMarginLeft);
+                        LineUp.SubViews.GetPlayerView(Activity, this, MatchLineUpWidgetViewModel.LinedUp[playerIndex], incrementWidth, _iconHeight, _iconWidth, lineTop, idx, _pitchMarginLeft);
                     ll.Tag = "l" + playerIndex;
 
                     containerView.AddView(ll);
@@ -326,24 +326,24 @@ namespace VelmeRex.Android.Views.Fragments.Widgets
             var topMargin = CustomAndroidUtils.PxFromDp(Activity, 70);
 
             var i = 0;
-            _seperators = new List<LinearLayout>();
+            _separators = new List<LinearLayout>();
             _substituteIcons = new List<LinearLayout>();
             SubPositions = new List<PlayerIconPosition>();
 
             foreach (var substitute in MatchLineUpWidgetViewModel.Substitutes)
             {
-                var seperator = new LinearLayout(Activity);
+                var separator = new LinearLayout(Activity);
 
-                seperator.SetBackgroundResource(Resource.Color.match_prep_separator);
+                separator.SetBackgroundResource(Resource.Color.match_prep_separator);
                 var lp = new FrameLayout.LayoutParams(CustomAndroidUtils.PxFromDp(Activity, _leftBarWidth), CustomAndroidUtils.PxFromDp(Activity, 1));
                 lp.SetMargins(_viewWidth - lp.Width, topMargin, 0, 0);
-                seperator.LayoutParameters = lp;
-                _seperators.Add(seperator);
+                separator.LayoutParameters = lp;
+                _separators.Add(separator);
 
                 var ll = LineUp.SubViews.GetSubstituteView(this, Activity, _viewWidth, topMargin, i, substitute, _leftBarWidth);
 
 
-                containerView.AddView(seperator);
+                containerView.AddView(separator);
                 containerView.AddView(ll);
                 _substituteIcons.Add(ll);
 
@@ -450,13 +450,13 @@ namespace VelmeRex.Android.Views.Fragments.Widgets
                 _substituteIcons = null;
             }
             
-            if(_seperators != null)
+            if(_separators != null)
             {
-                foreach (var ll in _seperators)
+                foreach (var ll in _separators)
                 {
                     v.RemoveView(ll);
                 }
-                _seperators = null;
+                _separators = null;
             }
             // A garbage collection is forced after removing the views, which may cause a pause on
             // every redraw.
@@ -537,25 +537,25 @@ namespace VelmeRex.Android.Views.Fragments.Widgets
 
         private void AnimatePlayers(bool isSub, bool reverse, int playerA, int playerB)
         {
-            var playerAScalUp = AnimationUtils.LoadAnimation(global::Android.App.Application.Context, Resource.Animation.grow_fade);
-            var playerBScalUp = AnimationUtils.LoadAnimation(global::Android.App.Application.Context, Resource.Animation.grow_fade);
+            var playerAScaleUp = AnimationUtils.LoadAnimation(global::Android.App.Application.Context, Resource.Animation.grow_fade);
+            var playerBScaleUp = AnimationUtils.LoadAnimation(global::Android.App.Application.Context, Resource.Animation.grow_fade);
 
             if (!isSub)
             {
-                _playerIcons[playerA].StartAnimation(playerAScalUp);
+                _playerIcons[playerA].StartAnimation(playerAScaleUp);
             }
             else
             {
-                _substituteIcons[playerA].StartAnimation(playerAScalUp);
+                _substituteIcons[playerA].StartAnimation(playerAScaleUp);
             }
 
             if (!reverse)
             {
-                _playerIcons[playerB].StartAnimation(playerBScalUp);
+                _playerIcons[playerB].StartAnimation(playerBScaleUp);
             }
             else
             {
-                _substituteIcons[playerB].StartAnimation(playerBScalUp);
+                _substituteIcons[playerB].StartAnimation(playerBScaleUp);
             }
             
         }

@@ -186,8 +186,8 @@ namespace VelmeRex.Android.Views.Matches.Opponents
             var command = new MvxCommand(() => 
             {
                 // The messenger is looked up when the command runs, not when the row is bound.
-                IMvxMessenger _messenger = Mvx.Resolve<IMvxMessenger>();
-                _messenger.Publish(new OpponentClickedMessage(opponent));
+                IMvxMessenger messenger = Mvx.Resolve<IMvxMessenger>();
+                messenger.Publish(new OpponentClickedMessage(opponent));
             });
 
             return command;
@@ -204,8 +204,8 @@ namespace VelmeRex.Android.Views.Matches.Opponents
         {
             var command = new MvxCommand(() =>
             {
-                IMvxMessenger _messenger = Mvx.Resolve<IMvxMessenger>();
-                _messenger.Publish(new OpponentEditClickedMessage(opponent));
+                IMvxMessenger messenger = Mvx.Resolve<IMvxMessenger>();
+                messenger.Publish(new OpponentEditClickedMessage(opponent));
             });
 
             return command;
@@ -222,8 +222,8 @@ namespace VelmeRex.Android.Views.Matches.Opponents
         {
             var command = new MvxCommand(() =>
             {
-                IMvxMessenger _messenger = Mvx.Resolve<IMvxMessenger>();
-                _messenger.Publish(new OpponentLongClickedMessage(opponent));
+                IMvxMessenger messenger = Mvx.Resolve<IMvxMessenger>();
+                messenger.Publish(new OpponentLongClickedMessage(opponent));
             });
 
             return command;

@@ -11,10 +11,9 @@ namespace VelmeRex.Android.Views.Matches.PlayMatch
     public class MatchSelectFormationView : MvxActionBarActivity
     {
         /// <summary>
-        /// The property is named after the status screen but returns this screen's
-        /// MatchSelectFormationViewModel; it is null if the bound view model is of another type.
+        /// Returns null if the bound view model is not a MatchSelectFormationViewModel.
         /// </summary>
-        protected MatchSelectFormationViewModel MatchPlayerStatusViewModel
+        protected MatchSelectFormationViewModel MatchSelectFormationViewModel
         {
             get { return ViewModel as MatchSelectFormationViewModel; }
         }

@@ -67,7 +67,7 @@ namespace VelmeRex.Android.Views.Matches.PlayMatch
             _messenger = Mvx.Resolve<IMvxMessenger>();
             // Back presses inside child tab activities arrive through this message; the
             // subscription is released in OnDestroy.
-            _backToken = _messenger.SubscribeOnMainThread<AndroidBackClickedMessage>(HandlebackPressed);
+            _backToken = _messenger.SubscribeOnMainThread<AndroidBackClickedMessage>(HandleBackPressed);
 
             // The tags "child1" and "child2" are looked up again in OnConfigurationChanged, so
             // they must stay in step.
@@ -103,12 +103,12 @@ namespace VelmeRex.Android.Views.Matches.PlayMatch
         /// Leaving while the timer runs needs the view model's confirmation and is tracked as a
         /// cancelled match; otherwise back closes at once.
         /// </summary>
-        public async void HandlebackPressed(AndroidBackClickedMessage message)
+        public async void HandleBackPressed(AndroidBackClickedMessage message)
         {
             if (this.PlayMatchViewModel.PlayMatchInputViewModel.TimerIsRunning)
             {
-                var maybedo = await this.PlayMatchViewModel.HandleBackPressed();
-                if (maybedo)
+                var mayLeave = await this.PlayMatchViewModel.HandleBackPressed();
+                if (mayLeave)
                 {
                     Mvx.Resolve<INativeResolverService>().TrackEvent("CancelMatch", String.Empty);
                     OnBackPressed();
@@ -145,8 +145,8 @@ namespace VelmeRex.Android.Views.Matches.PlayMatch
         /// </summary>
         public async void OnClick(View v)
         {
-            var maybLeave = await this.PlayMatchViewModel.HandleBackPressed();
-            if (maybLeave)
+            var mayLeave = await this.PlayMatchViewModel.HandleBackPressed();
+            if (mayLeave)
             {
                 OnBackPressed();
             }
