@@ -17,9 +17,7 @@ namespace VelmeRex.Android.Views.Matches
         {
             base.OnCreateView(inflater, container, savedInstanceState);
 
-            var view = this.BindingInflate(Resource.Layout.MatchFragment, null);
-
-            return view;
+            return this.BindingInflate(Resource.Layout.MatchFragment, null);
         }
     }
 }

@@ -100,7 +100,7 @@ namespace VelmeRex.Android.Views.Fragments.Settings
 
             // Determine size of listing
             DisplayMetrics metrics = new DisplayMetrics();
-            (Activity).WindowManager.DefaultDisplay.GetMetrics (metrics);
+            Activity.WindowManager.DefaultDisplay.GetMetrics (metrics);
             // On phones the parent layout is twice the screen width, so each pane takes one screen
             // width, e.g. 1080 px of a 2160 px row.
             var screenWidth = metrics.WidthPixels;

@@ -183,14 +183,12 @@ namespace VelmeRex.Android.Views.Matches.Opponents
 
         protected override ICommand Convert (Opponent opponent, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            var command = new MvxCommand(() => 
+            return new MvxCommand(() => 
             {
                 // The messenger is looked up when the command runs, not when the row is bound.
                 IMvxMessenger messenger = Mvx.Resolve<IMvxMessenger>();
                 messenger.Publish(new OpponentClickedMessage(opponent));
             });
-
-            return command;
         }
     }
 
@@ -202,13 +200,11 @@ namespace VelmeRex.Android.Views.Matches.Opponents
 
         protected override ICommand Convert(Opponent opponent, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            var command = new MvxCommand(() =>
+            return new MvxCommand(() =>
             {
                 IMvxMessenger messenger = Mvx.Resolve<IMvxMessenger>();
                 messenger.Publish(new OpponentEditClickedMessage(opponent));
             });
-
-            return command;
         }
     }
 
@@ -220,13 +216,11 @@ namespace VelmeRex.Android.Views.Matches.Opponents
 
         protected override ICommand Convert(Opponent opponent, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            var command = new MvxCommand(() =>
+            return new MvxCommand(() =>
             {
                 IMvxMessenger messenger = Mvx.Resolve<IMvxMessenger>();
                 messenger.Publish(new OpponentLongClickedMessage(opponent));
             });
-
-            return command;
         }
     }
 

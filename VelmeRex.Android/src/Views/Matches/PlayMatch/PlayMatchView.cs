@@ -94,7 +94,6 @@ namespace VelmeRex.Android.Views.Matches.PlayMatch
                 ly.SetPadding(0, 0, 0, 0);
 
                 TextView txtView = (TextView)ly.GetChildAt(1);
-                LinearLayout.LayoutParams textLayoutParams = (LinearLayout.LayoutParams)txtView.LayoutParameters;
                 txtView.SetTextSize(ComplexUnitType.Sp, 10f);
             }
         }

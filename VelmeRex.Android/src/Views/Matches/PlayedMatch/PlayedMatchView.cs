@@ -64,10 +64,10 @@ namespace VelmeRex.Android.Views.Matches.PlayedMatch
             //Stylise the tabs for mobile
             if (!Session.Instance.IsTablet)
             {
-                var tabView = (LinearLayout)((ViewGroup)TabHost.TabWidget).GetChildAt(index);
+                var tabView = (LinearLayout)TabHost.TabWidget.GetChildAt(index);
                 tabView.SetPadding(0, 0, 0, 0);
 
-                var tabTextView = (TextView)((ViewGroup)tabView).GetChildAt(1);
+                var tabTextView = (TextView)tabView.GetChildAt(1);
                 tabTextView.SetTextSize(global::Android.Util.ComplexUnitType.Dip, 10);
             }
         }
