@@ -14,7 +14,7 @@ namespace VelmeRex.Android
 
         static GoogleAnalytics GAInstance;
 		static Tracker GATracker;
-		static GAService thisRef;
+		static GAService instance;
 
 		private GAService()
 		{
@@ -25,11 +25,11 @@ namespace VelmeRex.Android
 	    /// </summary>
 	    public static GAService GetGASInstance()
 		{
-			if (thisRef == null)
+			if (instance == null)
 			{
-				thisRef = new GAService();
+				instance = new GAService();
 			}
-			return thisRef;
+			return instance;
 		}
 
 		//this initialises Google Analytics app-wide

@@ -22,14 +22,13 @@ namespace VelmeRex.Android.Converters
 
 			if (store.Exists(playerFilePath))
 			{
-				var player = new BitmapFactory.Options
+				var options = new BitmapFactory.Options
 				{
 					InSampleSize = 4,
 					InPreferQualityOverSpeed = false
 				};
 
-				var bitmapPlayer = BitmapFactory.DecodeFile(store.NativePath(playerFilePath), player);
-                return bitmapPlayer;
+				return BitmapFactory.DecodeFile(store.NativePath(playerFilePath), options);
             }
             // The default picture is decoded at full size, without the sampling options.
             return BitmapFactory.DecodeResource(Application.Context.Resources, Resource.Drawable.jugador_default);

@@ -39,18 +39,18 @@ namespace VelmeRex.Android.Services
         /// </summary>
         public Language GetLanguage()
         {
-            var langauge = Language.English;
+            var language = Language.English;
             switch (Locale.Default.ISO3Language.ToLower())
             {
                 case "nld":
-                    langauge = Language.Dutch;
+                    language = Language.Dutch;
                     break;
                 default:
                     break;
             }
 
 
-            return langauge;
+            return language;
 
         }
         /// <summary>
@@ -61,8 +61,7 @@ namespace VelmeRex.Android.Services
         {
             string dbName = "databasev2.db";
             var folderPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
-            var path = System.IO.Path.Combine(folderPath, dbName);
-            return path;
+            return System.IO.Path.Combine(folderPath, dbName);
         }
 
         public string GetAppName()
@@ -102,7 +101,7 @@ namespace VelmeRex.Android.Services
 
             // Below API 21 a plain Toast is shown instead. The title and colour are dropped, only
             // the message appears, and any failure is swallowed.
-            if ((int)Build.VERSION.SdkInt < 21)
+            if (Build.VERSION.SdkInt < BuildVersionCodes.Lollipop)
             {
                 try
                 {

@@ -19,9 +19,9 @@ namespace VelmeRex.Android.Utils
             {
 
             var viewModelType = request.ViewModelType;
-            var type = viewModelType.GetCustomAttributes(typeof(RequestedPresentation), true).FirstOrDefault() as RequestedPresentation;
+            var presentation = viewModelType.GetCustomAttributes(typeof(RequestedPresentation), true).FirstOrDefault() as RequestedPresentation;
 
-            if (type == null)
+            if (presentation == null)
                 throw new ArgumentNullException();
 
 
@@ -29,7 +29,7 @@ namespace VelmeRex.Android.Utils
             var intent = CreateIntentForRequest(request);
             // ClearHistory starts the view in a new task and clears the old one, so Back cannot
             // return to earlier screens.
-            if (type.ClearHistory)
+            if (presentation.ClearHistory)
             {
                 intent.SetFlags(global::Android.Content.ActivityFlags.NewTask | global::Android.Content.ActivityFlags.ClearTask);
             }

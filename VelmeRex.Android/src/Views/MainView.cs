@@ -36,7 +36,7 @@ namespace VelmeRex.Android.Views
             // Dialogs are initialised here, so they are ready before any child screen shows one.
             UserDialogs.Init(this.Application);
             // Must run before the orientation lock and before AddTab, both of which read the flag.
-            Session.Instance.IsTablet = IsTabet();
+            Session.Instance.IsTablet = IsTablet();
 
             if (!Session.Instance.IsTablet)
             {
@@ -83,7 +83,6 @@ namespace VelmeRex.Android.Views
                 ly.SetPadding(0, 0, 0, 0);
 
                 TextView txtView = (TextView)ly.GetChildAt(1);
-                LinearLayout.LayoutParams textLayoutParams = (LinearLayout.LayoutParams)txtView.LayoutParameters;
                 txtView.SetTextSize(ComplexUnitType.Sp, 10f);
             }
         }
@@ -102,7 +101,7 @@ namespace VelmeRex.Android.Views
         /// A device counts as a tablet when its smallest side is at least 600 dp, e.g. 1200x1920 px
         /// at density 2 gives 600 dp and is a tablet.
         /// </summary>
-        private bool IsTabet()
+        private bool IsTablet()
         {
             DisplayMetrics metrics = new DisplayMetrics();
             this.WindowManager.DefaultDisplay.GetMetrics(metrics);
@@ -110,8 +109,8 @@ namespace VelmeRex.Android.Views
             int height = metrics.HeightPixels;
             float dens = metrics.Density;
 
-            float widthInDp = ((float)width) / dens;
-            float heightInDp = ((float)height) / dens;
+            float widthInDp = width / dens;
+            float heightInDp = height / dens;
 
             float smallestWidth = Java.Lang.Math.Min(widthInDp, heightInDp);
 

@@ -33,7 +33,7 @@ namespace VelmeRex.Android.Views.FirstRun
             UserDialogs.Init(this);
             // This must run before the orientation check below and before any later screen reads
             // IsTablet.
-            Session.Instance.IsTablet = IsTabet();
+            Session.Instance.IsTablet = IsTablet();
 
             if (!Session.Instance.IsTablet)
                 RequestedOrientation = ScreenOrientation.Portrait;
@@ -111,18 +111,18 @@ namespace VelmeRex.Android.Views.FirstRun
         /// Returns true when the smallest screen side is at least 600dp. For example, 1200x1920 px
         /// at density 2.0 gives 600x960 dp, so the result is true.
         /// </summary>
-        private bool IsTabet()
+        private bool IsTablet()
         {
             DisplayMetrics displayMetrics = new DisplayMetrics();
             WindowManager.DefaultDisplay.GetMetrics(displayMetrics);
-            int wi = (int)displayMetrics.WidthPixels;
-            int hi = (int)displayMetrics.HeightPixels;
+            int wi = displayMetrics.WidthPixels;
+            int hi = displayMetrics.HeightPixels;
             float den = displayMetrics.Density;
             float width = wi / den;
             float height = hi / den;
 
-            float smalLestWidth = Math.Min(width, height);
-            return smalLestWidth >= 600;
+            float smallestWidth = Math.Min(width, height);
+            return smallestWidth >= 600;
         }
     }
 }
