@@ -89,8 +89,6 @@ namespace VelmeRex.Android
         public override bool OnOptionsItemSelected(global::Android.Views.IMenuItem item)
         {
             // Any menu item, including Up, acts as Back.
-            var id = item.ItemId;
-
             OnBackPressed();
             return true;
         }

@@ -56,8 +56,7 @@ namespace VelmeRex.Android {
 			// The session platform is set as a side effect of creating the presenter. Anything
 			// reading it earlier sees its previous value.
 			Session.Instance.Platform = VelmeRex.Core.Infrastructure.Platform.Android;
-			var presenter = new CustomPresenter();
-			return presenter;
+			return new CustomPresenter();
 		}
 	
 

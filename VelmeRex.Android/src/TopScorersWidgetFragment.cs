@@ -41,9 +41,7 @@ namespace VelmeRex.Android
         public override global::Android.Views.View OnCreateView (global::Android.Views.LayoutInflater inflater, global::Android.Views.ViewGroup container, global::Android.OS.Bundle savedInstanceState)
         {
             base.OnCreateView (inflater, container, savedInstanceState);
-            var view = this.BindingInflate (Resource.Layout.topScorersWidget, null);
-
-            return view;
+            return this.BindingInflate (Resource.Layout.topScorersWidget, null);
         }
 
         /// <summary>

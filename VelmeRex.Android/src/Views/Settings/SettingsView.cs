@@ -107,8 +107,6 @@ namespace VelmeRex.Android.Views.Settings
 		public override bool OnOptionsItemSelected (global::Android.Views.IMenuItem item)
 		{
 			// Every menu item, the toolbar Up arrow included, acts as Back.
-			var id = item.ItemId;
-
 			OnBackPressed();
 			return true;
 		}
