@@ -148,8 +148,8 @@ namespace VelmeRex.Android.Views
                           
                             else if (frag.GetType() == typeof(TopScorersWidgetFragment) && widget.GetType() == typeof(TopScorersWidgetViewModel))
                             {   
-                                var topScorerfrag = (TopScorersWidgetFragment)frag;
-                                topScorerfrag.ReloadList((TopScorersWidgetViewModel)widget);
+                                var topScorerFrag = (TopScorersWidgetFragment)frag;
+                                topScorerFrag.ReloadList((TopScorersWidgetViewModel)widget);
                             }
                         }
 						// The scroll position is reset after each widget's refresh.

@@ -21,7 +21,7 @@ namespace VelmeRex.Android.Views.FirstRun
     [Activity(ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize)]
     public class FirstRunStep1View : MvxActivity
     {
-        protected new FirstRunStep1ViewModel MainViewModel
+        protected new FirstRunStep1ViewModel FirstRunStep1ViewModel
         {
             get { return ViewModel as FirstRunStep1ViewModel; }
         }
@@ -48,7 +48,7 @@ namespace VelmeRex.Android.Views.FirstRun
                 FindViewById<LinearLayout>(Resource.Id.LinearContent).LayoutParameters = layoutParams;
             }
 
-            FindViewById<global::Android.Support.V7.Widget.Toolbar>(Resource.Id.toolbar).Title = MainViewModel.Title;
+            FindViewById<global::Android.Support.V7.Widget.Toolbar>(Resource.Id.toolbar).Title = FirstRunStep1ViewModel.Title;
 
             UserDialogs.Init(this);
         }

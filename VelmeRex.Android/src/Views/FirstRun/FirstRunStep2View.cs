@@ -19,10 +19,10 @@ namespace VelmeRex.Android.Views.FirstRun
     public class FirstRunStep2View : MvxActionBarActivity
     {
         /// <summary>
-        /// The new modifier hides an inherited MainViewModel; the cast yields null for any other
+        /// The new modifier hides an inherited FirstRunStep2ViewModel; the cast yields null for any other
         /// view model type.
         /// </summary>
-        protected new FirstRunStep2ViewModel MainViewModel
+        protected new FirstRunStep2ViewModel FirstRunStep2ViewModel
         {
             get { return ViewModel as FirstRunStep2ViewModel; }
         }

@@ -56,10 +56,10 @@ namespace VelmeRex.Android.Views.Statistics
             var toolbar = base.FindViewById<global::Android.Support.V7.Widget.Toolbar>(Resource.Id.toolbar);
             SetSupportActionBar(toolbar);
 
-            var pitchList = base.FindViewById<Cirrious.MvvmCross.Binding.Droid.Views.MvxSpinner>(Resource.Id.spinner);
+            var matchTypeSpinner = base.FindViewById<Cirrious.MvvmCross.Binding.Droid.Views.MvxSpinner>(Resource.Id.spinner);
             // The spinner fires a selection at position 0 once set up, which triggers the first
             // load and plot refresh.
-            pitchList.OnItemSelectedListener = this;
+            matchTypeSpinner.OnItemSelectedListener = this;
 
             renderDetails();
         }
@@ -81,13 +81,13 @@ namespace VelmeRex.Android.Views.Statistics
             }
             int index = 0;
             this._legendItems = new List<LinearLayout>();
-            foreach (var detailStaristic in this.StatisticsDetailsViewModel.DetailStatistics)
+            foreach (var detailStatistic in this.StatisticsDetailsViewModel.DetailStatistics)
             {
                 //add divider
                 LinearLayout divider = new LinearLayout(this);
                 divider.SetBackgroundResource(Resource.Color.iceGray);
 
-                LinearLayout.LayoutParams dividerLayoutParams = new LinearLayout.LayoutParams(-1, CustomAndroidUtils.PxFromDp(this,1));
+                LinearLayout.LayoutParams dividerLayoutParams = new LinearLayout.LayoutParams(LinearLayout.LayoutParams.MatchParent, CustomAndroidUtils.PxFromDp(this,1));
                 divider.LayoutParameters = dividerLayoutParams;
 
                 //add legend
@@ -109,7 +109,7 @@ namespace VelmeRex.Android.Views.Statistics
                 v.LayoutParameters = vLayoutParams;
 
                 //label plus count
-                LinearLayout.LayoutParams tvLayoutParams = new LinearLayout.LayoutParams(0, -2);
+                LinearLayout.LayoutParams tvLayoutParams = new LinearLayout.LayoutParams(0, LinearLayout.LayoutParams.WrapContent);
                 tvLayoutParams.Weight = 0.5f;
                 tvLayoutParams.SetMargins(marginSize, marginSize, marginSize * 4, marginSize);
                 tvLayoutParams.Gravity = GravityFlags.CenterVertical;
@@ -117,11 +117,11 @@ namespace VelmeRex.Android.Views.Statistics
                 ly.AddView(v);
                 ly.AddView(new TextView(this)
                 {
-                    Text = detailStaristic.Label
+                    Text = detailStatistic.Label
                 }, tvLayoutParams);
                 ly.AddView(new TextView(this)
                 {
-                    Text = detailStaristic.Count.ToString(),
+                    Text = detailStatistic.Count.ToString(),
                     Gravity = GravityFlags.Right
                 }, tvLayoutParams);
                 

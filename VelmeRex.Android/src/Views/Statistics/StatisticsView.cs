@@ -62,7 +62,7 @@ namespace VelmeRex.Android.Views.Statistics
             var transaction = SupportFragmentManager.BeginTransaction();
             foreach (var item in StatisticsViewModel.Widgets)
             {
-                var fragment = new StatisticsWidgetFragment { ViewModel = (IMvxViewModel)item };
+                var fragment = new StatisticsWidgetFragment { ViewModel = item };
                 _widgets.Add(new WeakReference<StatisticsWidgetFragment>(fragment));
 
                 if (Session.Instance.IsTablet == false)

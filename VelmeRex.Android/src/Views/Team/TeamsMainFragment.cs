@@ -31,7 +31,7 @@ namespace VelmeRex.Android.Views.Team
         /// Held so OnDestroy can unsubscribe; without that the messenger keeps calling into a dead
         /// fragment.
         /// </summary>
-        private MvxSubscriptionToken _playerImageToken;
+        private MvxSubscriptionToken _playerUpdatedToken;
         /// <summary>
         /// True until the first LoadData completes; decides whether the tablet detail pane opens on
         /// the first player.
@@ -56,7 +56,7 @@ namespace VelmeRex.Android.Views.Team
             _mvxMessenger = Mvx.Resolve<IMvxMessenger>();
             // Any player update reloads the list, which is how tablet selection follows additions
             // and removals.
-            _playerImageToken = _mvxMessenger.SubscribeOnMainThread<PlayerUpdatedMessage>(x => HandlePhotoUpdated());
+            _playerUpdatedToken = _mvxMessenger.SubscribeOnMainThread<PlayerUpdatedMessage>(x => HandlePlayerUpdated());
 
             base.OnCreateView(inflater, container, savedInstanceState);
             var view = this.BindingInflate(Resource.Layout.TeamMainView, null);
@@ -67,9 +67,9 @@ namespace VelmeRex.Android.Views.Team
             view.FindViewById<FloatingActionButton>(Resource.Id.myfab).Click += delegate { LoadPlayer(null); };
 
             // The button hides and shows as this list scrolls.
-            var parent = view.FindViewById<MvxListView>(Resource.Id.teamsItemsTeam);
-            var footab = view.FindViewById<FloatingActionButton>(Resource.Id.myfab);
-            footab.AttachToListView(parent);
+            var listView = view.FindViewById<MvxListView>(Resource.Id.teamsItemsTeam);
+            var fab = view.FindViewById<FloatingActionButton>(Resource.Id.myfab);
+            fab.AttachToListView(listView);
 
             var metrics = new global::Android.Util.DisplayMetrics();
             this.Activity.WindowManager.DefaultDisplay.GetMetrics(metrics);
@@ -169,7 +169,7 @@ namespace VelmeRex.Android.Views.Team
             }
         }
 
-        private void HandlePhotoUpdated()
+        private void HandlePlayerUpdated()
         {
             // Not awaited, so this handler returns before the reload finishes.
             LoadData(false);
@@ -180,9 +180,9 @@ namespace VelmeRex.Android.Views.Team
             base.OnDestroy();
 
             // Nothing was subscribed if the view was never created.
-            _mvxMessenger?.Unsubscribe<PlayerUpdatedMessage>(_playerImageToken);
-            _playerImageToken?.Dispose();
-            _playerImageToken = null;
+            _mvxMessenger?.Unsubscribe<PlayerUpdatedMessage>(_playerUpdatedToken);
+            _playerUpdatedToken?.Dispose();
+            _playerUpdatedToken = null;
         }
     }
 }
