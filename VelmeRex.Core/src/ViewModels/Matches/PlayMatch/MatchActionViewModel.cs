@@ -509,7 +509,7 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch
             int predictDay = 0;
             if (difference.TotalDays > 0)
             {
-                predictDay = (int) Math.Floor((double) difference.TotalDays);
+                predictDay = (int) Math.Floor(difference.TotalDays);
             }
             IWeatherService weatherService = Mvx.Resolve<IWeatherService>();
 
