@@ -291,12 +291,12 @@ namespace VelmeRex.Tests
                 input.MatchEvents.Single(e => e.Type == MatchEventType.MatchStarted).Description);
 
             ClockButton();
-            Assert.True(input.TimeIsPauzed);
-            var end = input.EndOffHalf;
+            Assert.True(input.TimeIsPaused);
+            var end = input.EndOfHalf;
             Thread.Sleep(300);
             ClockButton();
-            Assert.False(input.TimeIsPauzed);
-            Assert.True(input.EndOffHalf >= end.AddMilliseconds(300));
+            Assert.False(input.TimeIsPaused);
+            Assert.True(input.EndOfHalf >= end.AddMilliseconds(300));
 
             // the goal tile that lists our players, then the field goal
             AppFixture.Tap(Droid.Resource.Id.goalOpponentClicked, screen);

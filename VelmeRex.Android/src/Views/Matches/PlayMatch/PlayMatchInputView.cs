@@ -124,7 +124,7 @@ namespace VelmeRex.Android.Views.Matches.PlayMatch
                     }
                     else
                     {
-                        if (PlayMatchInputViewModel.TimeIsPauzed)
+                        if (PlayMatchInputViewModel.TimeIsPaused)
                         {
                             PlayMatchInputViewModel.HandleResumeTimeCommand();
                             StopBlinkingAnimation();

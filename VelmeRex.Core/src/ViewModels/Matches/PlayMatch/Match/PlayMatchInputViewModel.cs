@@ -649,33 +649,33 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch.Match
             }
         }
 
-        public DateTime EndOffHalf
+        public DateTime EndOfHalf
         {
-            get { return _endOffHalf; }
+            get { return _endOfHalf; }
             set
             {
-                if (DateTime.Equals(_endOffHalf, value))
+                if (DateTime.Equals(_endOfHalf, value))
                 {
                     return;
                 }
 
-                _endOffHalf = value;
-                RaisePropertyChanged(() => EndOffHalf);
+                _endOfHalf = value;
+                RaisePropertyChanged(() => EndOfHalf);
             }
         }
 
-        public bool TimeIsPauzed
+        public bool TimeIsPaused
         {
-            get { return _timeIsPauzed; }
+            get { return _timeIsPaused; }
             set
             {
-                if (_timeIsPauzed == value)
+                if (_timeIsPaused == value)
                 {
                     return;
                 }
 
-                _timeIsPauzed = value;
-                RaisePropertyChanged(() => TimeIsPauzed);
+                _timeIsPaused = value;
+                RaisePropertyChanged(() => TimeIsPaused);
             }
         }
 
@@ -808,7 +808,7 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch.Match
         {
             // Both handlers run on the main thread, because they change the bound event list.
             _formationToken = _messenger.SubscribeOnMainThread<PlayMatchChangedFormationMessage>(OnFormationChanged);
-            _subToken = _messenger.SubscribeOnMainThread<PlayMatchSubMessage>(OnSubstituePlayer);
+            _subToken = _messenger.SubscribeOnMainThread<PlayMatchSubMessage>(OnSubstitutePlayer);
         }
 
         public void UnregisterForMessages()
@@ -839,7 +839,7 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch.Match
             }
         }
 
-        private void OnSubstituePlayer(PlayMatchSubMessage message)
+        private void OnSubstitutePlayer(PlayMatchSubMessage message)
         {
             // Substitutions are logged only from kick-off until full time. The payload is
             // "oldName|newName", with the old and new player ids in the second and third ids.
@@ -935,12 +935,12 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch.Match
             // PauseStarted must be set here before HandleResumeTimeCommand runs, because the
             // resume step measures the pause from this value.
             PauseStarted = DateTime.Now;
-            TimeIsPauzed = true;
+            TimeIsPaused = true;
         }
 
         public void HandleResumeTimeCommand()
         {
-            // The resume is logged before EndOffHalf moves, so its minute is worked out from the
+            // The resume is logged before EndOfHalf moves, so its minute is worked out from the
             // pre-pause end time.
             AddEvent(new MatchEvent
             {
@@ -950,9 +950,9 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch.Match
             });
             // The end of the half moves later by exactly how long the pause lasted, so paused time
             // never counts against the half. For example, a pause started at 10:00:00 and resumed
-            // at 10:02:30 pushes EndOffHalf back 2 minutes 30 seconds.
-            EndOffHalf = EndOffHalf.Add(DateTime.Now - PauseStarted);
-            TimeIsPauzed = false;
+            // at 10:02:30 pushes EndOfHalf back 2 minutes 30 seconds.
+            EndOfHalf = EndOfHalf.Add(DateTime.Now - PauseStarted);
+            TimeIsPaused = false;
         }
 
         public void StartHalf()
@@ -960,13 +960,13 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch.Match
             if (Configuration.IsTestVersion)
             {
                 // In a test build every half lasts 10 seconds, whatever Match.Duration says.
-                EndOffHalf = DateTime.Now.AddSeconds(10);
+                EndOfHalf = DateTime.Now.AddSeconds(10);
             }
             else
             {
                 // Match.Duration is one half's length in seconds. GetMinute and the football clock
                 // rely on the same unit.
-                EndOffHalf = DateTime.Now.AddSeconds(Match.Duration);
+                EndOfHalf = DateTime.Now.AddSeconds(Match.Duration);
             }
 
             // The start and weather events are recorded only on the first kick-off. Resuming after
@@ -1048,10 +1048,10 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch.Match
                 // NODATA in place of the log.
                 try
                 {
-                    var variable = JsonConvert.SerializeObject(MatchEvents);
+                    var eventLog = JsonConvert.SerializeObject(MatchEvents);
 
                     var sendTrackAnalytics = "Match: '" + Match.FormattedTitle + "'";
-                    sendTrackAnalytics += "|Log: '" + variable + "'";
+                    sendTrackAnalytics += "|Log: '" + eventLog + "'";
 
                     Mvx.Resolve<INativeResolverService>().TrackEvent("CompleteMatch", sendTrackAnalytics);
                 }
@@ -1100,14 +1100,14 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch.Match
 
         private void UpdateCountDownTimer(object sender)
         {
-            // Ticks are ignored while paused, so the timer text holds still. EndOffHalf is
+            // Ticks are ignored while paused, so the timer text holds still. EndOfHalf is
             // corrected only on resume.
-            if (TimeIsPauzed)
+            if (TimeIsPaused)
             {
                 return;
             }
 
-            var timeSpan = EndOffHalf - DateTime.Now;
+            var timeSpan = EndOfHalf - DateTime.Now;
             // While time remains, the display and the parent's minute are refreshed on every tick.
             // Once time is up, the end-of-half branch runs a single time.
             if (timeSpan.TotalSeconds > 0)
@@ -1120,16 +1120,16 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch.Match
                     if (Status == MatchStatus.SecondHalf)
                     {
                         // In football the clock counts up. Elapsed time is now minus the half's
-                        // start, which is EndOffHalf less Duration. In the second half, Duration
+                        // start, which is EndOfHalf less Duration. In the second half, Duration
                         // is added so the clock carries on from the first half. For example, with
                         // Duration 2700 and 10 minutes played, the first half shows 10:00 and the
                         // second half shows 55:00.
-                        timeSpan = DateTime.Now - EndOffHalf.AddSeconds(-Match.Duration);
+                        timeSpan = DateTime.Now - EndOfHalf.AddSeconds(-Match.Duration);
                         timeSpan = timeSpan.Add(new TimeSpan(0, 0, Match.Duration));
                     }
                     else
                     {
-                        timeSpan = DateTime.Now - EndOffHalf.AddSeconds(-Match.Duration);
+                        timeSpan = DateTime.Now - EndOfHalf.AddSeconds(-Match.Duration);
                     }
                     // TotalMinutes is floored here rather than using Minutes, so a count-up past
                     // 59 minutes shows 60 and above instead of wrapping to 00.
@@ -1177,7 +1177,7 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch.Match
                 {
                     case MatchEventType.SecondHalfStarted:
                         // SecondHalfStarted is stamped one minute past a half's length, because at
-                        // that moment EndOffHalf has just been reset and GetMinute would give the
+                        // that moment EndOfHalf has just been reset and GetMinute would give the
                         // wrong half's value. For example, Duration 2100 gives 35 + 1 = 36.
                         // Minutes is the component part of the TimeSpan, from 0 to 59.
                         matchEvent.Minute = new TimeSpan(0, 0, Match.Duration).Minutes + 1;
@@ -1291,10 +1291,8 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch.Match
                 return false;
             }
 
-            var result = await UserDialogs.Instance.ConfirmAsync(ConfirmAssistText, AssistText, _textService.GetLocalizedText("Yes"), _textService.GetLocalizedText("No"));
-
             // A true result tells the caller that the user wants to record an assist next.
-            return result;
+            return await UserDialogs.Instance.ConfirmAsync(ConfirmAssistText, AssistText, _textService.GetLocalizedText("Yes"), _textService.GetLocalizedText("No"));
         }
 
         /// <summary>
@@ -1461,7 +1459,7 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch.Match
 
         public int GetMinute()
         {
-            var timeSpan = EndOffHalf - DateTime.Now;
+            var timeSpan = EndOfHalf - DateTime.Now;
 
             if (Status == MatchStatus.Planned)
             {
@@ -1493,14 +1491,14 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch.Match
             return -1;
         }
 
-        public void LoadCardPlayers(bool oppoonent)
+        public void LoadCardPlayers(bool opponent)
         {
             CardPlayers = new List<Player>();
             // The first entry is always Unknown, with Id -1, so a card can be logged without
             // naming a player.
             CardPlayers.Add(new Player {Id = -1, Name = _textService.GetLocalizedText("Unknown")});
 
-            if (oppoonent)
+            if (opponent)
             {
                 // Opponent players are offered as shirt numbers 1 to 99, with the number used as
                 // the id.
@@ -1523,14 +1521,14 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch.Match
             }
         }
 
-        public void LoadGoalPlayers(bool oppoonent)
+        public void LoadGoalPlayers(bool opponent)
         {
             GoalPlayers = new List<Player>();
             // As with cards, Unknown with Id -1 always comes first, and opponents are offered as
             // numbers 1 to 99.
             GoalPlayers.Add(new Player {Id = -1, Name = _textService.GetLocalizedText("Unknown")});
 
-            if (oppoonent)
+            if (opponent)
             {
                 for (var i = 1; i < 100; i++)
                 {
@@ -1751,8 +1749,8 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch.Match
         private string _confirmAssistText;
         private string _selectAssistText;
         private string _savingText;
-        private DateTime _endOffHalf;
-        private bool _timeIsPauzed;
+        private DateTime _endOfHalf;
+        private bool _timeIsPaused;
         private DateTime _pauseStarted;
         private List<MatchEvent> _matchEvents;
         private string _goalText;
