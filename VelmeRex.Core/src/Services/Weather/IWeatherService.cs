@@ -10,6 +10,6 @@ namespace VelmeRex.Core.Services.Weather
         /// <summary>
         /// days sets how far ahead the forecast goes.
         /// </summary>
-        Task<Models.Weather> GetForeCast(string city, string country, int days);
+        Task<Models.Weather> GetForecast(string city, string country, int days);
     }
 }

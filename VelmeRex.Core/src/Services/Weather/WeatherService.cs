@@ -56,7 +56,7 @@ namespace VelmeRex.Core.Services.Weather
 
                         // Quotes are stripped and the text is lower-cased because the slice ends
                         // at the closing brace and may still carry the closing quote.
-                        var type = ParseWeahterType(iconString.Replace("\"",string.Empty).ToLower());
+                        var type = ParseWeatherType(iconString.Replace("\"",string.Empty).ToLower());
 
                         result.TempKelvin = tempKelvin;
                         result.Type = type;
@@ -74,7 +74,7 @@ namespace VelmeRex.Core.Services.Weather
         /// <summary>
         /// Returns null when days is above 14, because the request always asks for 14 days.
         /// </summary>
-        public async Task<Core.Models.Weather> GetForeCast(string city, string country,int days)
+        public async Task<Core.Models.Weather> GetForecast(string city, string country,int days)
         {
             try
             {
@@ -111,7 +111,7 @@ namespace VelmeRex.Core.Services.Weather
 
                         var typeSearch = "var=\"";
                         // Takes only three characters after var=", which is the length of the icon
-                        // codes that ParseWeahterType matches.
+                        // codes that ParseWeatherType matches.
                         var typeString = dayString.Substring(dayString.IndexOf(typeSearch, StringComparison.OrdinalIgnoreCase) + typeSearch.Length, 3);
 
                         var tempSearch = "day=\"";
@@ -121,13 +121,11 @@ namespace VelmeRex.Core.Services.Weather
                         var tempEnd = dayString.IndexOf('\"', tempStart);
                         var tempString = dayString.Substring(tempStart, tempEnd-tempStart);
 
-                        var result = new Core.Models.Weather
+                        return new Core.Models.Weather
                         {
-                            Type = ParseWeahterType(typeString),
+                            Type = ParseWeatherType(typeString),
                             TempKelvin = float.Parse(tempString.Replace(',','.'),CultureInfo.InvariantCulture)
                         };
-
-                        return result;
                     }
                 }
             }
@@ -143,7 +141,7 @@ namespace VelmeRex.Core.Services.Weather
         /// Maps day and night icon codes to the same weather type. Any code that is not listed
         /// falls back to Clear, so unknown codes never throw.
         /// </summary>
-        private WeatherType ParseWeahterType(string value)
+        private WeatherType ParseWeatherType(string value)
         {
             switch (value)
             {

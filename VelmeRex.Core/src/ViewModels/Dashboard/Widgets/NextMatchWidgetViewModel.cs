@@ -292,11 +292,11 @@ namespace VelmeRex.Core.ViewModels.Dashboard.Widgets
                 {
                     var teamService = Mvx.Resolve<ITeamService>();
                     var team = teamService.GetTeam();
-                    Weather = await weatherService.GetForeCast(team.City, team.Country, days);
+                    Weather = await weatherService.GetForecast(team.City, team.Country, days);
                 }
                 else
                 {
-                    Weather = await weatherService.GetForeCast(NextMatch.Opponent.City, NextMatch.Opponent.Country, days);
+                    Weather = await weatherService.GetForecast(NextMatch.Opponent.City, NextMatch.Opponent.Country, days);
                 }
             }
         }

@@ -519,13 +519,13 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch
             {
                 ITeamService teamService = Mvx.Resolve<ITeamService>();
                 Models.Team self = teamService.GetTeam();
-                Weather = await weatherService.GetForeCast(self.City, self.Country, predictDay);
+                Weather = await weatherService.GetForecast(self.City, self.Country, predictDay);
             }
             else
             {
                 Weather =
                     await
-                        weatherService.GetForeCast(Match.Opponent.City, Match.Opponent.Country, predictDay);
+                        weatherService.GetForecast(Match.Opponent.City, Match.Opponent.Country, predictDay);
             }
 
             // A null forecast leaves FormattedWeather unchanged, so text from an earlier load can
