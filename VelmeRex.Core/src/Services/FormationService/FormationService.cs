@@ -31,40 +31,40 @@ namespace VelmeRex.Core.Services.FormationService
 			var teamService = Mvx.Resolve<ITeamService>();
 			var team = teamService.GetTeam();
 
-			IList<Formation> forList;
+			IList<Formation> formations;
 			// Any squad size other than six to nine, including eleven, gets the eleven-player
 			// list.
 			switch (team.NrOfPlayers)
 			{
 				case 9:
-					forList = this.GetNinePlayersFormations();
+					formations = this.GetNinePlayersFormations();
 					break;
 				case 8:
-					forList = this.GetEightPlayersFormations();
+					formations = this.GetEightPlayersFormations();
 					break;
 				case 7:
-					forList = this.GetZevenPlayersFormations();
+					formations = this.GetSevenPlayersFormations();
 					break;
 				case 6:
-					forList = this.GetSixPlayersFormations();
+					formations = this.GetSixPlayersFormations();
 					break;
 				default:
-					forList = this.GetElevenPlayersFormations();
+					formations = this.GetElevenPlayersFormations();
 					break;
 			}
 
 			// FormationId is used as a position in the chosen list, not matched against
 			// Formation.Id. An index at or past the end falls back to the first formation in that
 			// list.
-			if (match.FormationId < forList.Count)
+			if (match.FormationId < formations.Count)
 			{
 				// Because lookup is by position, reordering entries in a Get...Formations list
 				// changes which formation existing matches show.
-				return forList[match.FormationId];
+				return formations[match.FormationId];
 			}
 			else
 			{
-				return forList[0];
+				return formations[0];
 			}
 		}
 
@@ -474,7 +474,7 @@ namespace VelmeRex.Core.Services.FormationService
 		/// Each outfield total is six. Entries with zero midfielders, such as "3-3", put everyone
 		/// in defence and attack.
 		/// </summary>
-		public IList<Formation>GetZevenPlayersFormations()
+		public IList<Formation>GetSevenPlayersFormations()
 		{
 			IList<Formation> formations = new List<Formation>
 			{
@@ -760,51 +760,51 @@ namespace VelmeRex.Core.Services.FormationService
 		/// Same three-stage fill as PlaceDefenders, for the midfield count. It runs on whatever
 		/// players the goalie and defence steps left.
 		/// </summary>
-		public void PlaceMidFielders(ref List<VelmeRex.Core.Models.Player> linedUp, ref List<MatchPlayer> basePlayers, ref List<MatchPlayer> subs, Formation formation)
+		public void PlaceMidfielders(ref List<VelmeRex.Core.Models.Player> linedUp, ref List<MatchPlayer> basePlayers, ref List<MatchPlayer> subs, Formation formation)
 		{
-			var nrDef = 0;
+			var nrMidfielders = 0;
 			// Negative line counts are skipped. In "3-2-3-2" the midfield lines 3, -1, 2 give 3 +
 			// 2 = 5 midfielders rather than 4.
-			if (formation.NrOfPlayersMidfieldLine1 > 0) { nrDef += formation.NrOfPlayersMidfieldLine1; }
-			if (formation.NrOfPlayersMidfieldLine2 > 0) { nrDef += formation.NrOfPlayersMidfieldLine2; }
-			if (formation.NrOfPlayersMidfieldLine3 > 0) { nrDef += formation.NrOfPlayersMidfieldLine3; }
+			if (formation.NrOfPlayersMidfieldLine1 > 0) { nrMidfielders += formation.NrOfPlayersMidfieldLine1; }
+			if (formation.NrOfPlayersMidfieldLine2 > 0) { nrMidfielders += formation.NrOfPlayersMidfieldLine2; }
+			if (formation.NrOfPlayersMidfieldLine3 > 0) { nrMidfielders += formation.NrOfPlayersMidfieldLine3; }
 
-			var def = new List<MatchPlayer>();
+			var midfielders = new List<MatchPlayer>();
 			// Marked midfielders are taken first, up to the needed count.
 			foreach (var item in basePlayers.Where(x => { return x.Player.IsMidfielder; }))
 			{
-				if (def.Count < nrDef)
+				if (midfielders.Count < nrMidfielders)
 				{
-					def.Add(item);
+					midfielders.Add(item);
 				}
 			}
 
 			// Unmarked base players fill the gap, even if they are marked for another role.
-			if (def.Count < nrDef)
+			if (midfielders.Count < nrMidfielders)
 			{
 				foreach (var item in basePlayers)
 				{
-					if (def.Count < nrDef && !def.Contains(item))
+					if (midfielders.Count < nrMidfielders && !midfielders.Contains(item))
 					{
-						def.Add(item);
+						midfielders.Add(item);
 					}
 				}
 			}
 
 			// Substitutes are used last. Running out leaves the midfield short without any error.
-			if (def.Count < nrDef)
+			if (midfielders.Count < nrMidfielders)
 			{
 				foreach (var item in subs)
 				{
-					if (def.Count < nrDef && !def.Contains(item))
+					if (midfielders.Count < nrMidfielders && !midfielders.Contains(item))
 					{
-						def.Add(item);
+						midfielders.Add(item);
 					}
 				}
 			}
 
 			// Chosen players are removed from both lists so the strikers step cannot reuse them.
-			foreach (var item in def)
+			foreach (var item in midfielders)
 			{
 				linedUp.Add(item.Player);
 				basePlayers.Remove(item);
@@ -818,49 +818,49 @@ namespace VelmeRex.Core.Services.FormationService
 		/// </summary>
 		public void PlaceStrikers(ref List<VelmeRex.Core.Models.Player> linedUp, ref List<MatchPlayer> basePlayers, ref List<MatchPlayer> subs, Formation formation)
 		{
-			var nrDef = 0;
+			var nrStrikers = 0;
 			// Only positive line counts are added. For example, attack lines 0, 3, 0 give three
 			// strikers.
-			if (formation.NrOfPlayersAttackLine1 > 0) { nrDef += formation.NrOfPlayersAttackLine1; }
-			if (formation.NrOfPlayersAttackLine2 > 0) { nrDef += formation.NrOfPlayersAttackLine2; }
-			if (formation.NrOfPlayersAttackLine3 > 0) { nrDef += formation.NrOfPlayersAttackLine3; }
+			if (formation.NrOfPlayersAttackLine1 > 0) { nrStrikers += formation.NrOfPlayersAttackLine1; }
+			if (formation.NrOfPlayersAttackLine2 > 0) { nrStrikers += formation.NrOfPlayersAttackLine2; }
+			if (formation.NrOfPlayersAttackLine3 > 0) { nrStrikers += formation.NrOfPlayersAttackLine3; }
 
-			var def = new List<MatchPlayer>();
+			var strikers = new List<MatchPlayer>();
 			// Marked strikers still left in basePlayers are taken first, up to the needed count.
 			foreach (var item in basePlayers.Where(x => { return x.Player.IsStriker; }))
 			{
-				if (def.Count < nrDef)
+				if (strikers.Count < nrStrikers)
 				{
-					def.Add(item);
+					strikers.Add(item);
 				}
 			}
 
 			// Any remaining base players fill the gap in list order.
-			if (def.Count < nrDef)
+			if (strikers.Count < nrStrikers)
 			{
 				foreach (var item in basePlayers)
 				{
-					if (def.Count < nrDef && !def.Contains(item))
+					if (strikers.Count < nrStrikers && !strikers.Contains(item))
 					{
-						def.Add(item);
+						strikers.Add(item);
 					}
 				}
 			}
 
 			// Substitutes are used only after the base players run out.
-			if (def.Count < nrDef)
+			if (strikers.Count < nrStrikers)
 			{
 				foreach (var item in subs)
 				{
-					if (def.Count < nrDef && !def.Contains(item))
+					if (strikers.Count < nrStrikers && !strikers.Contains(item))
 					{
-						def.Add(item);
+						strikers.Add(item);
 					}
 				}
 			}
 
 			// Players left in basePlayers or subs after this step are not in the lineup.
-			foreach (var item in def)
+			foreach (var item in strikers)
 			{
 				linedUp.Add(item.Player);
 				basePlayers.Remove(item);

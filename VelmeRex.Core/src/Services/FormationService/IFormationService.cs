@@ -12,7 +12,7 @@ namespace VelmeRex.Core.Services.FormationService
         IList<Models.Formation> GetElevenPlayersFormations();
         IList<Models.Formation> GetNinePlayersFormations();
         IList<Models.Formation> GetEightPlayersFormations();
-        IList<Models.Formation> GetZevenPlayersFormations();
+        IList<Models.Formation> GetSevenPlayersFormations();
         IList<Models.Formation> GetSixPlayersFormations();
 
         /// <summary>
@@ -29,7 +29,7 @@ namespace VelmeRex.Core.Services.FormationService
         void PlaceDefenders(ref List<Models.Player> linedUp, ref List<Models.MatchPlayer> basePlayers,
             ref List<Models.MatchPlayer> subs, Models.Formation formation);
 
-        void PlaceMidFielders(ref List<Models.Player> linedUp, ref List<Models.MatchPlayer> basePlayers,
+        void PlaceMidfielders(ref List<Models.Player> linedUp, ref List<Models.MatchPlayer> basePlayers,
             ref List<Models.MatchPlayer> subs, Models.Formation formation);
 
         void PlaceStrikers(ref List<Models.Player> linedUp, ref List<Models.MatchPlayer> basePlayers,

@@ -113,7 +113,7 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch
                         this.Formations = this._formationService.GetEightPlayersFormations();
                         break;
                     case 7:
-                        this.Formations = this._formationService.GetZevenPlayersFormations();
+                        this.Formations = this._formationService.GetSevenPlayersFormations();
                         break;
                     case 6:
                         this.Formations = this._formationService.GetSixPlayersFormations();

@@ -362,7 +362,7 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayMatch.Widgets
                 _formationService.PlaceDefenders(ref linedUp, ref matchPlayersBase, ref matchPlayersSub, SelectedFormation);
 
                 //3. place midfielders
-                _formationService.PlaceMidFielders(ref linedUp, ref matchPlayersBase, ref matchPlayersSub, SelectedFormation);
+                _formationService.PlaceMidfielders(ref linedUp, ref matchPlayersBase, ref matchPlayersSub, SelectedFormation);
 
                 //4. place strikers
                 _formationService.PlaceStrikers(ref linedUp, ref matchPlayersBase, ref matchPlayersSub, SelectedFormation);
