@@ -158,10 +158,9 @@ namespace VelmeRex.Core.Services.MatchPlayService
 		}
 
 		public List<MatchEvent> GetMatchEvents(Match match){
-			var events = DatabaseHelper.Instance.Connection.Table<MatchEvent> ()
+			return DatabaseHelper.Instance.Connection.Table<MatchEvent> ()
 				.Where (x => x.MatchId == match.Id)
 				.ToList ();
-			return events;
 		}
 	}
 }

@@ -16,7 +16,7 @@ namespace VelmeRex.Core.Services.MatchService
 		{
 			// Upcoming lists sort oldest schedule first; played lists below sort newest first.
 			var matches = DatabaseHelper.Instance.Connection.Table<Match> ()
-				.Where (x => x.IsDeleted == false && (int)x.MatchType == 1 && (int)x.MatchStatus == (int)MatchStatus.Planned)
+				.Where (x => x.IsDeleted == false && (int)x.MatchType == (int)Models.MatchType.Friendly && (int)x.MatchStatus == (int)MatchStatus.Planned)
 				.OrderBy (x => x.Scheduled).ToList();
 			matches = LoadOpponents (matches);
 			return matches;
@@ -25,7 +25,7 @@ namespace VelmeRex.Core.Services.MatchService
         public List<Match> GetPlayedFriendlyMatches()
         {
 			var matches = DatabaseHelper.Instance.Connection.Table<Match> ()
-				.Where (x => x.IsDeleted == false && (int)x.MatchType == 1 && (int)x.MatchStatus == (int)MatchStatus.Finished)
+				.Where (x => x.IsDeleted == false && (int)x.MatchType == (int)Models.MatchType.Friendly && (int)x.MatchStatus == (int)MatchStatus.Finished)
 				.OrderByDescending (x => x.Scheduled).ToList();
 			matches = LoadOpponents (matches);
 			return matches;
@@ -34,7 +34,7 @@ namespace VelmeRex.Core.Services.MatchService
         public List<Match> GetNewCompetitionMatches()
         {
 			var matches =  DatabaseHelper.Instance.Connection.Table<Match> ()
-				.Where (x => x.IsDeleted == false && (int)x.MatchType == 0 && (int)x.MatchStatus == (int)MatchStatus.Planned)
+				.Where (x => x.IsDeleted == false && (int)x.MatchType == (int)Models.MatchType.Competition && (int)x.MatchStatus == (int)MatchStatus.Planned)
 				.OrderBy (x => x.Scheduled).ToList();
 			matches = LoadOpponents (matches);
 			return matches;
@@ -43,7 +43,7 @@ namespace VelmeRex.Core.Services.MatchService
 		public List<Match> GetPlayedCompetitionMatches() 
 		{
 			var matches =  DatabaseHelper.Instance.Connection.Table<Match> ()
-				.Where (x => x.IsDeleted == false && (int)x.MatchType == 0 && (int)x.MatchStatus == (int)MatchStatus.Finished)
+				.Where (x => x.IsDeleted == false && (int)x.MatchType == (int)Models.MatchType.Competition && (int)x.MatchStatus == (int)MatchStatus.Finished)
 				.OrderByDescending (x => x.Scheduled).ToList();
 			matches = LoadOpponents (matches);
 			return matches;
@@ -71,9 +71,7 @@ namespace VelmeRex.Core.Services.MatchService
             DatabaseHelper.Instance.Connection.Insert(match);
             // Returns the last row of the Match table rather than the inserted object, so it
             // matches the new match only if nothing else inserts in between.
-            var createdMatch = DatabaseHelper.Instance.Connection.Table<Match>().Last();
-            
-            return createdMatch;
+            return DatabaseHelper.Instance.Connection.Table<Match>().Last();
         }
 
 		public void DeleteMatch(Match match) 
@@ -94,7 +92,7 @@ namespace VelmeRex.Core.Services.MatchService
                 // a match without an opponent.
                 match.Opponent = DatabaseHelper.Instance.Connection.Table<Opponent>().First(x => x.Id == match.OpponentId);
             } 
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
                 //The Opponent has been deleted
                 return null;
@@ -127,7 +125,7 @@ namespace VelmeRex.Core.Services.MatchService
 					retMatch.Opponent = DatabaseHelper.Instance.Connection.Table<Opponent>()
 						.First(x => x.Id == retMatch.OpponentId);
 				} 
-				catch (System.Exception ex) 
+				catch (System.Exception) 
 				{
 					//The Opponent has been deleted
 					return null;
@@ -139,12 +137,12 @@ namespace VelmeRex.Core.Services.MatchService
 		public Match GetPreviousMatch() 
 		{
 			Match retMatch = null;
-			// Event type 15 is compared as a bare number; the previous match is the one owning the
-			// last such event in table order, not by schedule, among the matches not deleted.
+			// The previous match is the one owning the last MatchEnded event in table order, not by
+			// schedule, among the matches not deleted.
 			var deletedMatchIds = DatabaseHelper.Instance.Connection.Table<Match> ()
 				.Where(x => x.IsDeleted == true).ToList().Select(x => x.Id).ToList();
 			var matchEvents = DatabaseHelper.Instance.Connection.Table<MatchEvent> ()
-				.Where(x => (int)x.Type == 15 && !deletedMatchIds.Contains(x.MatchId));
+				.Where(x => (int)x.Type == (int)MatchEventType.MatchEnded && !deletedMatchIds.Contains(x.MatchId));
 			if (matchEvents.Any()) 
 			{
 				// GetMatch returns null when the opponent is missing; the assignment below then
@@ -154,7 +152,7 @@ namespace VelmeRex.Core.Services.MatchService
 					retMatch.Opponent = DatabaseHelper.Instance.Connection.Table<Opponent>()
 						.First(x => x.Id == retMatch.OpponentId);
 				} 
-				catch (System.Exception ex) 
+				catch (System.Exception) 
 				{
 					//The Opponent has been deleted
 					return null;
@@ -204,7 +202,7 @@ namespace VelmeRex.Core.Services.MatchService
 		/// </summary>
 		private List<Match> LoadOpponents(List<Match> matches) 
 		{
-			var tmpMatches = new List<Match> ();
+			var matchesWithOpponent = new List<Match> ();
 			foreach (var match in matches) {
 				try 
 				{
@@ -215,7 +213,7 @@ namespace VelmeRex.Core.Services.MatchService
 					if (opponents != null && opponents.Any ()) 
 					{
 						match.Opponent = opponents.First ();
-						tmpMatches.Add (match);
+						matchesWithOpponent.Add (match);
 					} 
 					else 
 					{
@@ -225,12 +223,12 @@ namespace VelmeRex.Core.Services.MatchService
 					}
 				}
 
-				catch (System.Exception ex)
+				catch (System.Exception)
 				{
 						// Maybe the opponent is deleted => opponent relation fails => match has no opponent
 				}
 			}
-			return tmpMatches;
+			return matchesWithOpponent;
 		}
 
 		#endregion
