@@ -167,8 +167,8 @@ namespace VelmeRex.Core.Infrastructure
           // entries are marked NotPresent.
           matchPlayService.PreparePlayersList(newMatch);
           List<MatchPlayer> matchPlayers = matchPlayService.GetMatchPlayers(newMatch).ToList();
-          List<LegacyPresence> presences2 = presences.Where(x => x.MatchId == newMatch.Id).ToList();
-          foreach (LegacyPresence item in presences2)
+          List<LegacyPresence> matchPresences = presences.Where(x => x.MatchId == newMatch.Id).ToList();
+          foreach (LegacyPresence item in matchPresences)
           {
             if (item.Present == false)
             {

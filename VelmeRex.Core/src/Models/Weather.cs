@@ -30,11 +30,11 @@ namespace VelmeRex.Core.Models
             // is 20 °C, then 20 × 1.8 + 32 = 68 °F.
             get
             {
-                var celcius = TempKelvin - 273.15;
-                celcius = celcius * 1.8;
-                celcius = celcius + 32;
+                var temperature = TempKelvin - 273.15;
+                temperature = temperature * 1.8;
+                temperature = temperature + 32;
 
-                return Math.Round(celcius);
+                return Math.Round(temperature);
             }
         }
 

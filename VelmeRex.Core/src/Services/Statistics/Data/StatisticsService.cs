@@ -60,7 +60,7 @@ namespace VelmeRex.Core.Services.Statistics.Data
             foreach (Match item in matches)
             {
                 //Haal de goals op.
-                int opta = 0, optt = 0;
+                int goalsAhead = 0, goalsAgainst = 0;
                 List<MatchEvent> goals = matchService.GetGoalsForMatch(item);
 
                 foreach (MatchEvent goal in goals)
@@ -68,16 +68,16 @@ namespace VelmeRex.Core.Services.Statistics.Data
                     // Only GoalAhead and GoalAgainst events are counted; any other event type
                     // returned does not affect the result.
                     if (goal.Type == MatchEventType.GoalAhead)
-                        opta++;
+                        goalsAhead++;
                     else if (goal.Type == MatchEventType.GoalAgainst)
-                        optt++;
+                        goalsAgainst++;
                 }
 
-                if (opta > optt)
+                if (goalsAhead > goalsAgainst)
                 {
                     wins++;
                 }
-                else if (opta < optt)
+                else if (goalsAhead < goalsAgainst)
                 {
                     losses++;
                 }
@@ -270,9 +270,9 @@ namespace VelmeRex.Core.Services.Statistics.Data
 
             foreach (MatchStatistics stat in result)
             {
-                // The cast to double avoids integer division. For example, 7 of 10 matches gives
-                // 70, and 2 of 3 gives 66.67, which rounds to 67.
-                stat.Count = (int)Math.Round((double)stat.Count / maximumAmount * 100);
+                // maximumAmount is a double, so this is not integer division. For example, 7 of 10
+                // matches gives 70, and 2 of 3 gives 66.67, which rounds to 67.
+                stat.Count = (int)Math.Round(stat.Count / maximumAmount * 100);
             }
 
             //Bekijk het aantal resultaten in de return statement
@@ -374,7 +374,7 @@ namespace VelmeRex.Core.Services.Statistics.Data
         /// </summary>
         public List<CardStatistics> SortCards(List<CardStatistics> unsortedCards)
         {
-            Dictionary<string, int> wordFreq = new Dictionary<string, int>();
+            Dictionary<string, int> weightedScores = new Dictionary<string, int>();
 
             foreach (var card in unsortedCards)
             {
@@ -383,10 +383,10 @@ namespace VelmeRex.Core.Services.Statistics.Data
                 weightedScore = (card.RedCards * 100) + (card.YellowCards * 10) + (card.GreenCards);
                 // The key is PlayerName, so a duplicate name in the input makes Add throw
                 // ArgumentException. A null name also throws.
-                wordFreq.Add(card.PlayerName, weightedScore);
+                weightedScores.Add(card.PlayerName, weightedScore);
             }
 
-            List<KeyValuePair<string, int>> pairs = wordFreq.ToList();
+            List<KeyValuePair<string, int>> pairs = weightedScores.ToList();
             pairs.Sort((firstPair, nextPair) =>
             {
                 // The lambda sorts ascending, and Reverse turns that into highest score first.

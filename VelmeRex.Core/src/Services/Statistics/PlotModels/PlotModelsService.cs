@@ -135,7 +135,7 @@ namespace VelmeRex.Core.Services.Statistics.PlotModels
 
             // Category i is centred on i, so -0.5 to Count - 0.5 bounds panning exactly to the
             // supplied columns; for 4 stats that is -0.5 to 3.5.
-            var categoryAxix = new CategoryAxis()
+            var categoryAxis = new CategoryAxis()
             {
                 FontSize = 15,
                 GapWidth = .3,
@@ -153,7 +153,7 @@ namespace VelmeRex.Core.Services.Statistics.PlotModels
 
             foreach (var stat in statistics)
             {
-                categoryAxix.Labels.Add(stat.Label);
+                categoryAxis.Labels.Add(stat.Label);
                 if (stat.Count > highestNumber)
                 {
                     highestNumber = stat.Count;
@@ -165,11 +165,11 @@ namespace VelmeRex.Core.Services.Statistics.PlotModels
                 }
             }
 
-            model.Axes.Add(categoryAxix);
+            model.Axes.Add(categoryAxis);
 
             // With zero padding and absolute limits set to the extremes, the tallest column
             // reaches the top of the plot area.
-            var valueAxix = new LinearAxis()
+            var valueAxis = new LinearAxis()
             {
                 IsAxisVisible = false,
                 AbsoluteMinimum = lowestNumber,
@@ -179,7 +179,7 @@ namespace VelmeRex.Core.Services.Statistics.PlotModels
                 FontSize = 15
             };
 
-            model.Axes.Add(valueAxix);
+            model.Axes.Add(valueAxis);
 
             // The sign is only appended to the label text; values are not scaled, so counts must
             // already be percentages.
@@ -249,7 +249,7 @@ namespace VelmeRex.Core.Services.Statistics.PlotModels
                 maxCategories = 9.5;
             }
 
-            var categoryAxix = new CategoryAxis()
+            var categoryAxis = new CategoryAxis()
             {
                 FontSize = 15,
                 GapWidth = .3,
@@ -262,13 +262,13 @@ namespace VelmeRex.Core.Services.Statistics.PlotModels
 
             foreach (var stat in statistics)
             {
-                categoryAxix.Labels.Add(stat.PlayerName);
+                categoryAxis.Labels.Add(stat.PlayerName);
             }
 
-            model.Axes.Add(categoryAxix);
+            model.Axes.Add(categoryAxis);
 
             // No limits are set, so the axis fits the stacked totals of each player.
-            var valueAxix = new LinearAxis()
+            var valueAxis = new LinearAxis()
             {
                 IsAxisVisible = false,
                 MaximumPadding = 0,
@@ -278,7 +278,7 @@ namespace VelmeRex.Core.Services.Statistics.PlotModels
                 IsZoomEnabled = false
             };
 
-            model.Axes.Add(valueAxix);
+            model.Axes.Add(valueAxis);
 
             var greenCardSeries = new ColumnSeries()
             {
@@ -364,7 +364,7 @@ namespace VelmeRex.Core.Services.Statistics.PlotModels
 
             // Bars are horizontal, so the category axis sits on the right and the value axis on
             // the bottom.
-            var goalAxix = new CategoryAxis()
+            var goalAxis = new CategoryAxis()
 
             {
                 FontSize = 15,
@@ -379,7 +379,7 @@ namespace VelmeRex.Core.Services.Statistics.PlotModels
 
             foreach (var stat in statistics)
             {
-                goalAxix.Labels.Add(stat.Label);
+                goalAxis.Labels.Add(stat.Label);
 
                 if (stat.Count > highestNumber)
                 {
@@ -392,9 +392,9 @@ namespace VelmeRex.Core.Services.Statistics.PlotModels
                 }
             }
 
-            model.Axes.Add(goalAxix);
+            model.Axes.Add(goalAxis);
 
-            var valueAxix = new LinearAxis()
+            var valueAxis = new LinearAxis()
             {
                 IsAxisVisible = false,
                 AbsoluteMinimum = lowestNumber,
@@ -405,7 +405,7 @@ namespace VelmeRex.Core.Services.Statistics.PlotModels
                 Position = AxisPosition.Bottom
             };
 
-            model.Axes.Add(valueAxix);
+            model.Axes.Add(valueAxis);
 
             var aggregatedGoalSeries = new BarSeries()
                 {
