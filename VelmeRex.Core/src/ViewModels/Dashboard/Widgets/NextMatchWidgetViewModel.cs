@@ -24,7 +24,7 @@ namespace VelmeRex.Core.ViewModels.Dashboard.Widgets
         private Match _nextMatch;
         private bool _noMatch;
         private Weather _weather;
-        private bool _matchInLessThen24Hours;
+        private bool _matchInLessThan24Hours;
         private bool _isLoaded;
         private string _countDownFormat;
         private string _nextMatchText;
@@ -85,16 +85,16 @@ namespace VelmeRex.Core.ViewModels.Dashboard.Widgets
             }
         }
 
-        private bool MatchInLessThen24Hours
+        private bool MatchInLessThan24Hours
         {
-            get { return _matchInLessThen24Hours; }
+            get { return _matchInLessThan24Hours; }
             set
             {
-                if (_matchInLessThen24Hours == value)
+                if (_matchInLessThan24Hours == value)
                     return;
 
-                _matchInLessThen24Hours = value;
-                RaisePropertyChanged(() => MatchInLessThen24Hours);
+                _matchInLessThan24Hours = value;
+                RaisePropertyChanged(() => MatchInLessThan24Hours);
             }
         }
 
@@ -227,12 +227,12 @@ namespace VelmeRex.Core.ViewModels.Dashboard.Widgets
                         // while the widget stays open keeps the multi-day format.
                         if ((NextMatch.Scheduled - DateTime.Now).TotalHours < 24)
                         {
-                            MatchInLessThen24Hours = true;
+                            MatchInLessThan24Hours = true;
                             CountDownFormat = _textService.GetLocalizedText("MatchCountDownOnDay");
                         }
                         else
                         {
-                            MatchInLessThen24Hours = false;
+                            MatchInLessThan24Hours = false;
                             CountDownFormat = _textService.GetLocalizedText("MatchCountDownOn");
                         }
                         UpdateCountDownTimer(null);
@@ -320,7 +320,7 @@ namespace VelmeRex.Core.ViewModels.Dashboard.Widgets
             timeString += ":" + (string.Empty + timeToMatch.Seconds).PadLeft(2, '0');
 
             // The on-day format takes one placeholder (time); the other takes two (days, time).
-            if(MatchInLessThen24Hours)
+            if(MatchInLessThan24Hours)
             {
                 NextMatchCountDown = string.Format(CountDownFormat, timeString);
             }
