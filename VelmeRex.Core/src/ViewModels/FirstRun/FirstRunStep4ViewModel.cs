@@ -21,7 +21,7 @@ namespace VelmeRex.Core.ViewModels.FirstRun
 	{
 		private readonly ITeamService _teamService;
 		private readonly ITextService _textService;
-		private string _duration;
+		private string _durationFormat;
 
 		public FirstRunStep4ViewModel(ITextService textService, ITeamService teamService)
 		{
@@ -168,7 +168,7 @@ namespace VelmeRex.Core.ViewModels.FirstRun
 			StepText = string.Format(_textService.GetLocalizedText("FirstRunStepXofY"), 4, 4);
 
 			// Format string for each option, filled with the minutes of one half.
-			_duration = _textService.GetLocalizedText("FirstRunStep4Duration");
+			_durationFormat = _textService.GetLocalizedText("FirstRunStep4Duration");
 
 			DurationText = _textService.GetLocalizedText("MatchDuration");
 		}
@@ -192,7 +192,7 @@ namespace VelmeRex.Core.ViewModels.FirstRun
 
 			for (var i = minutesPerHalf; i >= 15; i-= 5)
 			{
-				HalfDurationOptions.Add(string.Format(_duration, i));
+				HalfDurationOptions.Add(string.Format(_durationFormat, i));
 				HalfDurationValues.Add(i);
 			}
 

@@ -19,7 +19,7 @@ namespace VelmeRex.Core.ViewModels.Settings
         private readonly ITeamService _teamService;
         private readonly ITextService _textService;
 
-        private string _matchDurationText;
+        private string _matchDurationFormat;
         private string _playersText;
 
         /// <summary>
@@ -278,19 +278,19 @@ namespace VelmeRex.Core.ViewModels.Settings
             }
         }
 
-        private string _matchDuration;
+        private string _matchDurationText;
 
         public string MatchDurationText
         {
-            get { return _matchDuration; }
+            get { return _matchDurationText; }
             set
             {
-                if(string.Equals(_matchDuration, value))
+                if(string.Equals(_matchDurationText, value))
                 {
                     return;
                 }
 
-                _matchDuration = value;
+                _matchDurationText = value;
                 RaisePropertyChanged("MatchDurationText");
             }
         }
@@ -547,7 +547,7 @@ namespace VelmeRex.Core.ViewModels.Settings
             DoneText = _textService.GetLocalizedText("Done");
             _playersText = _textService.GetLocalizedText("Players");
             MatchDurationText = _textService.GetLocalizedText("MatchDuration");
-            _matchDurationText = _textService.GetLocalizedText("SettingsMatchDuration");
+            _matchDurationFormat = _textService.GetLocalizedText("SettingsMatchDuration");
             FillDatabaseText = _textService.GetLocalizedText("FillDummyData");
             WipeDatabaseText = "Wipe database";
             SaveText = _textService.GetLocalizedText("Save");
@@ -622,10 +622,10 @@ namespace VelmeRex.Core.ViewModels.Settings
             // Stored in seconds, while the picker works in minutes. For example, picking 35 stores
             // 35 * 60 = 2100.
             Team.DefaultHalfDurationInSeconds = (HalfDurationValues[index] * 60);
-            // Uses _matchDurationText from the "SettingsMatchDuration" key as a format string with
+            // Uses _matchDurationFormat from the "SettingsMatchDuration" key as a format string with
             // the minutes as its argument. This is a different key from the MatchDurationText
             // label.
-            HalfDurationValue = string.Format(_matchDurationText, HalfDurationValues[index]);
+            HalfDurationValue = string.Format(_matchDurationFormat, HalfDurationValues[index]);
         }
 
         /// <summary>
@@ -684,7 +684,7 @@ namespace VelmeRex.Core.ViewModels.Settings
 
                     // Integer division turns seconds back into whole minutes for display. For
                     // example, 2100 gives 35, and 2130 also gives 35.
-                    HalfDurationValue = string.Format(_matchDurationText, (Team.DefaultHalfDurationInSeconds / 60));
+                    HalfDurationValue = string.Format(_matchDurationFormat, (Team.DefaultHalfDurationInSeconds / 60));
                 }
 
                 // Any unit other than Celcius is shown as Fahrenheit.
