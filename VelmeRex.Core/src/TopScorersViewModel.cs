@@ -73,7 +73,7 @@ namespace VelmeRex.Core
 		{
 			await Task.Run(
 				() => {
-						string stats = _textService.GetLocalizedText("Goals").ToLower();
+						string goalsText = _textService.GetLocalizedText("Goals").ToLower();
 						var statistics = Mvx.Resolve<IStatisticsService>();
 						// -1 is passed as the amount, where the home-screen card passes 3 or 5.
 						var list = statistics.GetTopScorers(null, -1, true);
@@ -81,18 +81,18 @@ namespace VelmeRex.Core
 						// The list is filled first and then assigned, so the one change notification
 						// announces the whole list.
 						var topScorers = new List<TopScorer>();
-						foreach (var match in list)
+						foreach (var scorer in list)
 						{
-							if (match.Label != null)
+							if (scorer.Label != null)
 							{
 								// The label is parsed as a player id; a label that is not a whole
 								// number throws inside the task.
-								var player = playerService.GetPlayer(System.Convert.ToInt32(match.Label));
+								var player = playerService.GetPlayer(System.Convert.ToInt32(scorer.Label));
 								if (player != null)
 								{
 									topScorers.Add(new TopScorer {
 										Id = player.Id, 
-										Count = match.Count + "  " + stats,
+										Count = scorer.Count + "  " + goalsText,
 										Name = player.Name
 									});
 								}

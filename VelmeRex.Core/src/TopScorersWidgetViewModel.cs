@@ -175,20 +175,20 @@ namespace VelmeRex.Core
 					// The new list is assigned first and filled afterwards, so the change
 					// notification fires while it is still empty.
 					TopScorers = new List<TopScorer>();
-					foreach (var match in list)
+					foreach (var scorer in list)
 					{
 						// Entries with a null label, or with a player id that no longer resolves
 						// to a player, are skipped rather than shown.
-						if (match.Label != null)
+						if (scorer.Label != null)
 						{
 							// The label holds the player id; Convert.ToInt32 throws on a label
 							// that is not a whole number.
-							var player = playerService.GetPlayer(Convert.ToInt32(match.Label));
+							var player = playerService.GetPlayer(Convert.ToInt32(scorer.Label));
 							if (player != null)
 							{
 								TopScorers.Add(new TopScorer {
 									Id = player.Id,
-									Count = match.Count + "  " + GoalsText,
+									Count = scorer.Count + "  " + GoalsText,
 									Name = player.Name
 								});
 							}

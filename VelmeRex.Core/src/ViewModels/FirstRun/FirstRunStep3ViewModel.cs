@@ -280,14 +280,14 @@ namespace VelmeRex.Core.ViewModels.FirstRun
             // This finds the label for the stored count by position. If the stored count is not in
             // the list, for example 9 while the sport is soccer, SelectedNumberOfPlayersText keeps
             // its previous value.
-            var s = 0;
+            var index = 0;
             foreach (var p in NrOfPlayerValues)
             {
                 if (p == Session.Instance.InitialSetupContainer.NrOfPlayers)
                 {
-                    SelectedNumberOfPlayersText = NrOfPlayersOptions[s];
+                    SelectedNumberOfPlayersText = NrOfPlayersOptions[index];
                 }
-                s++;
+                index++;
             }
         }
 
