@@ -328,7 +328,7 @@ namespace VelmeRex.Core.ViewModels.Team
             // int.Parse throw.
             if (parameters.Data.ContainsKey("id"))
             {
-                var id = (string)parameters.Data["id"];
+                var id = parameters.Data["id"];
                 LoadPlayer(int.Parse(id));
             }
         }
