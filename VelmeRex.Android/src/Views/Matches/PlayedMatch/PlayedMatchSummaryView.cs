@@ -25,7 +25,7 @@ namespace VelmeRex.Android.Views.Matches.PlayedMatch
 					try
 					{
 						var emailIntent = new Intent(Intent.ActionSend);
-						emailIntent.PutExtra(Intent.ExtraSubject, ((PlayedMatchSummaryViewModel)ViewModel).GetmMailSubject());
+						emailIntent.PutExtra(Intent.ExtraSubject, ((PlayedMatchSummaryViewModel)ViewModel).GetMailSubject());
 						emailIntent.PutExtra(Intent.ExtraText, Html.FromHtml(((PlayedMatchSummaryViewModel)ViewModel).GetMailBody()));
 						emailIntent.SetType("text/html");
 						StartActivity(emailIntent);

@@ -458,7 +458,7 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayedMatch
 
             string exercise = _textService.GetLocalizedText("match_type_exercise");
             string competition = _textService.GetLocalizedText("match_type_competition");
-            string cupe = _textService.GetLocalizedText("match_type_cupe");
+            string cup = _textService.GetLocalizedText("match_type_cupe");
 
             string appendix;
 
@@ -470,7 +470,7 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayedMatch
             }
             else if (Match.MatchType == MatchType.Cup)
             {
-                appendix = cupe;
+                appendix = cup;
             }
             else
             {
@@ -496,7 +496,7 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayedMatch
             MatchDescription = Match.Opponent.FormattedName + " " + appendix + Environment.NewLine + Match.Scheduled.ToString("dd-MM HH:mm") + Environment.NewLine + " " + ScoreAhead + " - " + ScoreAgainst + " " + result;
         }
 
-        public string GetmMailSubject()
+        public string GetMailSubject()
         {
             // Subject is the localized word "Match" followed by ": " and the formatted title.
             return _textService.GetLocalizedText("Match") + ": " + Match.FormattedTitle;
@@ -504,29 +504,28 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayedMatch
 
         public string GetMailBody()
         {
-            var t = _textService.GetLocalizedText("MatchMailTemplate");
+            var template = _textService.GetLocalizedText("MatchMailTemplate");
             string score = string.Empty;
-            var agains = _matchService.GetGoalsAheadCountForMatch(Match);
-            var ahead = _matchService.GetGoalsAgainstCountForMatch(Match);
+            var goalsAhead = _matchService.GetGoalsAheadCountForMatch(Match);
+            var goalsAgainst = _matchService.GetGoalsAgainstCountForMatch(Match);
 
-            if (agains > ahead)
+            if (goalsAhead > goalsAgainst)
             {
-                score = "(" + agains + " - " + ahead + ") " + _textService.GetLocalizedText("Win"); 
+                score = "(" + goalsAhead + " - " + goalsAgainst + ") " + _textService.GetLocalizedText("Win"); 
             }
-            else if (ahead > agains)
+            else if (goalsAgainst > goalsAhead)
             {
-                score = "(" + agains + " - " + ahead + ") " + _textService.GetLocalizedText("Loss");
+                score = "(" + goalsAhead + " - " + goalsAgainst + ") " + _textService.GetLocalizedText("Loss");
             }
             else
             {
-                score = "(" + ahead + " - " + agains + ") " + _textService.GetLocalizedText("Draw");
+                score = "(" + goalsAgainst + " - " + goalsAhead + ") " + _textService.GetLocalizedText("Draw");
             }
 
             // The template is used as a composite format string. Placeholders {0}..{3} take the
             // title, the score text, the events HTML and the notes HTML. A template with a
             // placeholder above {3} makes string.Format throw.
-            t = string.Format(t, Match.FormattedTitle,score, GetMailEvents(), GetMatchRemarks());
-            return t;
+            return string.Format(template, Match.FormattedTitle,score, GetMailEvents(), GetMatchRemarks());
         }
 
         /// <summary>
@@ -593,11 +592,11 @@ namespace VelmeRex.Core.ViewModels.Matches.PlayedMatch
             // never empty.
             if (Enumerable.Any<Note>(matchNotes))
             {
-                foreach (var me in matchNotes)
+                foreach (var note in matchNotes)
                 {
                     // A minute mark follows each minute. Example: minute 12 and text "Press" give
                     // "12' Press<br/>".
-                    notes = notes + me.Minute + "' " + me.Text + "<br/>";
+                    notes = notes + note.Minute + "' " + note.Text + "<br/>";
                 }
             }
             else
