@@ -103,40 +103,40 @@ namespace VelmeRex.Core.ViewModels.Matches.Opponents
         /// <summary>
         /// Gets or sets the club name text.
         /// </summary>
-        private string _clubName;
+        private string _clubNameText;
         public string ClubNameText
         {
             set
             {
-                if (!string.Equals(_clubName, value))
+                if (!string.Equals(_clubNameText, value))
                 {
-                    _clubName = value;
+                    _clubNameText = value;
                     RaisePropertyChanged(() => ClubNameText);
                 }
             }
             get
             {
-                return _clubName;
+                return _clubNameText;
             }
         }
 
         /// <summary>
         /// Gets or sets the team name text.
         /// </summary>
-        private string _teamName;
+        private string _teamNameText;
         public string TeamNameText
         {
             set
             {
-                if (!string.Equals(_teamName, value))
+                if (!string.Equals(_teamNameText, value))
                 {
-                    _teamName = value;
+                    _teamNameText = value;
                     RaisePropertyChanged(() => TeamNameText);
                 }
             }
             get
             {
-                return _teamName;
+                return _teamNameText;
             }
         }
 
@@ -183,40 +183,40 @@ namespace VelmeRex.Core.ViewModels.Matches.Opponents
         /// <summary>
         /// Gets or sets the city text.
         /// </summary>
-        private string _city;
+        private string _cityText;
         public string CityText
         {
             set
             {
-                if (!string.Equals(_city, value))
+                if (!string.Equals(_cityText, value))
                 {
-                    _city = value;
+                    _cityText = value;
                     RaisePropertyChanged(() => CityText);
                 }
             }
             get
             {
-                return _city;
+                return _cityText;
             }
         }
 
         /// <summary>
         /// Gets or sets the country text.
         /// </summary>
-        private string _country;
+        private string _countryText;
         public string CountryText
         {
             set
             {
-                if (!string.Equals(_country, value))
+                if (!string.Equals(_countryText, value))
                 {
-                    _country = value;
+                    _countryText = value;
                     RaisePropertyChanged(() => CountryText);
                 }
             }
             get
             {
-                return _country;
+                return _countryText;
             }
         }
 

@@ -197,60 +197,60 @@ namespace VelmeRex.Core.ViewModels.Matches.Opponents
         /// <summary>
         /// Gets or sets the opponent deleted text.
         /// </summary>
-        private string _opponentDeleted;
+        private string _opponentDeletedText;
         public string OpponentDeletedText
         {
             set
             {
-                if (!string.Equals(_opponentDeleted, value))
+                if (!string.Equals(_opponentDeletedText, value))
                 {
-                    _opponentDeleted = value;
+                    _opponentDeletedText = value;
                     RaisePropertyChanged(() => OpponentDeletedText);
                 }
             }
             get
             {
-                return _opponentDeleted;
+                return _opponentDeletedText;
             }
         }
 
         /// <summary>
         /// Gets or sets the opponent was added text.
         /// </summary>
-        private string _opponentWasAdded;
+        private string _opponentAddedText;
         public string OpponentAddedText
         {
             set
             {
-                if (!string.Equals(_opponentWasAdded, value))
+                if (!string.Equals(_opponentAddedText, value))
                 {
-                    _opponentWasAdded = value;
+                    _opponentAddedText = value;
                     RaisePropertyChanged(() => OpponentAddedText);
                 }
             }
             get
             {
-                return _opponentWasAdded;
+                return _opponentAddedText;
             }
         }
 
         /// <summary>
         /// Gets or sets the opponent was saved text.
         /// </summary>
-        private string _opponentSaved;
+        private string _opponentSavedText;
         public string OpponentSavedText
         {
             set
             {
-                if (!string.Equals(_opponentSaved, value))
+                if (!string.Equals(_opponentSavedText, value))
                 {
-                    _opponentSaved = value;
+                    _opponentSavedText = value;
                     RaisePropertyChanged(() => OpponentSavedText);
                 }
             }
             get
             {
-                return _opponentSaved;
+                return _opponentSavedText;
             }
         }
 
