@@ -706,11 +706,11 @@ namespace VelmeRex.Core.ViewModels.Matches
 		public void NavigateToOpponents()
 		{
 			//Navigate to the opponents view with the opponent id as bundle
-			var id = new MvxBundle();
+			var bundle = new MvxBundle();
 			// The current opponent id is passed as a string so the opponents screen can show the
 			// existing choice.
-			id.Data.Add("id", "" + Match.OpponentId);
-			ShowViewModel<Opponents.OpponentsViewModel>(id);
+			bundle.Data.Add("id", "" + Match.OpponentId);
+			ShowViewModel<Opponents.OpponentsViewModel>(bundle);
 		}
 
 		public bool Save()
