@@ -1559,6 +1559,8 @@ namespace Android.Views.Animations
     /// <summary>Nothing is drawn here, so animations only keep their settings.</summary>
     public class Animation
     {
+        public const int Infinite = -1;
+
         public long Duration { get; set; }
         public int RepeatCount { get; set; }
         public RepeatMode RepeatMode { get; set; }

@@ -357,9 +357,9 @@ namespace VelmeRex.Android.Views.Matches.PlayMatch
             if (_animation == null)
             {
                 var timeView = (TextView)FindViewById(Resource.Id.timeBox);
-                // RepeatCount -1 repeats forever, and Reverse fades from 1.0 to 0.2 and back every
+                // Animation.Infinite repeats forever, and Reverse fades from 1.0 to 0.2 and back every
                 // 750 ms.
-                _animation = new AlphaAnimation(1.0f, 0.2f) { Duration = 750, RepeatCount = -1, RepeatMode = RepeatMode.Reverse };
+                _animation = new AlphaAnimation(1.0f, 0.2f) { Duration = 750, RepeatCount = Animation.Infinite, RepeatMode = RepeatMode.Reverse };
                 timeView.StartAnimation(_animation);
             }
             else
