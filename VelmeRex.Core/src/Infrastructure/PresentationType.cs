@@ -2,8 +2,6 @@ using System.Collections.Generic;
 
 namespace VelmeRex.Core.Infrastructure
 {
-	using System.Collections.Generic;
-
 	/// <summary>
 	/// Stack comes first and is 0, so it is what a PresentationType left unset holds.
 	/// </summary>

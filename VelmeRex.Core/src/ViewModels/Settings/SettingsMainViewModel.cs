@@ -3,7 +3,6 @@ using VelmeRex.Core.ViewModels;
 using VelmeRex.Core.Models;
 using System;
 using VelmeRex.Core.Services.TextService;
-using System.Collections.Generic;
 using VelmeRex.Core.ViewModels.Base;
 using Cirrious.MvvmCross.ViewModels;
 using Cirrious.CrossCore;

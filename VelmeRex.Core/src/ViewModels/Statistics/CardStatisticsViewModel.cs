@@ -9,8 +9,6 @@ using OxyPlot;
 using VelmeRex.Core.Services.Statistics.PlotModels;
 using VelmeRex.Core.Infrastructure;
 using VelmeRex.Core.ViewModels.Base;
-using VelmeRex.Core.Services.Statistics.Data;
-using VelmeRex.Core.Services.Statistics.PlotModels;
 using VelmeRex.Core.Services.PlayerService;
 
 namespace VelmeRex.Core.ViewModels.Statistics
