@@ -109,7 +109,7 @@ namespace VelmeRex.Android
 
 
             }
-            catch (Exception ex) {
+            catch (Exception) {
                 
             }
         }
@@ -135,7 +135,7 @@ namespace VelmeRex.Android
                 // web page opens instead.
                 StartActivity(new Intent(Intent.ActionView, global::Android.Net.Uri.Parse("market://details?id=" + bundleID)));
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 StartActivity(new Intent(Intent.ActionView, global::Android.Net.Uri.Parse("https://play.google.com/store/apps/details?id=" + bundleID)));
             }
@@ -165,7 +165,7 @@ namespace VelmeRex.Android
                     StartActivity(new Intent(Intent.ActionView, global::Android.Net.Uri.Parse("fb://page/FACEBOOK_PAGE_ID")));
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 StartActivity(new Intent(Intent.ActionView, global::Android.Net.Uri.Parse(url)));
                         
@@ -184,7 +184,7 @@ namespace VelmeRex.Android
                 intent = new Intent(Intent.ActionView, global::Android.Net.Uri.Parse("twitter://user?screen_name=exampleuser"));
                 StartActivity (intent);
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 intent = new Intent (Intent.ActionView, global::Android.Net.Uri.Parse ("https://twitter.com/exampleuser"));
                 StartActivity(intent);
@@ -203,7 +203,7 @@ namespace VelmeRex.Android
                 callIntent.SetData(global::Android.Net.Uri.Parse("tel:+31000000001"));
                 StartActivity(callIntent);
             }
-            catch (Exception e)
+            catch (Exception)
             {
             }
         }
@@ -217,7 +217,7 @@ namespace VelmeRex.Android
                 callIntent.SetData(global::Android.Net.Uri.Parse("tel:+31000000002"));
                 StartActivity(callIntent);
             }
-            catch (Exception e)
+            catch (Exception)
             {
             }
         }
